@@ -1,0 +1,40 @@
+using System;
+using UnityEngine;
+
+[Serializable]
+public class deleteObjects : MonoBehaviour
+{
+	public Transform[] objectsToDelete;
+
+	private bool triggerEnabled;
+
+	public deleteObjects()
+	{
+		this.triggerEnabled = true;
+	}
+
+	public virtual void OnTriggerEnter(Collider other)
+	{
+		if (other.gameObject.name == "Player" && this.triggerEnabled)
+		{
+			if (this.objectsToDelete != null)
+			{
+				Transform[] array = this.objectsToDelete;
+				int i = 0;
+				for (int length = array.Length; i < length; i++)
+				{
+					Transform transform = array[i];
+					if (transform != null)
+					{
+						UnityEngine.Object.Destroy(transform.gameObject);
+					}
+				}
+			}
+			this.triggerEnabled = false;
+		}
+	}
+
+	public virtual void Main()
+	{
+	}
+}
