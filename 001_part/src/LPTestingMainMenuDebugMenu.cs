@@ -663,6 +663,13 @@ public class LPTestingMainMenuDebugMenu : MonoBehaviour {
 		}
 	}
 
+	/// <summary>
+	/// Names that alias one motor set share a value, so the types are counted by value, not by name.
+	/// </summary>
+	static int VibrationTypeCount(){
+		return new HashSet<LPForceFeedbackType>((LPForceFeedbackType[])System.Enum.GetValues(typeof(LPForceFeedbackType))).Count;
+	}
+
 	void PressedVibrationMenuButton(string buttonName){
 		float logDuration=2.0f;
 		// Branch order matters because the checks are substring matches. "Test" is the broadest
@@ -671,13 +678,13 @@ public class LPTestingMainMenuDebugMenu : MonoBehaviour {
 			this.testVibrationType=this.testVibrationType+1;
 			// Wraps past the last enum member to 0. This assumes the LPForceFeedbackType values
 			// run 0..n-1 with no gaps.
-			this.testVibrationType=(LPForceFeedbackType)((int)this.testVibrationType%System.Enum.GetNames(typeof(LPForceFeedbackType)).Length);
+			this.testVibrationType=(LPForceFeedbackType)((int)this.testVibrationType%VibrationTypeCount());
 			PrintSetVibrationValues(logDuration);
 		}else if(buttonName.Contains("Previous Type")){
 			this.testVibrationType=this.testVibrationType-1;
 			// Adding the count before the modulo keeps the result non-negative. For example, with
 			// 4 types, 0 - 1 gives (-1 + 4) % 4 = 3.
-			this.testVibrationType=(LPForceFeedbackType)(((int)this.testVibrationType+System.Enum.GetNames(typeof(LPForceFeedbackType)).Length)%System.Enum.GetNames(typeof(LPForceFeedbackType)).Length);
+			this.testVibrationType=(LPForceFeedbackType)(((int)this.testVibrationType+VibrationTypeCount())%VibrationTypeCount());
 			PrintSetVibrationValues(logDuration);
 		}else if(buttonName.Contains("Duration More")){
 			testVibrationDuration+=0.1f;

@@ -96,7 +96,7 @@ namespace ConsoleUtils
 		/// </summary>
 		public void Dispose()
 		{
-			LicenseInformationPlugin.LicenseInformation_ProductLicenses_Dispose(m_Self);
+			if (m_ProductLicenses != null) m_ProductLicenses.Dispose();
 		}
 	}
 }

@@ -111,7 +111,7 @@ namespace ConsoleUtils
 		/// </summary>
 		public void Dispose()
 		{
-			ListingInformationPlugin.ListingInformation_ProductListings_Dispose(m_Self);
+			if (m_ProductListings != null) m_ProductListings.Dispose();
 		}
 	}
 }

@@ -37,6 +37,11 @@ public class Buttons
 {
     public string ButtonLook = "Fire1";
 }
+[Serializable]
+public class ToggleDistance
+{
+    public float FPSDistance;
+}
 
 [Serializable]
 public class MasterCamera : MonoBehaviour

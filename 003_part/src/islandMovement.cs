@@ -38,12 +38,12 @@ public class islandMovement : MonoBehaviour {
 	
 	}
 	
-	void FloatAway()
+	public void FloatAway()
 	{
 		floating = true;
 	}
 	
-	void FloatAway2()
+	public void FloatAway2()
 	{
 		floating2=true;
 	}

@@ -13,8 +13,8 @@ public class JetPackParticleController : MonoBehaviour
 	public IEnumerator Start()
 	{
 	
-		// Requires a ThirdPersonController on the same object, otherwise the loop throws.
-		ThirdPersonController playerController = (ThirdPersonController)GetComponent(typeof(ThirdPersonController));	
+		// Requires an LPThirdPersonController on the same object, otherwise the loop throws.
+		LPThirdPersonController playerController = (LPThirdPersonController)GetComponent(typeof(LPThirdPersonController));	
 		
 		// Set up audio
 		audio.loop = false;

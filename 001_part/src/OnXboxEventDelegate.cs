@@ -1,0 +1,4 @@
+/// <summary>
+/// A game callback for one of LPXboxServicesManager's platform events.
+/// </summary>
+public delegate void OnXboxEventDelegate();
