@@ -28,27 +28,6 @@ public class CoreServicesTests : IDisposable
         EngineHost.RunFrames(1);
     }
 
-    // LPMemoryOnlyDataStore is internal to the game's assembly, so the tests call it by reflection.
-    sealed class MemoryStore
-    {
-        readonly object store = Activator.CreateInstance(typeof(LPDataSaveController).Assembly.GetType("LPMemoryOnlyDataStore"), true);
-
-        object Call(string method, Type generic, params object[] args)
-        {
-            var info = store.GetType().GetMethod(method);
-            if (generic != null) info = info.MakeGenericMethod(generic);
-            return info.Invoke(store, args);
-        }
-
-        public void LoadInStartingData(LPDataFileSaveItem[] files) { Call("LoadInStartingData", null, (object)files); }
-        public T Load<T>(string query) { return (T)Call("LoadGameplayData", typeof(T), query); }
-        public int[] LoadInts(string query) { return (int[])Call("LoadGameplayDataArrayInts", null, query); }
-        public string[] LoadStrings(string query) { return (string[])Call("LoadGameplayDataArrayStrings", null, query); }
-        public bool Exists(string query) { return (bool)Call("GameplayDataExists", null, query); }
-        public void Save<T>(T value, string query) { Call("SaveGameplayData", typeof(T), value, query); }
-        public LPDataFileSaveItem[] Commit() { return (LPDataFileSaveItem[])Call("GetDataFilesForSavingAndSwitchToLoadReady", null); }
-    }
-
     // The saved games LPXboxDataStorageController hands out for a signed-in pretend user.
     static LPDataFileSaveItem[] LoadSavedGameOfUser(int userId)
     {
@@ -58,6 +37,25 @@ public class CoreServicesTests : IDisposable
         new LPXboxDataStorageController(LPXboxServicesManager.usersController).PerformInitialLoadSavedData(items => files = items, "lpSave.txt", "lpPrefs.txt");
         EngineHost.RunSeconds(0.5f);
         return files;
+    }
+
+    // Job 1
+    [Fact]
+    public void CoreServicesStartAndADuplicateOnlyLogsAnError()
+    {
+        var core = new GameObject("coreServices").AddComponent<LPCoreServices>();
+        Assert.NotNull(core.GetComponent<SteamworksInterface>());
+        GamepadPlugin.SetGamepadVibration(XboxOneInput.GetControllerId(1), 1f, 1f, 1f, 1f);
+        EngineHost.RunFrames(2);
+        Assert.Same(core, LPCoreServices.SharedInstance());
+        Assert.True(SteamworksInterface.SteamworksInitializedSuccessfully());
+        Assert.Equal(new float[4], GamepadPlugin.LastVibration(XboxOneInput.GetControllerId(1)));
+
+        var second = new GameObject("second").AddComponent<LPCoreServices>();
+        EngineHost.RunFrames(1);
+        Assert.Same(core, LPCoreServices.SharedInstance());
+        Assert.Null(second.GetComponent<SteamworksInterface>());
+        Assert.Contains(EngineHost.LogLines, line => line.StartsWith("Error: Duplicate instance of LPCoreServices"));
     }
 
     // Job 2
@@ -85,22 +83,22 @@ public class CoreServicesTests : IDisposable
         var chapters = new Dictionary<int, int> { { 101, 7 }, { 102, 2 }, { 234, 2 }, { 987, 17 }, { 696, 15 } };
         foreach (var user in chapters)
         {
-            var store = new MemoryStore();
+            var store = new LPMemoryOnlyDataStore();
             store.LoadInStartingData(LoadSavedGameOfUser(user.Key));
-            Assert.Equal(user.Value, store.Load<int>("lpSave.txt?tag=curChap"));
-            Assert.Equal(21, store.LoadInts("lpSave.txt?tag=unlockedChaps").Length);
-            Assert.True(store.Load<bool>("lpSave.txt?tag=noDeaths"));
+            Assert.Equal(user.Value, store.LoadGameplayData<int>("lpSave.txt?tag=curChap"));
+            Assert.Equal(21, store.LoadGameplayDataArrayInts("lpSave.txt?tag=unlockedChaps").Length);
+            Assert.True(store.LoadGameplayData<bool>("lpSave.txt?tag=noDeaths"));
         }
 
-        var chapterOne = new MemoryStore();
+        var chapterOne = new LPMemoryOnlyDataStore();
         chapterOne.LoadInStartingData(LoadSavedGameOfUser(102));
-        Assert.Equal(new[] { "ancients", "missionlog1_2", "chalcanthite", "sulfur", "rhodochrosite" }, chapterOne.LoadStrings("lpSave.txt?tag=colLogs"));
-        Vector3 position = chapterOne.Load<Vector3>("lpSave.txt?tag=playerPosition");
+        Assert.Equal(new[] { "ancients", "missionlog1_2", "chalcanthite", "sulfur", "rhodochrosite" }, chapterOne.LoadGameplayDataArrayStrings("lpSave.txt?tag=colLogs"));
+        Vector3 position = chapterOne.LoadGameplayData<Vector3>("lpSave.txt?tag=playerPosition");
         Assert.Equal(976.68f, position.x, 2);
         Assert.Equal(1500.70f, position.z, 2);
-        Assert.Equal(357.656f, chapterOne.Load<float>("lpSave.txt?tag=timePlayed"), 3);
-        Assert.Equal("", chapterOne.Load<string>("lpSave.txt?tag=adjustEnvironment"));
-        Assert.False(chapterOne.Exists("lpPrefs.txt?tag=invertY"));
+        Assert.Equal(357.656f, chapterOne.LoadGameplayData<float>("lpSave.txt?tag=timePlayed"), 3);
+        Assert.Equal("", chapterOne.LoadGameplayData<string>("lpSave.txt?tag=adjustEnvironment"));
+        Assert.False(chapterOne.GameplayDataExists("lpPrefs.txt?tag=invertY"));
     }
 
     // A commit carries over whole every loaded file that was not written, and a tag written twice
@@ -109,17 +107,17 @@ public class CoreServicesTests : IDisposable
     public void MemoryStoreCommitKeepsUnwrittenFilesAndLastValue()
     {
         StartCoreServices();
-        var store = new MemoryStore();
+        var store = new LPMemoryOnlyDataStore();
         store.LoadInStartingData(LoadSavedGameOfUser(987));
-        store.Save(false, "lpPrefs.txt?tag=invertY");
-        store.Save(true, "lpPrefs.txt?tag=invertY");
-        LPDataFileSaveItem[] saved = store.Commit();
+        store.SaveGameplayData(false, "lpPrefs.txt?tag=invertY");
+        store.SaveGameplayData(true, "lpPrefs.txt?tag=invertY");
+        LPDataFileSaveItem[] saved = store.GetDataFilesForSavingAndSwitchToLoadReady();
 
-        var reloaded = new MemoryStore();
+        var reloaded = new LPMemoryOnlyDataStore();
         reloaded.LoadInStartingData(saved);
-        Assert.True(reloaded.Load<bool>("lpPrefs.txt?tag=invertY"));
-        Assert.Equal(17, reloaded.Load<int>("lpSave.txt?tag=curChap"));
-        Assert.Equal(new[] { "ancients" }, reloaded.LoadStrings("lpSave.txt?tag=colLogs"));
+        Assert.True(reloaded.LoadGameplayData<bool>("lpPrefs.txt?tag=invertY"));
+        Assert.Equal(17, reloaded.LoadGameplayData<int>("lpSave.txt?tag=curChap"));
+        Assert.Equal(new[] { "ancients" }, reloaded.LoadGameplayDataArrayStrings("lpSave.txt?tag=colLogs"));
     }
 
     // Job 4
