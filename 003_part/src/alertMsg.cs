@@ -19,6 +19,8 @@ public class alertMsg : MonoBehaviour
 	/// </summary>
 	void  Update (){
 		if (showAlert) {
+			// A new alert ends the one showing, so the old one's wait cannot hide the new text.
+			StopAllCoroutines ();
 			StartCoroutine(displayMessage(alertMessage, silentMsg, msgLength));
 			showAlert = false;
 			silentMsg = false;
@@ -28,7 +30,14 @@ public class alertMsg : MonoBehaviour
 
 	IEnumerator displayMessage (string alertMessage, bool silentMsg, float msgLength)
 	{
-
+		(alertLabel.GetComponent("UILabel") as UILabel).text = alertMessage;
+		LPUnityUtilities.SetGameObjectActive (blackBox, true);
+		LPUnityUtilities.SetGameObjectActive (alertLabel, true);
+		tween.GetComponent<UIButtonTween>().Play (true);
+		if (!silentMsg)
+			AudioSource.PlayClipAtPoint (alertSound, transform.position);
 		yield return new WaitForSeconds (msgLength);
+		LPUnityUtilities.SetGameObjectActive (blackBox, false);
+		LPUnityUtilities.SetGameObjectActive (alertLabel, false);
 	}
 }

@@ -25,7 +25,10 @@ public class chapterMsg : MonoBehaviour
 
 	IEnumerator displayMessage (string chapterTitle, float waitLength)
 	{
-
+		(chapterLabel.GetComponent("UILabel") as UILabel).text = chapterTitle;
+		LPUnityUtilities.SetGameObjectActive (chapterLabel, true);
+		tween.GetComponent<UIButtonTween>().Play (true);
 		yield return new WaitForSeconds (waitLength);
+		LPUnityUtilities.SetGameObjectActive (chapterLabel, false);
 	}
 }

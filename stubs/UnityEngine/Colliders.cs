@@ -1,6 +1,7 @@
 // Stand-in of the engine's physics components (Unity 4 era API shape, written from the game's calls): colliders,
 // the character controller, rigidbodies and joints keep what is set on them. There is no physics world: nothing
-// collides and nothing falls. A character controller moves its transform by the motion it is given; a force
+// falls by itself, and the one collision is ground: a character controller moves its transform by the motion it
+// is given and stops on the top of a box collider below it. A force
 // changes a rigidbody's velocity; a collider answers a raycast against its own bounds. Collision and
 // ControllerColliderHit are built by whoever sends OnCollisionEnter/OnControllerColliderHit (a test).
 using System;
@@ -68,8 +69,9 @@ namespace UnityEngine
 
     public sealed class MeshCollider : Collider { }
 
-    /// <summary>Moves its transform by the motion given; nothing blocks it, so it never reports a collision and
-    /// is never grounded. velocity is the last move per second. A disabled controller does not move.</summary>
+    /// <summary>Moves its transform by the motion given. The only thing that blocks it is ground: a move down
+    /// through the top of a solid box collider below stops on that top and reports CollidedBelow (grounded).
+    /// velocity is the last move per second. A disabled controller does not move.</summary>
     public class CharacterController : Collider
     {
         public float slopeLimit { get; set; } = 45f;
@@ -78,9 +80,21 @@ namespace UnityEngine
         public CollisionFlags Move(Vector3 motion)
         {
             if (!enabled || !gameObject.activeInHierarchy) return CollisionFlags.None;
-            transform.position += motion;
-            velocity = Time.deltaTime > 0f ? motion / Time.deltaTime : Vector3.zero;
-            return CollisionFlags.None;
+            Vector3 from = transform.position, to = from + motion;
+            CollisionFlags flags = CollisionFlags.None;
+            foreach (BoxCollider ground in FindObjectsOfType<BoxCollider>())
+            {
+                Bounds b = ground.bounds;
+                if (ground.enabled && !ground.isTrigger && ground.gameObject != gameObject && motion.y < 0f && from.y >= b.max.y && to.y <= b.max.y
+                    && to.x >= b.min.x && to.x <= b.max.x && to.z >= b.min.z && to.z <= b.max.z)
+                {
+                    to.y = b.max.y;
+                    flags = CollisionFlags.CollidedBelow;
+                }
+            }
+            transform.position = to;
+            velocity = Time.deltaTime > 0f ? (to - from) / Time.deltaTime : Vector3.zero;
+            return flags;
         }
         /// <summary>speed is per second and its y is ignored; returns whether grounded (never).</summary>
         public bool SimpleMove(Vector3 speed)
