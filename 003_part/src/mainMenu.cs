@@ -114,6 +114,7 @@ public class mainMenu : MonoBehaviour {
 		LPUnityUtilities.SetGameObjectActiveRecursively(lastCheckpointBtn, false);
     if (!LPCoreServices.IsTargetConsole()) {
       LoadSavedData();
+      UICamera.selectedObject = newGameBtn;
     }
     else {
       if (enableDemoChapter > 0) {
