@@ -135,6 +135,22 @@ namespace UnityAOT
         }
 
         protected abstract void CompleteFailed();
+
+        /// <summary>Runs a completed op's callback; an exception it throws goes to the log.</summary>
+        protected static void RunCallback(Action callback, Action<string> logException)
+        {
+            try
+            {
+                callback();
+            }
+            catch (Exception e)
+            {
+                if (logException != null)
+                {
+                    logException(Utils.FormatException(e));
+                }
+            }
+        }
     }
 
     public class ActionAsyncOp : AsyncOp<ActionAsyncOp>
@@ -160,17 +176,7 @@ namespace UnityAOT
             {
                 return;
             }
-            try
-            {
-                callback(status, this);
-            }
-            catch (Exception e)
-            {
-                if (logException != null)
-                {
-                    logException(Utils.FormatException(e));
-                }
-            }
+            RunCallback(() => callback(status, this), logException == null ? null : new Action<string>(logException));
         }
 
         protected override void CompleteFailed()
@@ -210,14 +216,7 @@ namespace UnityAOT
             {
                 return;
             }
-            try
-            {
-                callback(obj, this);
-            }
-            catch (Exception e)
-            {
-                ConsoleUtilsLog.LogCallbackException(Utils.FormatException(e));
-            }
+            RunCallback(() => callback(obj, this), ConsoleUtilsLog.LogCallbackException);
         }
 
         protected override void CompleteFailed()
@@ -265,14 +264,7 @@ namespace UnityAOT
             {
                 return;
             }
-            try
-            {
-                callback(obj, this);
-            }
-            catch (Exception e)
-            {
-                ConsoleUtilsLog.LogCallbackException(Utils.FormatException(e));
-            }
+            RunCallback(() => callback(obj, this), ConsoleUtilsLog.LogCallbackException);
         }
 
         protected override void CompleteFailed()
