@@ -160,7 +160,7 @@ public static class StartScene
     static void BuildChapter()
     {
         const string Rig = "MasterCameraRig/MC.LocationAdjustment/MC.StraferPoint/MC.RotationPoint/";
-        Add(Rig + "MC.Scroller/MC.Camera", typeof(Camera));
+        Add(Rig + "MC.Scroller/MC.Camera", typeof(Camera)).tag = "MainCamera";
         for (int i = 0; i < 4; i++) Add(Rig + "MC.Collider" + i);
 
         // The player's scripts wake once its parts are in place.
@@ -184,6 +184,7 @@ public static class StartScene
         var controller = player.GetComponent<LPThirdPersonController>();
         foreach (string clip in new[] { "idle", "walk", "stagger", "run", "jumpPose", "landing", "landingHard", "pickUpObject", "holdingObject", "holdingAelita" })
             typeof(LPThirdPersonController).GetField(clip + "Animation").SetValue(controller, new AnimationClip { name = clip });
+        controller.jumpSounds = new[] { new AudioClip { name = "jump" } };
 
         GameObject rig = Add("MasterCameraRig", typeof(MasterCamera), typeof(MCScroll));
         rig.GetComponent<MasterCamera>().player = player;

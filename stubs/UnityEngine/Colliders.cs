@@ -1,9 +1,9 @@
 // Stand-in of the engine's physics components (Unity 4 era API shape, written from the game's calls): colliders,
 // the character controller, rigidbodies and joints keep what is set on them. There is no physics world: nothing
 // falls by itself, and the one collision is ground: a character controller moves its transform by the motion it
-// is given and stops on the top of a box collider below it. A force
-// changes a rigidbody's velocity; a collider answers a raycast against its own bounds. Collision and
-// ControllerColliderHit are built by whoever sends OnCollisionEnter/OnControllerColliderHit (a test).
+// is given and stops on (or stays standing on) the top of a box collider below it, sending OnControllerColliderHit
+// for that box. A force changes a rigidbody's velocity; a collider answers a raycast against its own bounds.
+// Collision is built by whoever sends OnCollisionEnter (a test).
 using System;
 
 namespace UnityEngine
@@ -82,18 +82,21 @@ namespace UnityEngine
             if (!enabled || !gameObject.activeInHierarchy) return CollisionFlags.None;
             Vector3 from = transform.position, to = from + motion;
             CollisionFlags flags = CollisionFlags.None;
+            BoxCollider hit = null;
             foreach (BoxCollider ground in FindObjectsOfType<BoxCollider>())
             {
                 Bounds b = ground.bounds;
-                if (ground.enabled && !ground.isTrigger && ground.gameObject != gameObject && motion.y < 0f && from.y >= b.max.y && to.y <= b.max.y
+                if (ground.enabled && !ground.isTrigger && ground.gameObject != gameObject && motion.y <= 0f && from.y >= b.max.y && to.y <= b.max.y
                     && to.x >= b.min.x && to.x <= b.max.x && to.z >= b.min.z && to.z <= b.max.z)
                 {
                     to.y = b.max.y;
                     flags = CollisionFlags.CollidedBelow;
+                    hit = ground;
                 }
             }
             transform.position = to;
             velocity = Time.deltaTime > 0f ? (to - from) / Time.deltaTime : Vector3.zero;
+            if (hit != null) gameObject.SendMessage("OnControllerColliderHit", new ControllerColliderHit(hit, Vector3.up, motion), SendMessageOptions.DontRequireReceiver);
             return flags;
         }
         /// <summary>speed is per second and its y is ignored; returns whether grounded (never).</summary>

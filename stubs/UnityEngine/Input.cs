@@ -73,7 +73,7 @@ namespace UnityEngine
         public static bool GetMouseButtonDown(int button) { return GetKeyDown(KeyCode.Mouse0 + button); }
         public static bool GetMouseButtonUp(int button) { return GetKeyUp(KeyCode.Mouse0 + button); }
         public static float GetAxis(string axisName) { return axes.TryGetValue(axisName, out float v) ? v : 0f; }
-        public static float GetAxisRaw(string axisName) { float v = GetAxis(axisName); return v > 0 ? 1f : v < 0 ? -1f : 0f; }
+        public static float GetAxisRaw(string axisName) { return Mathf.Clamp(GetAxis(axisName), -1f, 1f); }
         public static void ResetInputAxes() { axes.Clear(); held.Clear(); }
     }
 }
