@@ -1,5 +1,7 @@
 using System;
+using System.Collections;
 using System.IO;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -25,6 +27,8 @@ public class PlayerTests : IDisposable
         characterDamage.isDead = logTracker.deathByFall = false;
         logTracker.curChap = 0;
         RenderSettings.fogDensity = 0f;
+        // A landing's rumble that no core services played out would reach the next test's pad.
+        ((IList)typeof(LPForceFeedbackManager).GetField("activeMotorInfos", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null)).Clear();
     }
 
     /// <summary>Loads a chapter: its fog settings, the player and the camera rig.</summary>
