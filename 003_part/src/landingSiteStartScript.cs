@@ -220,6 +220,7 @@ public virtual IEnumerator IntroCutscene(){
 
 yield return new WaitForSeconds(0.5f);
 StartCoroutine(BeginForceFeedbackTimer());
+startEvent1();
 yield break;
 }
 }

@@ -21,8 +21,8 @@ public class ringPowerPuzzleButton : MonoBehaviour
 	
 	public void  OnTriggerEnter(Collider other)
 	{
-		// A half ring parent takes priority; otherwise the parent must carry ringPowerPuzzle or
-		// the cast below is null.
+		// A half ring parent (plain or Diabol) takes priority; otherwise the parent must carry
+		// ringPowerPuzzle or the cast below is null.
 		if (((this.transform.parent.GetComponent("halfRingPowerPuzzle") as halfRingPowerPuzzle) != null))
 		{
 			// Only the robot arm target presses, and only once until ResetButton clears
@@ -31,6 +31,15 @@ public class ringPowerPuzzleButton : MonoBehaviour
 			{
 				(this.transform.parent.GetComponent("halfRingPowerPuzzle") as halfRingPowerPuzzle).buttonValue = buttonValue;
 				(this.transform.parent.GetComponent("halfRingPowerPuzzle") as halfRingPowerPuzzle).buttonPressed = true;
+				DepressButton();
+			}
+		}
+		else if (((this.transform.parent.GetComponent("halfRingDiabolPowerPuzzle") as halfRingDiabolPowerPuzzle) != null))
+		{
+			if (((((this.transform.parent.GetComponent("halfRingDiabolPowerPuzzle") as halfRingDiabolPowerPuzzle).ringActivated == false) && other.gameObject.name == "robotArmTarget") && buttonDown == false) && (this.transform.parent.GetComponent("halfRingDiabolPowerPuzzle") as halfRingDiabolPowerPuzzle).ringEnabled == true)
+			{
+				(this.transform.parent.GetComponent("halfRingDiabolPowerPuzzle") as halfRingDiabolPowerPuzzle).buttonValue = buttonValue;
+				(this.transform.parent.GetComponent("halfRingDiabolPowerPuzzle") as halfRingDiabolPowerPuzzle).buttonPressed = true;
 				DepressButton();
 			}
 		}
