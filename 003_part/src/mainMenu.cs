@@ -157,8 +157,8 @@ public class mainMenu : MonoBehaviour {
   
   /// <summary>
   /// Called when the menu scene is loaded again after play. The "was" value is captured first
-  /// because ReSetupMainMenuForNewUser clears needToSetupForNewUser, and the resume decision at the
-  /// end needs the value from before that call.
+  /// because ReSetupMainMenuForNewUser clears needToSetupForNewUser, and the resume decision before
+  /// the demo setup needs the value from before that call.
   /// </summary>
   public virtual void StartOverLoadDidOccur() {
     bool resetMouseLock = true;
