@@ -14,6 +14,7 @@ public class CoreServicesTests : IDisposable
     {
         EngineHost.Reset();
         EngineHost.PersistentDataPath = dataPath;
+        Rumbles.StopAll();
     }
 
     public void Dispose()

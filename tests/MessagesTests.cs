@@ -13,6 +13,7 @@ public class MessagesTests : IDisposable
     {
         EngineHost.Reset();
         Language.SwitchLanguage("EN");
+        Rumbles.StopAll();
     }
 
     public void Dispose()

@@ -1,7 +1,5 @@
 using System;
-using System.Collections;
 using System.IO;
-using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -27,8 +25,6 @@ public class PlayerTests : IDisposable
         characterDamage.isDead = logTracker.deathByFall = false;
         logTracker.curChap = 0;
         RenderSettings.fogDensity = 0f;
-        // A landing's rumble that no core services played out would reach the next test's pad.
-        ((IList)typeof(LPForceFeedbackManager).GetField("activeMotorInfos", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null)).Clear();
     }
 
     /// <summary>Loads a chapter: its fog settings, the player and the camera rig.</summary>

@@ -1,6 +1,4 @@
 using System;
-using System.Collections;
-using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -21,8 +19,6 @@ public class PuzzleTests : IDisposable
         EngineHost.Reset();
         robotArmControl.robotArmMode = false;
         cameraShake.doShake = false; cameraShake.shakeDuration = 4f;
-        // The rumble the ring starts outlasts the test: no ramp is running at a program's start.
-        ((IList)typeof(LPForceFeedbackManager).GetField("activeMotorInfos", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null)).Clear();
     }
 
     static GameObject Child(GameObject parent, string name, Type component = null)
