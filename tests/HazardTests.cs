@@ -1,0 +1,82 @@
+using System;
+using System.Collections;
+using System.Reflection;
+using UnityEngine;
+using Xunit;
+
+// Issue 11: a hazard of a chapter scene, run through the frame loop on the chapter objects the start example
+// builds, with the hazard and the dead player's replacement added as the scene file would hold them.
+public class HazardTests : IDisposable
+{
+    public HazardTests()
+    {
+        EngineHost.Reset();
+    }
+
+    public void Dispose()
+    {
+        EngineHost.Reset();
+        characterDamage.isDead = logTracker.deathByFlower = false;
+        logTracker.noDeaths = inventory.canUseArm = inventory.headlampAllowed = true;
+        typeof(logTracker).GetField("deathsSinceStartOfGame", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, 0);
+        // The death's rumble, asked for with no core services in the scene to play it out.
+        ((IList)typeof(LPForceFeedbackManager).GetField("activeMotorInfos", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null)).Clear();
+    }
+
+    static GameObject Child(GameObject parent, string name, Vector3 position)
+    {
+        var child = new GameObject(name);
+        child.transform.parent = parent.transform;
+        child.transform.position = position;
+        return child;
+    }
+
+    // Job: a player who leaves the flower before it strikes is spared; one who stays is pulled down to its
+    // anchor as a ragdoll, then respawns at the respawn point with control and the death logged.
+    [Fact]
+    public void FlowerKillsAPlayerWhoStaysAndSparesOneWhoLeaves()
+    {
+        GameObject flower = null, anchor = null;
+        EngineHost.OnLoadLevel = name =>
+        {
+            StartScene.Build(name);
+            // The ragdoll the player's characterDamage spawns: its spine and the arm on it.
+            var ragdoll = new GameObject("PlayerRagdollFly");
+            GameObject spine = Child(Child(Child(ragdoll, "Armature_001", Vector3.zero), "master", Vector3.zero), "spine_base", Vector3.zero);
+            spine.AddComponent<Rigidbody>();
+            Child(spine, "robotArmAnimated", Vector3.zero);
+            GameObject.Find("/Player").GetComponent<characterDamage>().deadReplacementAboveGround = ragdoll.transform;
+
+            flower = new GameObject("carnivorousFlower");
+            flower.AddComponent<Animation>();
+            flower.AddComponent<flowerActions>();
+            anchor = Child(flower, "anchorPoint", new Vector3(1f, -2f, 0.5f));
+            anchor.AddComponent<ConfigurableJoint>();
+        };
+        EngineHost.LoadLevelNow("crater");
+        GameObject player = GameObject.Find("/Player");
+        EngineHost.RunFrames(3);
+
+        flower.SendMessage("OnTriggerEnter", player.collider);
+        EngineHost.RunSeconds(3.5f);
+        flower.SendMessage("OnTriggerExit", player.collider);
+        EngineHost.RunSeconds(2f);
+        Assert.False(characterDamage.isDead);
+
+        flower.SendMessage("OnTriggerEnter", player.collider);
+        EngineHost.RunSeconds(4.2f);
+        Assert.True(characterDamage.isDead);
+        Assert.False(player.GetComponent<LPThirdPersonController>().enabled);
+        GameObject ragdollSpine = GameObject.Find("/PlayerRagdollFly(Clone)/Armature_001/master/spine_base");
+        Assert.Equal(anchor.transform.position, ragdollSpine.transform.position);
+        Assert.Same(ragdollSpine.rigidbody, anchor.GetComponent<ConfigurableJoint>().connectedBody);
+
+        EngineHost.RunSeconds(6f);
+        Assert.False(characterDamage.isDead);
+        Assert.True(player.GetComponent<LPThirdPersonController>().enabled);
+        Assert.Equal(respawnPoint.currentRespawn.transform.position.z, player.transform.position.z);
+        Assert.Null(GameObject.Find("/PlayerRagdollFly(Clone)"));
+        Assert.True(logTracker.deathByFlower);
+        Assert.False(logTracker.noDeaths);
+    }
+}
