@@ -1,5 +1,4 @@
 using System;
-using System.Collections;
 using System.Reflection;
 using UnityEngine;
 using Xunit;
@@ -19,8 +18,6 @@ public class HazardTests : IDisposable
         characterDamage.isDead = logTracker.deathByFlower = false;
         logTracker.noDeaths = inventory.canUseArm = inventory.headlampAllowed = true;
         typeof(logTracker).GetField("deathsSinceStartOfGame", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, 0);
-        // The death's rumble, asked for with no core services in the scene to play it out.
-        ((IList)typeof(LPForceFeedbackManager).GetField("activeMotorInfos", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null)).Clear();
     }
 
     static GameObject Child(GameObject parent, string name, Vector3 position)

@@ -9,6 +9,7 @@ using Xunit;
 public class PlayerTests : IDisposable
 {
     readonly string dataPath = Path.Combine(Path.GetTempPath(), "player-" + Guid.NewGuid().ToString("N"));
+    readonly float fogDensity = RenderSettings.fogDensity;
     LPThirdPersonController control;
 
     public PlayerTests()
@@ -24,7 +25,7 @@ public class PlayerTests : IDisposable
         mainMenu.levelStart = mainMenu.sceneStart = true;
         characterDamage.isDead = logTracker.deathByFall = false;
         logTracker.curChap = 0;
-        RenderSettings.fogDensity = 0f;
+        RenderSettings.fogDensity = fogDensity;
     }
 
     /// <summary>Loads a chapter: its fog settings, the player and the camera rig.</summary>
