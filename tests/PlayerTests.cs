@@ -25,6 +25,8 @@ public class PlayerTests : IDisposable
         characterDamage.isDead = logTracker.deathByFall = false;
         logTracker.curChap = 0;
         RenderSettings.fogDensity = 0f;
+        // The chapter has no core services to run the jetpack's rumble down: drop what it left.
+        ((System.Collections.IList)typeof(LPForceFeedbackManager).GetField("activeMotorInfos", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).GetValue(null)).Clear();
     }
 
     /// <summary>Loads a chapter: its fog settings, the player and the camera rig.</summary>

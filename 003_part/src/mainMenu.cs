@@ -182,10 +182,6 @@ public class mainMenu : MonoBehaviour {
       UICamera.selectedObject = newGameBtn;
     }
     
-    if (enableDemoChapter > 0) {
-      SetupForDemoingLevel(enableDemoChapter);
-    }
-    
     ForceHideNewGameAndOptionsPanel();
     
     LPCoreServices.DidFinishLoadingLevel();
@@ -196,6 +192,11 @@ public class mainMenu : MonoBehaviour {
       // The resume button is shown only when a current-chapter save exists and no profile change
       // is pending.
       SetResumeButtonToVisible(LPDataSaveController.GameplayDataExists("lpSave.txt?tag=curChap"));
+    }
+    
+    // Applied last, as in Start, so the demo setup also hides resume.
+    if (enableDemoChapter > 0) {
+      SetupForDemoingLevel(enableDemoChapter);
     }
   }
   
