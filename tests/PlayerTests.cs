@@ -24,6 +24,7 @@ public class PlayerTests : IDisposable
         if (Directory.Exists(dataPath)) Directory.Delete(dataPath, true);
         mainMenu.levelStart = mainMenu.sceneStart = true;
         characterDamage.isDead = logTracker.deathByFall = false;
+        inventory.canUseArm = inventory.headlampAllowed = true;
         logTracker.curChap = 0;
         RenderSettings.fogDensity = fogDensity;
     }
