@@ -3,7 +3,7 @@ using System.IO;
 using UnityEngine;
 using Xunit;
 
-// Issue 9: a chapter's start script, the player's jump, jetpack and fall, and the walking pace, run
+// Issues 9 and 10: chapters' start scripts, the player's jump, jetpack and fall, and the walking pace, run
 // through the frame loop on a chapter scene as the start example builds it, with the objects each
 // job's scripts look up added as the chapter's scene file would hold them.
 public class PlayerTests : IDisposable
@@ -25,6 +25,8 @@ public class PlayerTests : IDisposable
         mainMenu.levelStart = mainMenu.sceneStart = true;
         characterDamage.isDead = logTracker.deathByFall = false;
         inventory.canUseArm = inventory.headlampAllowed = true;
+        showHidePDA.disablePDA = true;
+        Screen.lockCursor = false;
         logTracker.curChap = 0;
         RenderSettings.fogDensity = fogDensity;
     }
@@ -82,6 +84,36 @@ public class PlayerTests : IDisposable
         EngineHost.RunSeconds(25);
         Assert.True(GameObject.Find("/MasterCameraRig").GetComponent<MasterCamera>().enabled);
         Assert.Equal(control.transform.position, GameObject.Find("/MasterCameraRig").transform.position);
+    }
+
+    // Job: chapter 1 on a new game: after its intro the landing site's start script gives the player
+    // control, then brings the camera down onto the player and turns the camera scripts back on.
+    [Fact]
+    public void LandingSiteIntroHandsThePlayerControl()
+    {
+        logTracker.curChap = 1;
+        LoadChapter("landingSite", () =>
+        {
+            GameObject camera = GameObject.Find("MC.Camera");
+            camera.AddComponent<DepthOfField34>();
+            camera.AddComponent<Vignetting>();
+            new GameObject("cameraWaypoint0").transform.position = new Vector3(0f, 30f, -20f);
+            new GameObject("SunPrimaryDay").AddComponent<Light>();
+            new GameObject("SunSecondaryDay").AddComponent<Light>();
+            new GameObject("landingSiteStartScript").AddComponent<landingSiteStartScript>();
+        });
+        GameObject rig = GameObject.Find("/MasterCameraRig");
+
+        EngineHost.RunFrames(2);
+        Assert.False(control.enabled);
+        Assert.False(rig.GetComponent<MasterCamera>().enabled);
+        EngineHost.RunSeconds(1);
+        Assert.True(control.enabled);
+        Assert.NotNull(GameObject.Find("/Fade Screen"));
+        EngineHost.RunSeconds(10);
+        Assert.True(rig.GetComponent<MasterCamera>().enabled);
+        Assert.True(rig.GetComponent<MCScroll>().enabled);
+        Assert.Equal(control.transform.position, rig.transform.position);
     }
 
     float HighestPointOfAJump(int boosts)

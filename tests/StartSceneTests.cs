@@ -226,4 +226,20 @@ public class StartSceneTests : IDisposable
         Assert.Null(Menu("mainPanel/lastCheckpoint"));
         Assert.Null(GameObject.Find("/Player"));
     }
+
+    // The demo setup holds at the return to the title with a chapter saved: Continue hidden, only chapter 8 offered.
+    [Fact]
+    public void StartOverKeepsTheDemoSetupWithAChapterSaved()
+    {
+        StartProgram();
+        StartDemoChapter();
+        LPDataSaveController.SaveGameplayData(8, "lpSave.txt?tag=curChap");
+        Application.LoadLevel("startOver");
+        EngineHost.RunFrames(3);
+        Assert.True(mainMenu.showMainMenu);
+        Assert.Null(Menu("mainPanel/resumeGame"));
+        Press("mainPanel/newGame");
+        Assert.True(Menu("newGamePanel/8/Label").GetComponent<UILabel>().enabled);
+        Assert.False(Menu("newGamePanel/1/Label").GetComponent<UILabel>().enabled);
+    }
 }
