@@ -34,12 +34,12 @@ public class ringPowerPuzzleButton : MonoBehaviour
 				DepressButton();
 			}
 		}
-		else if (((this.transform.parent.GetComponent("halfRingDiabolPowerPuzzle") as halfRingDiabolPowerPuzzle) != null))
+		else if (this.transform.parent.GetComponent("halfRingDiabolPowerPuzzle") is halfRingDiabolPowerPuzzle diabolPuzzle)
 		{
-			if (((((this.transform.parent.GetComponent("halfRingDiabolPowerPuzzle") as halfRingDiabolPowerPuzzle).ringActivated == false) && other.gameObject.name == "robotArmTarget") && buttonDown == false) && (this.transform.parent.GetComponent("halfRingDiabolPowerPuzzle") as halfRingDiabolPowerPuzzle).ringEnabled == true)
+			if (diabolPuzzle.ringActivated == false && other.gameObject.name == "robotArmTarget" && buttonDown == false && diabolPuzzle.ringEnabled == true)
 			{
-				(this.transform.parent.GetComponent("halfRingDiabolPowerPuzzle") as halfRingDiabolPowerPuzzle).buttonValue = buttonValue;
-				(this.transform.parent.GetComponent("halfRingDiabolPowerPuzzle") as halfRingDiabolPowerPuzzle).buttonPressed = true;
+				diabolPuzzle.buttonValue = buttonValue;
+				diabolPuzzle.buttonPressed = true;
 				DepressButton();
 			}
 		}

@@ -65,9 +65,9 @@ namespace UnityEngine
                     if (type.IsInstanceOfType(c) && (!(c is Behaviour b) || b.enabled)) found.Add(c);
             }
             // As the engine does, the array's element type is the type asked for.
-            Array typed = Array.CreateInstance(type, found.Count);
-            Array.Copy(found.ToArray(), typed, found.Count);
-            return (Object[])typed;
+            var typed = (Object[])Array.CreateInstance(type, found.Count);
+            found.CopyTo(typed);
+            return typed;
         }
         public static Object FindObjectOfType(Type type) { return FindObjectsOfType(type).FirstOrDefault(); }
         public static T FindObjectOfType<T>() where T : Object { return (T)FindObjectOfType(typeof(T)); }
