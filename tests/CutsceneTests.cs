@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using System.Reflection;
 using UnityEngine;
 using Xunit;
+using static SceneObjects;
 
 // Issues 10 and 11: the crane's switch without power, and cutscenes that take control, show their subtitles
 // and give control back, on a chapter scene as the start example builds it, with the objects each
@@ -29,13 +30,6 @@ public class CutsceneTests : IDisposable
         realTimeReflections.realtimeUpdateMode = realTimeReflections.DefaultRealtimeUpdateMode();
         foreach (string list in new[] { "logItems", "priorLogItems" })
             ((IList)typeof(LPDebugOnScreenLog).GetField(list, BindingFlags.NonPublic | BindingFlags.Static).GetValue(null)).Clear();
-    }
-
-    static GameObject Child(GameObject parent, string name)
-    {
-        var child = new GameObject(name);
-        child.transform.parent = parent.transform;
-        return child;
     }
 
     // A HUD label under its tween parent, hidden until shown.

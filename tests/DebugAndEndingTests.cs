@@ -5,6 +5,7 @@ using System.Linq;
 using System.Reflection;
 using UnityEngine;
 using Xunit;
+using static SceneObjects;
 
 // Issue 11: the debug tools with the debug-mode gate in force, and the end credits from the ending
 // trigger back to the title.
@@ -40,13 +41,6 @@ public class DebugAndEndingTests : IDisposable
     static void SetStatic(Type type, string field, object value)
     {
         type.GetField(field, BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, value);
-    }
-
-    static GameObject Child(GameObject parent, string name)
-    {
-        var child = new GameObject(name);
-        child.transform.parent = parent.transform;
-        return child;
     }
 
     static void HoldKeys(bool down, params string[] keys)

@@ -2,6 +2,7 @@ using System;
 using System.Reflection;
 using UnityEngine;
 using Xunit;
+using static SceneObjects;
 
 // Issue 3: the localisation sheets, the saving indicator, the companion's waypoints, collecting a log
 // and the timed achievement, run through the frame loop as the game runs them.
@@ -17,13 +18,6 @@ public class GameplayTests : IDisposable
     {
         Language.SwitchLanguage("EN");
         EngineHost.Reset();
-    }
-
-    static GameObject Child(GameObject parent, string name)
-    {
-        var child = new GameObject(name);
-        child.transform.parent = parent.transform;
-        return child;
     }
 
     // Job 1: the language button relabels the menu; a key the sheets lack reads "empty", and the

@@ -2,6 +2,7 @@ using System;
 using System.Reflection;
 using UnityEngine;
 using Xunit;
+using static SceneObjects;
 
 // Issue 11: a hazard of a chapter scene, run through the frame loop on the chapter objects the start example
 // builds, with the hazard and the dead player's replacement added as the scene file would hold them.
@@ -20,14 +21,6 @@ public class HazardTests : IDisposable
         typeof(logTracker).GetField("deathsSinceStartOfGame", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, 0);
     }
 
-    static GameObject Child(GameObject parent, string name, Vector3 position)
-    {
-        var child = new GameObject(name);
-        child.transform.parent = parent.transform;
-        child.transform.position = position;
-        return child;
-    }
-
     // Job: a player who leaves the flower before it strikes is spared; one who stays is pulled down to its
     // anchor as a ragdoll, then respawns at the respawn point with control and the death logged.
     [Fact]
@@ -39,15 +32,16 @@ public class HazardTests : IDisposable
             StartScene.Build(name);
             // The ragdoll the player's characterDamage spawns: its spine and the arm on it.
             var ragdoll = new GameObject("PlayerRagdollFly");
-            GameObject spine = Child(Child(Child(ragdoll, "Armature_001", Vector3.zero), "master", Vector3.zero), "spine_base", Vector3.zero);
+            GameObject spine = Child(Child(Child(ragdoll, "Armature_001"), "master"), "spine_base");
             spine.AddComponent<Rigidbody>();
-            Child(spine, "robotArmAnimated", Vector3.zero);
+            Child(spine, "robotArmAnimated");
             GameObject.Find("/Player").GetComponent<characterDamage>().deadReplacementAboveGround = ragdoll.transform;
 
             flower = new GameObject("carnivorousFlower");
             flower.AddComponent<Animation>();
             flower.AddComponent<flowerActions>();
-            anchor = Child(flower, "anchorPoint", new Vector3(1f, -2f, 0.5f));
+            anchor = Child(flower, "anchorPoint");
+            anchor.transform.position = new Vector3(1f, -2f, 0.5f);
             anchor.AddComponent<ConfigurableJoint>();
         };
         EngineHost.LoadLevelNow("crater");

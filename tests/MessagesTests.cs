@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using Xunit;
+using static SceneObjects;
 
 // Issue 5: alerts, chapter titles and subtitles shown on their labels, a fall death from the player
 // controller reaching its achievement, and the camera shake and hard landing on the pad, run through
@@ -26,13 +27,6 @@ public class MessagesTests : IDisposable
         logTracker.deathByFall = false; logTracker.timePlayed = 0;
         LPThirdPersonController.curSpeed = 0;
         Screen.lockCursor = false;
-    }
-
-    static GameObject Child(GameObject parent, string name)
-    {
-        var child = new GameObject(name);
-        child.transform.parent = parent.transform;
-        return child;
     }
 
     // A HUD label under its tween parent (named as in the scene), hidden until shown.

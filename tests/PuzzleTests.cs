@@ -1,6 +1,7 @@
 using System;
 using UnityEngine;
 using Xunit;
+using static SceneObjects;
 
 // Issue 10 item 3 and issue 11 "Puzzles": the ring panels whose buttons the robot arm's target presses;
 // their values add up, a sum past the goal resets the panel, the goal sum powers the ring.
@@ -19,14 +20,6 @@ public class PuzzleTests : IDisposable
         EngineHost.Reset();
         robotArmControl.robotArmMode = false;
         cameraShake.doShake = false; cameraShake.shakeDuration = 4f;
-    }
-
-    static GameObject Child(GameObject parent, string name, Type component = null)
-    {
-        var child = new GameObject(name);
-        if (parent != null) child.transform.parent = parent.transform;
-        if (component != null) child.AddComponent(component);
-        return child;
     }
 
     static GameObject Particles(string name) { return Child(null, name, typeof(ParticleSystem)); }

@@ -2,6 +2,7 @@ using System;
 using System.Reflection;
 using UnityEngine;
 using Xunit;
+using static SceneObjects;
 
 // Issue 11: the robot arm deployed in its zone and stowed, and a rock picked up, carried and dropped,
 // on a chapter scene as the start example builds it, with the objects the arm's and the pick-up's
@@ -26,14 +27,6 @@ public class RobotArmTests : IDisposable
         robotArmControl.robotArmMode = false;
         robotArmControl.armStandingSpot = null;
         typeof(robotArmControl).GetField("armDeployed", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
-    }
-
-    static GameObject Child(GameObject parent, string name, params Type[] components)
-    {
-        var child = new GameObject(name);
-        child.transform.parent = parent.transform;
-        foreach (Type t in components) child.AddComponent(t);
-        return child;
     }
 
     static void Press(string button)
