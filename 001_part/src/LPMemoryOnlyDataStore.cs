@@ -329,6 +329,7 @@ internal class LPES2SavedByteWriter : LPES2SavedByteHandler {
 			LPDebug.LogError("Writer already contains tag, won't be saved! Tag is: " + tag);
 			// apparently if we don't do this, the data isn't guaranteed to be saved ...
 			writer.Delete(tag);
+			DeleteArrayEntries(tag);
 
 		} else {
 			if (tag.Contains(kArrayBaseKey)) {
@@ -336,6 +337,17 @@ internal class LPES2SavedByteWriter : LPES2SavedByteHandler {
 			}
 			addedTags.Add(tag);
 		}
+	}
+
+	// Removes the length and element entries already written for an array tag.
+	private void DeleteArrayEntries(string tag) {
+		ES2Reader existing = new ES2Reader(ByteData(), new ES2Settings());
+		foreach (string existingTag in existing.GetTags()) {
+			if (existingTag.StartsWith(tag + kArrayBaseKey, System.StringComparison.Ordinal)) {
+				writer.Delete(existingTag);
+			}
+		}
+		existing.Dispose();
 	}
 
 	public void SaveInts(string tag, int[] data) {
