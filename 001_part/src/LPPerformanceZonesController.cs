@@ -240,10 +240,10 @@ public class LPPerformanceZonesController : MonoBehaviour {
 		return toReturn;
 	}
 		
-	public bool MeshInfoCachingShouldBeEnabled () { //if occlusion is disabled on just 1 trigger set, we don't need to worry about the caching.
-		// True only when every set has occlusion enabled. An empty list gives 0 == 0, so it
-		// returns true.
-		return performanceZoneTriggerSets != null && (NumberOfTriggerSetsWithOcclusionEnabled() == performanceZoneTriggerSets.Count);
+	public bool MeshInfoCachingShouldBeEnabled () { //if occlusion is disabled on every trigger set, we don't need to worry about the caching.
+		// True when at least one set has occlusion enabled. An empty list gives 0, so it
+		// returns false.
+		return performanceZoneTriggerSets != null && (NumberOfTriggerSetsWithOcclusionEnabled() > 0);
 	}
 	
 	void BuildAllTriggerSetCaches () {
