@@ -226,9 +226,10 @@ public class LPTestingPerformance
 
 	private static MeshFilterComplexity FindAndAddAllMeshRendererComplexityInGameObject (GameObject g, Vector3 position, float distance = 0, MeshFilterComplexity meshFilterComplexity = null, bool disableRenders = false)
 	{
-		// This only logs; the disable below still runs when not playing.
+		// Disabling is only allowed while playing.
 		if (disableRenders && !Application.isPlaying) {
 			Debug.Log ("Could modify scene, must be playing");
+			return meshFilterComplexity;
 		}
 
 		if (meshFilterComplexity == null) {
