@@ -61,10 +61,18 @@ public class LPForceFeedbackManager
 
     public static void Update()
     {
-        // While disabled, nothing is sent or advanced, and lastUsedMotorValues keeps its previous
-        // value.
+        // While disabled, nothing is advanced, so ramps go on when vibration is enabled again.
+        // Motors that were still running are sent zero once, and lastUsedMotorValues is reset to zero.
         if (!vibrationEnabled)
         {
+            if (AnyMotorIsActive())
+            {
+                for (uint gamepadIndex = 1; gamepadIndex <= 8; ++gamepadIndex)
+                {
+                    GamepadPlugin.SetGamepadVibration(XboxOneInput.GetControllerId(gamepadIndex), 0f, 0f, 0f, 0f);
+                }
+                lastUsedMotorValues = new float[4];
+            }
             return;
         }
 
