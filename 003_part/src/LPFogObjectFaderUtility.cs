@@ -98,7 +98,7 @@ public class LPFogObjectFaderUtility
             if (obj == null)
             {
                 Debug.LogWarning("Unable to find GameObject to add fader shader to for: " + objName);
-                break;
+                continue;
             }
             else
             {
