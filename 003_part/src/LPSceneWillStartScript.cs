@@ -18,7 +18,7 @@ public class LPSceneWillStartScript
 		}
 		// The per-level fog faders are needed only when fog comes from the image effects, not
 		// RenderSettings.
-		var shouldAddDistanceFog = !LPFogRenderSettings.SharedInstance().UseRenderSettingsFog();
+		var shouldAddDistanceFog = LPFogRenderSettings.SharedInstance() != null && !LPFogRenderSettings.SharedInstance().UseRenderSettingsFog();
 		if (Application.loadedLevelName == "landingSite") {
 			if (shouldAddDistanceFog) {
 				LPFogObjectFaderUtility.AddFogFaderScriptsForGameObjects(new string[] {"landerSmoke", "landerSmoke2"}, new LPFogObjectFaderParameters().SetupForLargeSmoke());
