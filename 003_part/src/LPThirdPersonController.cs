@@ -272,7 +272,8 @@ public class LPThirdPersonController : MonoBehaviour
             Debug.Log("No jump animation found and the character has canJump enabled. Turning off animations.");
         }
 
-        _animation[pickUpObjectAnimation.name].wrapMode = WrapMode.ClampForever;
+        if (_animation)
+            _animation[pickUpObjectAnimation.name].wrapMode = WrapMode.ClampForever;
 
         basicVisor = GameObject.Find("basicVisor");
         reflectiveVisor = GameObject.Find("reflectiveVisor");
@@ -1227,6 +1228,7 @@ public class LPThirdPersonController : MonoBehaviour
         movement = Vector3.zero;
         deathFall = false;
         deathSmack = false;
+        deathSlide = false;
         deathByFallDisabled = false;
         Debug.Log("Reenabled death by falling");
     }
