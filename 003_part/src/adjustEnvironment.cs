@@ -84,7 +84,7 @@ public class adjustEnvironment : MonoBehaviour {
 			// Mathf.Lerp clamps, so a fraction above 1 on the last frame still lands exactly on
 			// the target density.
 			lerpFog = Mathf.Lerp(oldFogDensity, fogDensity, fadePercent);
-			LPFogRenderSettings.SharedInstance().fogDensity	=	lerpFog;
+			if (fogDensity != 0) LPFogRenderSettings.SharedInstance().fogDensity	=	lerpFog;
 
 			// Camera fog height fades on the same timeline as the density, so both reach their
 			// targets together.
@@ -184,7 +184,7 @@ public class adjustEnvironment : MonoBehaviour {
 		// With a fade, only the start height is recorded here and Update moves it toward
 		// cameraFogHeight.
 		if (fadeTime == 0) (camera1.GetComponent("GlobalFog") as GlobalFog).height 	=	cameraFogHeight;
-		else oldCamFogHeight = (camera1.GetComponent("GlobalFog") as GlobalFog).height;
+		else { oldCamFogHeight = (camera1.GetComponent("GlobalFog") as GlobalFog).height; fadeFog = true; }
 
 		if (cameraFogColor != null)	(camera1.GetComponent("GlobalFog") as GlobalFog).globalFogColor		=	cameraFogColor;
 		else (camera1.GetComponent("GlobalFog") as GlobalFog).globalFogColor		=	fogColor;
