@@ -98,10 +98,13 @@ public virtual void  Start (){
 
 /// <summary>
 /// The trigger is only removed at the end of the coroutine. Entering it again during the cutscene
-/// starts a second run.
+/// is ignored because event1Enabled is already cleared.
 /// </summary>
 public virtual void OnTriggerEnter(Collider other){
-	if ( other.gameObject.name == "Player") StartCoroutine(aelitaWarning());	
+	if ( other.gameObject.name == "Player" && event1Enabled){
+		event1Enabled = false;
+		StartCoroutine(aelitaWarning());
+	}
 }
 
 /// <summary>
