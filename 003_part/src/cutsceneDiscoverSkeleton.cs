@@ -34,6 +34,8 @@ public class cutsceneDiscoverSkeleton : UnityEngine.MonoBehaviour {
 	
 	private bool endingNow;
 	
+	private float savedFieldOfView;
+	
 	public virtual void Start () {
 		//assign gameobjects
 		mcCamera = GameObject.Find("/MasterCameraRig");
@@ -108,6 +110,7 @@ public class cutsceneDiscoverSkeleton : UnityEngine.MonoBehaviour {
 		player.transform.position = playerWaypoint.transform.position;
 		player.transform.rotation = Quaternion.Euler(0,78,0);
 		
+		savedFieldOfView = camera2.camera.fieldOfView;
 		camera2.camera.fieldOfView = 40;
 	}
 	
@@ -126,6 +129,7 @@ public class cutsceneDiscoverSkeleton : UnityEngine.MonoBehaviour {
 		
 		mcCamera.GetComponent<MasterCamera>().enabled = true;
 		mcCamera.GetComponent<MCScroll>().enabled = true;
+		camera2.camera.fieldOfView = savedFieldOfView;
 		
 		event1Active = false;
 		pauseMenu.SetPlayerIsInCutscene(false,this);
