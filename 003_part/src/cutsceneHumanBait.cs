@@ -140,8 +140,7 @@ public class cutsceneHumanBait : MonoBehaviour
 		player.transform.rotation = Quaternion.Euler(0, 199, 0);								// make player look that way
 		
 		origLocationPoint = locationAdjustment.transform.localPosition;							// record initial local position point value of mc.locationAdjustment object to restore at end of event
-		// Sets the rig height offset to zero; origLocationPoint is saved, but only the near clip
-		// plane is restored at the end.
+		// Sets the rig height offset to zero; origLocationPoint is saved and restored at the end.
 		locationAdjustment.transform.localPosition = new Vector3(locationAdjustment.transform.localPosition.x, 0, locationAdjustment.transform.localPosition.z);	// adjust camera height
 		
 		origNearClip = camera1.camera.nearClipPlane;											// record initial value of the camera's near clipping plane to restore at end
@@ -200,6 +199,7 @@ public class cutsceneHumanBait : MonoBehaviour
 		mcCamera.transform.localEulerAngles = new Vector3(0, 199, 0);
 		camera1.camera.fieldOfView = 60;
 		camera1.camera.nearClipPlane = origNearClip;
+		locationAdjustment.transform.localPosition = origLocationPoint;
 		scroller.transform.localPosition = new Vector3(scroller.transform.localPosition.x, scroller.transform.localPosition.y, -5);
 		((MasterCamera)mcCamera.GetComponent("MasterCamera")).enabled = true;
 		((MasterCamera)mcCamera.GetComponent("MasterCamera")).hRotation = 0;
