@@ -67,7 +67,8 @@ public class cutsceneRobotArm : UnityEngine.MonoBehaviour {
 	
 	
 	public virtual void OnTriggerEnter (Collider other) {
-		if (other.gameObject.name == "Player") {
+		if (other.gameObject.name == "Player" && event1Enabled) {
+			event1Enabled = false;
 			StartCoroutine(GiveArm());
 		}
 	}
@@ -137,8 +138,8 @@ public class cutsceneRobotArm : UnityEngine.MonoBehaviour {
 		(mcCamera.GetComponent("MCScroll") as MCScroll).enabled = true;
 		
 		Destroy(robotArmObject);
-		// The collider is removed only at the end, so entering the trigger again during the
-		// five-second shot would start a second GiveArm.
+		// The collider is removed only at the end; entering the trigger again during the
+		// five-second shot is ignored because event1Enabled is already false.
 		Destroy(this.collider);
 		
 		for (int i=0; i<propRenderers.Length; i++) {
