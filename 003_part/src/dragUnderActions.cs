@@ -81,7 +81,8 @@ public class dragUnderActions : MonoBehaviour
 		yield return new WaitForSeconds(0.3f);
 		
 		// turn off the initial dust
-		vineDustParticles.transform.particleEmitter.emit = false;
+		if (vineDustParticles)
+			vineDustParticles.transform.particleEmitter.emit = false;
 		// Setting dieThroughGround is what makes the sinking ragdoll appear on the next frame,
 		// found by path below.
 		player.GetComponent<characterDamage>().dieThroughGround = true;
