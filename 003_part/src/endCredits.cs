@@ -188,11 +188,11 @@ public class endCredits : MonoBehaviour
         
         RenderSettings.skybox = newSky;
         
-        priSun.light.color = priSunColor;
-        secSun.light.color = secSunColor;
+        if (priSun != null) priSun.light.color = priSunColor;
+        if (secSun != null) secSun.light.color = secSunColor;
         
-        priSun.light.intensity = priSunIntensity;
-        secSun.light.intensity = secSunIntensity;
+        if (priSun != null) priSun.light.intensity = priSunIntensity;
+        if (secSun != null) secSun.light.intensity = secSunIntensity;
         
         RenderSettings.ambientLight = ambientLight;
         
