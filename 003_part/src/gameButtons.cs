@@ -168,6 +168,11 @@ public class gameButtons : MonoBehaviour
 				mainMenu.startNewChapter(17, true, false, false);
 				HideMainMenu();
 			}
+			if (((Component)this).gameObject.name == "18")
+			{
+				mainMenu.startNewChapter(18, true, false, false);
+				HideMainMenu();
+			}
 			if (((Component)this).gameObject.name == "19")
 			{
 				mainMenu.startNewChapter(19, true, false, false);
