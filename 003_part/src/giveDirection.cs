@@ -28,8 +28,8 @@ public class giveDirection : MonoBehaviour {
 
 	public void OnTriggerEnter (Collider other) {
 		if (other.gameObject.name == "Player" && event1Enabled) {
-			// Only null is replaced; an empty string is passed on unchanged.
-			if (nextAction == null)
+			// Both null and an empty string are replaced.
+			if (string.IsNullOrEmpty(nextAction))
 				nextAction = "TellPlayerCome";
 			// Flags are not exclusive, so several directions can fire at once. The wait coroutines
 			// belong to this component and stop if its object is disabled.
