@@ -55,6 +55,7 @@ public class oxygenLevels : MonoBehaviour
 		if (lowOxStart)
 		{
 			lowOxStart = false;
+			lowOxInactive = false;
 			// Example: started at t=100, effects build from t=110 and the player passes out at
 			// t=155.
 			startDelay = Time.time + 10;
