@@ -448,13 +448,17 @@ public class pauseMenu : MonoBehaviour
 		{
 			return false;
 		}
+		bool wasShowingSomeTextualPrompt = this.isShowSomeTextualPrompt;
 		this.isShowSomeTextualPrompt = true;
 		GameObject playerSharedGameObject = characterDamage.PlayerSharedGameObject (  );
 		if ( playerSharedGameObject != null )
 		{
 			// Saves the controller state so dismissing the prompt restores it rather than always
 			// enabling it.
-			this.playerWasEnabledPriorToShowingTextualPrompt = playerSharedGameObject.GetComponent<LPThirdPersonController>().enabled;
+			if ( !( wasShowingSomeTextualPrompt ) )
+			{
+				this.playerWasEnabledPriorToShowingTextualPrompt = playerSharedGameObject.GetComponent<LPThirdPersonController>().enabled;
+			}
 			playerSharedGameObject.GetComponent<LPThirdPersonController>().enabled = false;
 		}
 		if ( !( pauseMenu.IsShowingMenu (  ) ) )
