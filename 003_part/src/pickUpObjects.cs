@@ -122,15 +122,15 @@ public class pickUpObjects : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Uses the field, not the argument, so availableObject must stay set for 0.6 seconds or this
-	/// throws.
+	/// Uses the argument, so the availableObject field may be cleared during the 0.6 second wait.
 	/// </summary>
 	public IEnumerator parentObject(object AvailableObject)
 	{
+		GameObject pickedObject = ((Collider)AvailableObject).gameObject;
 		yield return new WaitForSeconds(0.6f);
-		availableObject.gameObject.layer = 15;
-		availableObject.gameObject.transform.parent = holdPoint.transform;
-		availableObject.gameObject.transform.position = holdPoint.transform.position;
+		pickedObject.layer = 15;
+		pickedObject.transform.parent = holdPoint.transform;
+		pickedObject.transform.position = holdPoint.transform.position;
 
 		yield return new WaitForSeconds(0.8f);
 		// The controller stays off for 1.4 seconds in all, covering the pickup animation.
