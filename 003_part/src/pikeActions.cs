@@ -79,9 +79,11 @@ public class pikeActions : MonoBehaviour
 		event1Active = true;
 		event1Enabled = false;
 		transform.Find("BigDustParticles").particleEmitter.emit = true;
-		// Needs vineDust assigned, since vineDustParticles is dereferenced here regardless of the
-		// earlier check.
-		vineDustParticles.transform.particleEmitter.emit = false;
+		// Only stops the vine dust when vineDust was assigned and spawned above.
+		if (vineDustParticles)
+		{
+			vineDustParticles.transform.particleEmitter.emit = false;
+		}
 
 		player.GetComponent<characterDamage>().dieAboveGround = true;
 
