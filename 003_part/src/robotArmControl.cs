@@ -116,7 +116,7 @@ public class robotArmControl : MonoBehaviour {
 				StartCoroutine(StoreArm());
 				
 				// if arm collected, open
-			}else if(inventory.hasArm && inventory.canUseArm && armStandingSpot != null &&  !armDeployed){
+			}else if(inventory.hasArm && inventory.canUseArm && armStandingSpot != null &&  !armDeployed && !robotArmMode){
 				StartCoroutine(DeployArm());
 
 			}			
