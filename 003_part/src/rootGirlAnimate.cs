@@ -25,10 +25,12 @@ public class rootGirlAnimate : MonoBehaviour {
 
 	public void OnTriggerEnter (Collider other) {
 		if (other.gameObject.name == "Player" && event1Enabled) {
-			if (nextAction == null)
+			if (string.IsNullOrEmpty(nextAction))
 				nextAction = "RootGirlComeSlowly";
-			if (rootsAssemble)
+			if (rootsAssemble) {
 				rootGirl.gameObject.animation.Play("RootGirlAssemble");
+				Invoke("playNextAction", waitTime);
+			}
 
 
 			// The target must carry a rootBlast component or this throws.
@@ -39,5 +41,9 @@ public class rootGirlAnimate : MonoBehaviour {
 	}
 	public void reactivate () {
 		event1Enabled = true;
+	}
+
+	private void playNextAction () {
+		rootGirl.gameObject.animation.Play(nextAction);
 	}
 }
