@@ -260,7 +260,10 @@ public class showHidePDA : MonoBehaviour
                 if ( null!=logEntry && null!=logEntry.logTextLabel )
                 {
                     bool shouldShow = (Mathf.Abs(logEntry.logTextLabel.transform.position.y-screenCenterY) < centerAreaHeight);
-                    logEntry.logTextLabel.enabled  = shouldShow;
+                    if ( shouldShow )
+                    {
+                        logEntry.logTextLabel.enabled  = true;
+                    }
                 }
             }
         }
