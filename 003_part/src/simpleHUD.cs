@@ -15,6 +15,7 @@ public class simpleHUD : MonoBehaviour
     public static string  hudMessage;
     public static bool    silentHUD = false;
     private       float   msgTimer  = 0;
+    private       string  shownMessage;
     private       GameObject camera1;
     public        AudioClip alertSound;
 
@@ -28,26 +29,35 @@ public class simpleHUD : MonoBehaviour
         GUI.skin = hudSkin;
         if (showHUD)
         {
+            if (hudMessage != shownMessage)
+            {
+                msgTimer = 0;
+                shownMessage = hudMessage;
+            }
+            bool repaint = Event.current.type == EventType.Repaint;
             // Sound plays only on the first frame of a message, when the timer is still zero.
-            if (msgTimer == 0 && alertSound && silentHUD == false)
+            if (repaint && msgTimer == 0 && alertSound && silentHUD == false)
             {
                 AudioSource.PlayClipAtPoint( alertSound, camera1.transform.position, 0.4f );
             }
 
             GUI.Label(new Rect(Screen.width*0.1f,Screen.height*0.8f,Screen.width*0.9f,Screen.height*0.95f),hudMessage);
 
-            if (msgTimer > msgTime)
+            if (repaint)
             {
-                showHUD=false;
-                msgTimer=0;
-            } else 
-            {
-                msgTimer = msgTimer + Time.deltaTime;
+                if (msgTimer > msgTime)
+                {
+                    showHUD=false;
+                    msgTimer=0;
+                } else 
+                {
+                    msgTimer = msgTimer + Time.deltaTime;
+                }
+                // Silence applies only to the frame it was set in; later frames reset it, which
+                // matters only while msgTimer is zero.
+                silentHUD = false;
+                msgTime = 20F;
             }
-            // Silence applies only to the frame it was set in; later frames reset it, which
-            // matters only while msgTimer is zero.
-            silentHUD = false;
-            msgTime = 20F;
         }
     }
 }

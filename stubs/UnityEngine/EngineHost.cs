@@ -93,7 +93,12 @@ namespace UnityEngine
             StepInvokes(live);
             StepCoroutines(live, null);
             foreach (MonoBehaviour mb in live) if (Runs(mb)) Call(mb, "LateUpdate");
-            foreach (MonoBehaviour mb in live) if (Runs(mb)) Call(mb, "OnGUI");
+            foreach (EventType type in new[] { EventType.Layout, EventType.Repaint })
+            {
+                Event.current = new Event { type = type };
+                foreach (MonoBehaviour mb in live) if (Runs(mb)) Call(mb, "OnGUI");
+            }
+            Event.current = null;
             StepCoroutines(live, typeof(WaitForEndOfFrame));
 
             foreach (var d in destroyQueue.Where(d => d.at <= Time.time).ToList()) { destroyQueue.Remove(d); if (!d.obj.destroyed) DestroyNow(d.obj); }

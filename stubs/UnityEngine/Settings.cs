@@ -50,6 +50,15 @@ namespace UnityEngine
         public static void DrawSphere(Vector3 center, float radius) { }
     }
 
+    /// <summary>The GUI event being handled: OnGUI runs once for each, a layout then a repaint every frame.</summary>
+    public sealed class Event
+    {
+        public static Event current { get; internal set; }
+        public EventType type { get; internal set; }
+    }
+
+    public enum EventType { Repaint = 7, Layout = 8 }
+
     public class GUI
     {
         static GUISkin current, builtIn;
