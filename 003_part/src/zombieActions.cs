@@ -124,7 +124,7 @@ public class zombieActions : MonoBehaviour {
 			
 			if(event1Active == true && Time.time > event1Time + 2.15f / strikeSpeed && stage == 2){
 				gameObject.transform.Find("BigDustParticles").particleEmitter.emit = true;
-				if(eatGlowRock == false){
+				if(eatGlowRock == false && vineDustParticles){
 				// vineDustParticles exists only if vineDust was set when the player was grabbed.
 				vineDustParticles.transform.particleEmitter.emit = false;
 				}
@@ -166,8 +166,10 @@ public class zombieActions : MonoBehaviour {
 				
 				if(eatGlowRock == false){
 				// Play the entangling vines . . . 
-					entanglingVines.transform.gameObject.animation["EntangleFromBelow"].speed = -3;
-					entanglingVines.transform.gameObject.animation.Play("EntangleFromBelow");
+					if(entanglingVines){
+						entanglingVines.transform.gameObject.animation["EntangleFromBelow"].speed = -3;
+						entanglingVines.transform.gameObject.animation.Play("EntangleFromBelow");
+					}
 				}
 				
 				wiggleDrop = true;
@@ -202,8 +204,12 @@ public class zombieActions : MonoBehaviour {
 					// clone suffix.
 					newZombie = (Transform)Instantiate(zombiePrefab, origPosition, origRotation);
 					newZombie.gameObject.name = "zombie";
-					Destroy(entanglingVines.gameObject);
-					Destroy(vineDustParticles.gameObject);
+					if(entanglingVines){
+						Destroy(entanglingVines.gameObject);
+					}
+					if(vineDustParticles){
+						Destroy(vineDustParticles.gameObject);
+					}
 					
 					Destroy(gameObject.transform.parent.gameObject);
 				}
