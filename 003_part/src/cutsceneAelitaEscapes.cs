@@ -135,13 +135,16 @@ public class cutsceneAelitaEscapes : MonoBehaviour
 
     public virtual void OnTriggerEnter(Collider other)
     {
-        if (other.gameObject.name == "Player")
+        if (other.gameObject.name == "Player" && event1Enabled)
+        {
+            event1Enabled = false;
             StartCoroutine(startCutscene());
+        }
     }
 
     /// <summary>
-    /// The trigger is not turned off, so entering again would start another coroutine;
-    /// event1Enabled is set but never checked.
+    /// The trigger is not turned off; entering again is ignored because event1Enabled is already
+    /// cleared.
     /// </summary>
     public virtual IEnumerator startCutscene()
     {
