@@ -146,15 +146,18 @@ public class adjustEnvironment : MonoBehaviour {
 
 		if (newSky) RenderSettings.skybox = newSky;
 		
-		if (setSunIntensity) {
-				priSun.enabled = secSun.enabled = true;
+		// Either sun may be missing from the scene, as Start allows.
+		if (setSunIntensity && priSun != null) {
+				priSun.enabled = true;
 		        priSun.intensity = priSunIntensity;
 		
 		          	if (userPrefs.brightenDark) {
 		        		priSun.intensity = priSun.intensity + userPrefs.BrightenDarkAreasAmount();
 		        		userPrefs.isBright = true;
 		          	}
-		          	
+		}
+		if (setSunIntensity && secSun != null) {
+				secSun.enabled = true;
 				secSun.intensity = secSunIntensity;
 		
 		          	if (userPrefs.brightenDark) {
@@ -163,14 +166,14 @@ public class adjustEnvironment : MonoBehaviour {
 		          	}
 		}
 		
-		if (setPriSunColor)	{															// set sun
+		if (setPriSunColor && priSun != null)	{															// set sun
 
 			priSun.color	=	priSunColor;
 		}
-		if (setSecSunColor)	secSun.color	=	secSunColor;
+		if (setSecSunColor && secSun != null)	secSun.color	=	secSunColor;
 		
 		
-		if (disableFlare)	priSun.flare	=	null;
+		if (disableFlare && priSun != null)	priSun.flare	=	null;
 		
 		
 		(player.GetComponent("LPThirdPersonController") as LPThirdPersonController).dustEnabled		=	enableFootDust;
