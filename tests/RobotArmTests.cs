@@ -108,6 +108,8 @@ public class RobotArmTests : IDisposable
         Assert.True(armTarget.transform.position.z > 6.2f);
 
         Press("Arm");
+        EngineHost.RunSeconds(0.2f);
+        Press("Arm"); // pressed again during the stow's fade: no second deploy
         EngineHost.RunSeconds(1);
         Assert.False(robotArmControl.ArmIsCurrentlyOrAboutToBeUsed());
         Assert.True(control.enabled && GameObject.Find(Rig).camera.enabled);
@@ -123,6 +125,7 @@ public class RobotArmTests : IDisposable
         EngineHost.RunFrame();
         pickUpArea.SendMessage("OnTriggerStay", rock.AddComponent<BoxCollider>());
         Press("Interact");
+        pickUpArea.SendMessage("OnTriggerExit", player.collider); // another collider leaves during the pick-up
         EngineHost.RunSeconds(1.5f);
         Assert.Same(holdPoint, rock.transform.parent);
         Assert.Null(rock.rigidbody);
