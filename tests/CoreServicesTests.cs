@@ -175,6 +175,29 @@ public class CoreServicesTests : IDisposable
         Assert.False(LPForceFeedbackManager.AnyMotorIsActive());
     }
 
+    // The vibration option turned off while the pad rumbles stops the pad, not leaving it at its last strength.
+    [Fact]
+    public void TurningVibrationOffStopsTheRumblingPad()
+    {
+        StartCoreServices();
+        LPForceFeedbackManager.BeginForceFeedback(LPForceFeedbackType.BothMainMotors, 0.8f, 0.8f, 2f);
+        EngineHost.RunFrame();
+        Assert.True(GamepadPlugin.LastVibration(100)[0] > 0.7f);
+        userPrefs.enableVibration = false;
+        try
+        {
+            userPrefs.MarkSavingPrefsDirty();
+            EngineHost.RunFrame();
+            Assert.Equal(new float[4], GamepadPlugin.LastVibration(100));
+            Assert.False(LPForceFeedbackManager.AnyMotorIsActive());
+        }
+        finally
+        {
+            userPrefs.enableVibration = true;
+            LPForceFeedbackManager.SetVibrationEnabled(true);
+        }
+    }
+
     // A gameplay name (the bomb's) drives the motors it stands for: all, with the triggers at half.
     [Fact]
     public void GameplayForceFeedbackNameDrivesItsMotors()
