@@ -25,6 +25,7 @@ public class CutsceneTests : IDisposable
     {
         EngineHost.Reset();
         alertMsg.showAlert = false; alertMsg.alertMessage = null; alertMsg.silentMsg = false; alertMsg.msgLength = 8;
+        inventory.hasArm = false;
         subtitlesMsg.showSubtitle = false; subtitlesMsg.subTitle = null;
         typeof(pauseMenu).GetField("playerIsInCutscene", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
         realTimeReflections.realtimeUpdateMode = realTimeReflections.DefaultRealtimeUpdateMode();
@@ -149,6 +150,31 @@ public class CutsceneTests : IDisposable
         Assert.True(PlayerHasControl());
         Assert.True(cutscene.logFile.activeSelf);
         Assert.False(cutscene);
+    }
+
+    // The arm's cutscene runs once though the player, moved onto its waypoint, enters the trigger again
+    // during it: the player gets the arm, and the camera rig's height and near clip come back as they were.
+    [Fact]
+    public void RobotArmCutsceneRunsOnceAndPutsTheCameraBack()
+    {
+        LoadChapter();
+        GameObject adjustment = GameObject.Find("MC.LocationAdjustment");
+        adjustment.transform.localPosition = new Vector3(0f, 2f, 0f);
+        Camera camera = GameObject.Find(CameraPath).camera;
+        camera.nearClipPlane = 0.3f;
+        var cutscene = new GameObject("cutsceneRobotArm", typeof(BoxCollider)).AddComponent<cutsceneRobotArm>();
+        foreach (FieldInfo field in typeof(cutsceneRobotArm).GetFields())
+            if (field.FieldType == typeof(Transform)) field.SetValue(cutscene, new GameObject(field.Name).transform);
+        cutscene.robotArmObject = new GameObject("robotArm");
+        EngineHost.RunFrame();
+
+        cutscene.SendMessage("OnTriggerEnter", player.collider);
+        EngineHost.RunSeconds(1);
+        cutscene.SendMessage("OnTriggerEnter", player.collider);
+        EngineHost.RunSeconds(10);
+        Assert.True(PlayerHasControl() && inventory.hasArm);
+        Assert.Equal(new Vector3(0f, 2f, 0f), adjustment.transform.localPosition);
+        Assert.Equal(0.3f, camera.nearClipPlane);
     }
 
     // Job "Cutscenes": a camera track with a voice clip and its subtitles freezes the player, shows
