@@ -6,7 +6,7 @@ using ConsoleUtils;
 using UnityAOT;
 using Xunit;
 
-// 002_ConsoleUtils, the console's system and store plug-in, over the stand-in of its native library
+// ConsoleUtils, the console's system and store plug-in, over the stand-in of its native library
 // (stubs/native/ConsoleUtils.c): a console with one signed-in user whose store answers unpaid.
 public class ConsoleUtilsTests
 {

@@ -4,7 +4,7 @@ using System.IO;
 using UnityEngine;
 using Xunit;
 
-// The core services of 001_part: saving on desktop, the console memory store, Steam achievements and
+// The core services: saving on desktop, the console memory store, Steam achievements and
 // force feedback, driven through LPCoreServices and the frame loop as the game runs them.
 public class CoreServicesTests : IDisposable
 {

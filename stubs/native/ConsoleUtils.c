@@ -1,6 +1,6 @@
 /* Stand-in of the console's native ConsoleUtils library, for machines without the console. Built by
  * stubs/Stubs.csproj into libConsoleUtils.so, which DllImport("ConsoleUtils") loads; it exports every entry
- * point that 002_ConsoleUtils declares, with the same signatures (strings are UTF-16, as the managed side
+ * point that ConsoleUtils declares, with the same signatures (strings are UTF-16, as the managed side
  * marshals them; a managed bool is a 4-byte int unless marked I1).
  * It answers as a console with one signed-in user (user id 1) would: system UI calls for that user report
  * success through their callback, calls for any other user do not start; the console is online; ids are

@@ -1,4 +1,4 @@
-// The console plug-in example: calls 002_ConsoleUtils (the console's system and store plug-in) as the console
+// The console plug-in example: calls ConsoleUtils (the console's system and store plug-in) as the console
 // build would, over the stand-in of its native library (stubs/native/ConsoleUtils.c, libConsoleUtils.so next
 // to the assemblies). It reads the store licence, loads the listing, requests a product purchase and shows
 // help for the signed-in user, printing each answer as its callback gives it. The stand-in answers unpaid:
