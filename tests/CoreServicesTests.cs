@@ -40,7 +40,6 @@ public class CoreServicesTests : IDisposable
         return files;
     }
 
-    // Job 1
     [Fact]
     public void CoreServicesStartAndADuplicateOnlyLogsAnError()
     {
@@ -59,7 +58,6 @@ public class CoreServicesTests : IDisposable
         Assert.Contains(EngineHost.LogLines, line => line.StartsWith("Error: Duplicate instance of LPCoreServices"));
     }
 
-    // Job 2
     [Fact]
     public void DesktopSaveKeepsValuesAndArrays()
     {
@@ -76,7 +74,6 @@ public class CoreServicesTests : IDisposable
         Assert.False(LPDataSaveController.GameplayDataExists("lpPrefs.txt?tag=invertY"));
     }
 
-    // Job 3
     [Fact]
     public void MemoryStoreLoadsEachSavedGame()
     {
@@ -121,7 +118,6 @@ public class CoreServicesTests : IDisposable
         Assert.Equal(new[] { "ancients" }, reloaded.LoadGameplayDataArrayStrings("lpSave.txt?tag=colLogs"));
     }
 
-    // Job 4
     [Fact]
     public void FallDeathUnlocksGravityKillsOnce()
     {
@@ -152,7 +148,6 @@ public class CoreServicesTests : IDisposable
         Assert.True(SteamworksInterface.AchievementHasBeenUnlocked("burned"));
     }
 
-    // Job 5
     [Fact]
     public void ForceFeedbackRisesOnThePadAndEnds()
     {

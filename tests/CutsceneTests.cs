@@ -6,7 +6,7 @@ using UnityEngine;
 using Xunit;
 using static SceneObjects;
 
-// Issues 10 and 11: the crane's switch without power, and cutscenes that take control, show their subtitles
+// The crane's switch without power, and cutscenes that take control, show their subtitles
 // and give control back, on a chapter scene as the start example builds it, with the objects each
 // script looks up added as the chapter's scene file would hold them.
 public class CutsceneTests : IDisposable
@@ -81,7 +81,7 @@ public class CutsceneTests : IDisposable
             && GameObject.Find("/MasterCameraRig").GetComponent<MasterCamera>().enabled;
     }
 
-    // Job "Crane without power": pressing the crane's switch says it has no power; the palette stays.
+    // Pressing the crane's switch says it has no power; the palette stays.
     [Fact]
     public void CraneSwitchWithoutPowerSaysSoAndThePaletteStays()
     {
@@ -129,7 +129,7 @@ public class CutsceneTests : IDisposable
         return cutscene;
     }
 
-    // Job "Saving the crew member": the cutscene's seven subtitles follow its voice clip and are
+    // The cutscene's seven subtitles follow its voice clip and are
     // hidden before the end; then the player has control and the camera back.
     [Fact]
     public void SavingTheCrewMemberShowsItsSevenSubtitlesAndGivesControlBack()
@@ -177,7 +177,7 @@ public class CutsceneTests : IDisposable
         Assert.Equal(0.3f, camera.nearClipPlane);
     }
 
-    // Job "Cutscenes": a camera track with a voice clip and its subtitles freezes the player, shows
+    // A camera track with a voice clip and its subtitles freezes the player, shows
     // the clip's subtitles in turn ("ShapeShifter2" reads "shapeshifter1"'s) and gives control back.
     [Fact]
     public void CameraTrackShowsItsSubtitlesAndGivesControlBack()

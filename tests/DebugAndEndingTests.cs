@@ -7,7 +7,7 @@ using UnityEngine;
 using Xunit;
 using static SceneObjects;
 
-// Issue 11: the debug tools with the debug-mode gate in force, and the end credits from the ending
+// The debug tools with the debug-mode gate in force, and the end credits from the ending
 // trigger back to the title.
 public class DebugAndEndingTests : IDisposable
 {
@@ -62,7 +62,7 @@ public class DebugAndEndingTests : IDisposable
         return items.Select(item => item.logString).ToList();
     }
 
-    // Job 3: holding c+h+p does not turn debug mode on, and neither c+h+y nor the debug button while
+    // Holding c+h+p does not turn debug mode on, and neither c+h+y nor the debug button while
     // paused opens the debug menu; its labels and its log stay hidden. A log of its own shows a line
     // for the time given, then drops it.
     [Fact]
@@ -106,7 +106,7 @@ public class DebugAndEndingTests : IDisposable
         Assert.DoesNotContain("Expiring line", OnScreenLines());
     }
 
-    // Job 4: the player reaching the ending trigger of the last chapter marks the game completed and
+    // The player reaching the ending trigger of the last chapter marks the game completed and
     // unlocks "survivalist"; the credits roll, and after the final scene "startOver" brings the title back,
     // with the demo setup still hiding Continue though a checkpoint saved the chapter.
     [Fact]

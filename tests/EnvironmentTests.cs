@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
-// Issue 11: the environment of a chapter scene, run through the frame loop on the chapter objects the start
+// The environment of a chapter scene, run through the frame loop on the chapter objects the start
 // example builds, with the suns, the environment trigger and the performance zones added as the scene file
 // would hold them.
 public class EnvironmentTests : IDisposable
@@ -43,7 +43,7 @@ public class EnvironmentTests : IDisposable
         return set;
     }
 
-    // Job: the trigger sets the fog colour, ambient light, suns and camera fog at once and fades the fog density
+    // The trigger sets the fog colour, ambient light, suns and camera fog at once and fades the fog density
     // over its fade time; the performance zone around the camera switches its settings, the smallest of two
     // that hold it winning, and leaving every zone puts the settings back.
     [Fact]

@@ -4,7 +4,7 @@ using UnityEngine;
 using Xunit;
 using static SceneObjects;
 
-// Issue 3: the localisation sheets, the saving indicator, the companion's waypoints, collecting a log
+// The localisation sheets, the saving indicator, the companion's waypoints, collecting a log
 // and the timed achievement, run through the frame loop as the game runs them.
 public class GameplayTests : IDisposable
 {
@@ -20,7 +20,7 @@ public class GameplayTests : IDisposable
         EngineHost.Reset();
     }
 
-    // Job 1: the language button relabels the menu; a key the sheets lack reads "empty", and the
+    // The language button relabels the menu; a key the sheets lack reads "empty", and the
     // callers' own default stands in for it.
     [Fact]
     public void LanguageButtonSwitchesTheMenuTexts()
@@ -52,7 +52,6 @@ public class GameplayTests : IDisposable
         }
     }
 
-    // Job 2
     [Fact]
     public void SavingIconShowsForItsWaitThenHides()
     {
@@ -82,7 +81,7 @@ public class GameplayTests : IDisposable
         return point;
     }
 
-    // Job 3: the nearest waypoint first, then its nearest unvisited neighbour, then the nearest
+    // The nearest waypoint first, then its nearest unvisited neighbour, then the nearest
     // unvisited waypoint left.
     [Fact]
     public void CompanionWalksTheWaypoints()
@@ -113,7 +112,6 @@ public class GameplayTests : IDisposable
         Assert.Same(last, AI.curWayPoint);
     }
 
-    // Job 4
     [Fact]
     public void PlayerCollectsALogOnce()
     {
@@ -163,7 +161,7 @@ public class GameplayTests : IDisposable
         Assert.Equal(1, pda.logTable.childCount);
     }
 
-    // Job 5: the debug shortcut sets the timer to five seconds short of the goal.
+    // The debug shortcut sets the timer to five seconds short of the goal.
     [Fact]
     public void TimeInTownUnlocksColonist()
     {

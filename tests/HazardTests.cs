@@ -4,7 +4,7 @@ using UnityEngine;
 using Xunit;
 using static SceneObjects;
 
-// Issue 11: a hazard of a chapter scene, run through the frame loop on the chapter objects the start example
+// A hazard of a chapter scene, run through the frame loop on the chapter objects the start example
 // builds, with the hazard and the dead player's replacement added as the scene file would hold them.
 public class HazardTests : IDisposable
 {
@@ -21,7 +21,7 @@ public class HazardTests : IDisposable
         typeof(logTracker).GetField("deathsSinceStartOfGame", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, 0);
     }
 
-    // Job: a player who leaves the flower before it strikes is spared; one who stays is pulled down to its
+    // A player who leaves the flower before it strikes is spared; one who stays is pulled down to its
     // anchor as a ragdoll, then respawns at the respawn point with control and the death logged.
     [Fact]
     public void FlowerKillsAPlayerWhoStaysAndSparesOneWhoLeaves()

@@ -4,7 +4,7 @@ using System.Reflection;
 using UnityEngine;
 using Xunit;
 
-// Issue 11: the input mapping as gameplay reads it and the console pad's states; the console services
+// The input mapping as gameplay reads it and the console pad's states; the console services
 // manager and its users controller, called as the console build calls them.
 public class InputAndServicesTests : IDisposable
 {
@@ -36,7 +36,7 @@ public class InputAndServicesTests : IDisposable
         EngineHost.RunFrame();
     }
 
-    // Job 1: the Headlamp button switches the player's headlamp on and off; the right stick's vertical
+    // The Headlamp button switches the player's headlamp on and off; the right stick's vertical
     // axis pitches the camera up to its limit. A pad's button reads down on its first frame, held while
     // pressed and up when released; once that pad is the active one, another pad's press is not read.
     [Fact]
@@ -86,7 +86,7 @@ public class InputAndServicesTests : IDisposable
         Assert.False(LPXboxInputManager.GetButtonRightShoulder(LPXboxInputManager.ButtonState.Down));
     }
 
-    // Job 2: with callbacks set where the title menu sets its own, a sign-in and a sign-out of the main user
+    // With callbacks set where the title menu sets its own, a sign-in and a sign-out of the main user
     // reach them; while a level loads the callbacks are held, then run in the order their events came.
     [Fact]
     public void SignInAndSignOutReachTheirCallbacksAndHeldOnesRunInOrder()

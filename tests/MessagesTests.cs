@@ -5,7 +5,7 @@ using UnityEngine;
 using Xunit;
 using static SceneObjects;
 
-// Issue 5: alerts, chapter titles and subtitles shown on their labels, a fall death from the player
+// Alerts, chapter titles and subtitles shown on their labels, a fall death from the player
 // controller reaching its achievement, and the camera shake and hard landing on the pad, run through
 // the frame loop as the game runs them.
 public class MessagesTests : IDisposable
@@ -54,7 +54,6 @@ public class MessagesTests : IDisposable
         return alert;
     }
 
-    // Job 1
     [Fact]
     public void LowOxygenAlertShowsThenHides()
     {
@@ -98,7 +97,6 @@ public class MessagesTests : IDisposable
         Assert.False(label.gameObject.activeInHierarchy);
     }
 
-    // Job 2
     [Fact]
     public void ChapterTitleShowsThenHides()
     {
@@ -123,7 +121,6 @@ public class MessagesTests : IDisposable
         Assert.False(label.gameObject.activeInHierarchy);
     }
 
-    // Job 3
     [Fact]
     public void PlaySoundSubtitleShowsThenHides()
     {
@@ -186,7 +183,6 @@ public class MessagesTests : IDisposable
         return controller;
     }
 
-    // Job 4
     [Fact]
     public void FallDeathFromThePlayerUnlocksGravityKills()
     {
@@ -204,7 +200,7 @@ public class MessagesTests : IDisposable
         EngineHost.RunSeconds(1f);
     }
 
-    // Job 5: the hard landing asks for a camera shake, felt at full strength at once, and for its own
+    // The hard landing asks for a camera shake, felt at full strength at once, and for its own
     // landing rumble, which outlasts the shake; then the pad stops.
     [Fact]
     public void HardLandingShakesThePadThenStops()

@@ -3,7 +3,7 @@ using System.IO;
 using UnityEngine;
 using Xunit;
 
-// Issues 9 and 10: chapters' start scripts, the player's jump, jetpack and fall, and the walking pace, run
+// Chapters' start scripts, the player's jump, jetpack and fall, and the walking pace, run
 // through the frame loop on a chapter scene as the start example builds it, with the objects each
 // job's scripts look up added as the chapter's scene file would hold them.
 public class PlayerTests : IDisposable
@@ -52,7 +52,7 @@ public class PlayerTests : IDisposable
         return crystal;
     }
 
-    // Job: the deadForest start script places the player at the portal's spawn point (chapter 12 from the
+    // The deadForest start script places the player at the portal's spawn point (chapter 12 from the
     // menu), gives control and hands the camera back after its sweep; its fog faders fade a far crystal.
     [Fact]
     public void DeadForestStartPlacesThePlayerAndGivesControl()
@@ -86,7 +86,7 @@ public class PlayerTests : IDisposable
         Assert.Equal(control.transform.position, GameObject.Find("/MasterCameraRig").transform.position);
     }
 
-    // Job: chapter 1 on a new game: after its intro the landing site's start script gives the player
+    // Chapter 1 on a new game: after its intro the landing site's start script gives the player
     // control, then brings the camera down onto the player and turns the camera scripts back on.
     [Fact]
     public void LandingSiteIntroHandsThePlayerControl()
@@ -132,7 +132,7 @@ public class PlayerTests : IDisposable
         return top;
     }
 
-    // Job: on flat ground a jump reaches the jump height and lands; the jetpack the trigger gives climbs higher.
+    // On flat ground a jump reaches the jump height and lands; the jetpack the trigger gives climbs higher.
     [Fact]
     public void JumpLandsAndTheJetpackClimbsHigher()
     {
@@ -148,7 +148,7 @@ public class PlayerTests : IDisposable
         Assert.True(HighestPointOfAJump(4) > withoutJetpack + 2f);
     }
 
-    // Job: walking off a high ledge kills the player on landing below, not on the ledge.
+    // Walking off a high ledge kills the player on landing below, not on the ledge.
     [Fact]
     public void WalkingOffAHighLedgeKillsOnLanding()
     {
@@ -168,7 +168,7 @@ public class PlayerTests : IDisposable
         Assert.True(control.transform.position.z > 2f);
     }
 
-    // Job: a stick pushed part way walks below walkSpeed; a full push runs.
+    // A stick pushed part way walks below walkSpeed; a full push runs.
     [Fact]
     public void StickPushedPartWayWalksAndAFullPushRuns()
     {

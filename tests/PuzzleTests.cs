@@ -3,7 +3,7 @@ using UnityEngine;
 using Xunit;
 using static SceneObjects;
 
-// Issue 10 item 3 and issue 11 "Puzzles": the ring panels whose buttons the robot arm's target presses;
+// The ring panels whose buttons the robot arm's target presses;
 // their values add up, a sum past the goal resets the panel, the goal sum powers the ring.
 public class PuzzleTests : IDisposable
 {
@@ -54,7 +54,7 @@ public class PuzzleTests : IDisposable
         return false;
     }
 
-    // Job (issue 10 item 3): the Diabol ring's buttons add their values; a sum past 23 resets the count
+    // The Diabol ring's buttons add their values; a sum past 23 resets the count
     // and the buttons; 23 raises the ring, with its mirror, once the arm is put away.
     [Fact]
     public void DiabolRingButtonsAddUpAndTheRightSumRaisesTheRing()
@@ -91,7 +91,7 @@ public class PuzzleTests : IDisposable
         Assert.Equal(ring.transform.position.y, puzzle.floatingRingMirror.position.y);
     }
 
-    // Job (issue 11 "Puzzles"): the floating ring's panel: a wrong sum resets it; the right one floats the
+    // The floating ring's panel: a wrong sum resets it; the right one floats the
     // ring, which then spins and makes the bridge solid.
     [Fact]
     public void RingPanelWrongSumResetsAndTheRightOneFloatsTheRing()

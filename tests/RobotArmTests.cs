@@ -4,7 +4,7 @@ using UnityEngine;
 using Xunit;
 using static SceneObjects;
 
-// Issue 11: the robot arm deployed in its zone and stowed, and a rock picked up, carried and dropped,
+// The robot arm deployed in its zone and stowed, and a rock picked up, carried and dropped,
 // on a chapter scene as the start example builds it, with the objects the arm's and the pick-up's
 // scripts look up added as the chapter's scene file would hold them.
 public class RobotArmTests : IDisposable
@@ -84,7 +84,7 @@ public class RobotArmTests : IDisposable
             && GameObject.Find("/Player/RobotArmMainCamera").camera.enabled && GameObject.Find("Arm/pole").renderer.enabled;
     }
 
-    // Job "Robot arm, carrying and pushing": the arm deploys only in its zone, at its standing spot,
+    // The arm deploys only in its zone, at its standing spot,
     // moves its target and stows; then the player picks up a gripable rock, carries it at the hold
     // point and drops it.
     [Fact]

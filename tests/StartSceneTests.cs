@@ -4,7 +4,7 @@ using System.Reflection;
 using UnityEngine;
 using Xunit;
 
-// Issue 6: the start scene the start example builds, run from the program's start: the title menu,
+// The start scene the start example builds, run from the program's start: the title menu,
 // a chapter's start, options, language, quit, the pause menu in a chapter and the return to the title.
 public class StartSceneTests : IDisposable
 {
@@ -92,7 +92,7 @@ public class StartSceneTests : IDisposable
         EngineHost.RunFrames(2);
     }
 
-    // Job 1: the saved logs load; the demo setup keeps Continue hidden though a chapter is saved; New Game is selected.
+    // The saved logs load; the demo setup keeps Continue hidden though a chapter is saved; New Game is selected.
     [Fact]
     public void TitleMenuComesUpWithNewGameSelected()
     {
@@ -108,7 +108,7 @@ public class StartSceneTests : IDisposable
         Assert.Equal("New Game", Label("mainPanel/newGame"));
     }
 
-    // Job 2: the demo offers chapter 8; its start shows the loader, loads "wasteland" and fills the tablet.
+    // The demo offers chapter 8; its start shows the loader, loads "wasteland" and fills the tablet.
     [Fact]
     public void DemoChapterLoadsItsSceneWithTheTabletFilled()
     {
@@ -132,7 +132,7 @@ public class StartSceneTests : IDisposable
         Assert.Equal(1, showHidePDA.pdaInstance.logTable.childCount);
     }
 
-    // Job 3: each checkbox sets its preference (brighten dark at once); Quit saves them and the next start shows them.
+    // Each checkbox sets its preference (brighten dark at once); Quit saves them and the next start shows them.
     [Fact]
     public void OptionsAreSavedAtQuitAndShownAtTheNextStart()
     {
@@ -156,7 +156,6 @@ public class StartSceneTests : IDisposable
         Assert.True(Checked("brightenDark") && userPrefs.brightenDark);
     }
 
-    // Job 4
     [Fact]
     public void FlagSwitchesTheLanguageAndTheChoiceIsKept()
     {
@@ -170,7 +169,6 @@ public class StartSceneTests : IDisposable
         Assert.Equal("Nouvelle partie", Label("mainPanel/newGame"));
     }
 
-    // Job 5
     [Fact]
     public void QuitSavesTheGameDataAndEndsTheProgram()
     {
@@ -183,7 +181,7 @@ public class StartSceneTests : IDisposable
         Assert.False(LPDataSaveController.LoadGameplayData<bool>("lpSave.txt?tag=noDeaths"));
     }
 
-    // Job 6: Escape pauses and resumes; "lastCheckpoint" sends the player back to the respawn point, not counted as a death.
+    // Escape pauses and resumes; "lastCheckpoint" sends the player back to the respawn point, not counted as a death.
     [Fact]
     public void PauseMenuPausesAndLastCheckpointRespawnsThePlayer()
     {
@@ -212,7 +210,6 @@ public class StartSceneTests : IDisposable
         Assert.True(logTracker.noDeaths);
     }
 
-    // Job 7
     [Fact]
     public void StartOverShowsTheTitleMenuAgain()
     {
