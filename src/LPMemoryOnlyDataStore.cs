@@ -77,14 +77,14 @@ internal class LPMemoryOnlyDataStore {
 
 		if (currentState == DataStoreState.None) {
 
-			foreach (LPDataFileSaveItem saveItemed in dataFiles) {
+			foreach (LPDataFileSaveItem saveItem in dataFiles) {
 
 				// A duplicate file name keeps the last item's data and shows an on-screen error.
-				if (!dataLoaders.ContainsKey(saveItemed.fileName)) {
-					dataLoaders.Add(saveItemed.fileName, new LPES2SavedByteReader(saveItemed.data));
+				if (!dataLoaders.ContainsKey(saveItem.fileName)) {
+					dataLoaders.Add(saveItem.fileName, new LPES2SavedByteReader(saveItem.data));
 				} else {
-					LPDebugOnScreenLog.AddErrorLog("Something went wrong with data loading, fileName already exists! Filename: " + saveItemed.fileName, 20f);
-					dataLoaders[saveItemed.fileName] = new LPES2SavedByteReader(saveItemed.data);
+					LPDebugOnScreenLog.AddErrorLog("Something went wrong with data loading, fileName already exists! Filename: " + saveItem.fileName, 20f);
+					dataLoaders[saveItem.fileName] = new LPES2SavedByteReader(saveItem.data);
 				}
 			}
 			currentState = DataStoreState.Loading;
@@ -356,8 +356,8 @@ internal class LPES2SavedByteWriter : LPES2SavedByteHandler {
 		// their own containers with length inside
 		writer.Write<int>(data.Length, tag + kArrayLengthKey);
 		for (int ii = 0; ii < data.Length; ii++) {
-			int fatCat = data[ii];
-			writer.Write<int>(fatCat, tag + kArrayIndexKey + ii);
+			int value = data[ii];
+			writer.Write<int>(value, tag + kArrayIndexKey + ii);
 		}		
 	}
 
@@ -365,8 +365,8 @@ internal class LPES2SavedByteWriter : LPES2SavedByteHandler {
 		AddTagIfNeeded(tag);
 		writer.Write<int>(data.Length, tag + kArrayLengthKey);
 		for (int ii = 0; ii < data.Length; ii++) {
-			string herb = data[ii];
-			writer.Write<string>(herb, tag + kArrayIndexKey + ii);
+			string value = data[ii];
+			writer.Write<string>(value, tag + kArrayIndexKey + ii);
 		}		
 	}
 
