@@ -53,15 +53,15 @@ public class LPDebugOnScreenLog : MonoBehaviour
 	{
 		// Expired items are gathered first and removed afterwards, because removing from logItems
 		// inside its own foreach would throw.
-		List<LPDebugOnScreenLogItem> list = new List<LPDebugOnScreenLogItem>();
+		List<LPDebugOnScreenLogItem> expiredItems = new List<LPDebugOnScreenLogItem>();
 		foreach (LPDebugOnScreenLogItem logItem in logItems)
 		{
 			if (Time.time > logItem.expireTime)
 			{
-				list.Add(logItem);
+				expiredItems.Add(logItem);
 			}
 		}
-		foreach (LPDebugOnScreenLogItem item in list)
+		foreach (LPDebugOnScreenLogItem item in expiredItems)
 		{
 			logItems.Remove(item);
 		}
@@ -103,37 +103,37 @@ public class LPDebugOnScreenLog : MonoBehaviour
 		style.alignment = TextAnchor.UpperLeft;
 		style.wordWrap = false;
 		style.richText = true;
-		float num = 0f;
+		float boxHeight = 0f;
 		string text = string.Empty;
 		if (!isInPriorLogViewingMode)
 		{
 			foreach (LPDebugOnScreenLogItem logItem in logItems)
 			{
-				string text2 = logItem.LogStringWithFormatting();
-				text = text + " " + text2;
+				string itemText = logItem.LogStringWithFormatting();
+				text = text + " " + itemText;
 				text += "\n";
-				num += style.lineHeight;
+				boxHeight += style.lineHeight;
 			}
 		}
 		else
 		{
-			int num2 = 0;
+			int skippedCount = 0;
 			foreach (LPDebugOnScreenLogItem priorLogItem in priorLogItems)
 			{
-				if (num2 < priorViewingModeLineOffset)
+				if (skippedCount < priorViewingModeLineOffset)
 				{
-					num2++;
+					skippedCount++;
 					continue;
 				}
-				string text3 = priorLogItem.LogStringWithFormatting();
-				text = text + " " + text3;
+				string itemText = priorLogItem.LogStringWithFormatting();
+				text = text + " " + itemText;
 				text += "\n";
-				num += style.lineHeight;
+				boxHeight += style.lineHeight;
 			}
 		}
 		// A little padding so the last line isn't clipped by the box edge.
-		num += 6f;
-		Rect position = new Rect(startx, starty, width, num);
+		boxHeight += 6f;
+		Rect position = new Rect(startx, starty, width, boxHeight);
 		GUI.Box(position, "Log");
 		GUI.Label(position, text, style);
 	}

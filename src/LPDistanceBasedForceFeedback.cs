@@ -47,13 +47,13 @@ public class LPDistanceBasedForceFeedback : MonoBehaviour
 		{
 			return;
 		}
-		float num = Vector3.Distance(characterDamage.PlayerSharedGameObject().transform.position, feedbackPos);
-		if (!(num <= startFeedbackDist))
+		float distance = Vector3.Distance(characterDamage.PlayerSharedGameObject().transform.position, feedbackPos);
+		if (!(distance <= startFeedbackDist))
 		{
 			return;
 		}
-		float num2 = LPDistanceBasedForceFeedback.PercentageOfValueBetweenValues(num, startFeedbackDist, fullFeedbackDist, true);
-		LPForceFeedbackManager.SetMomentaryForceFeedback(LPForceFeedbackType.Linear, num2 * maxFeedbackVal);
+		float feedbackPercentage = LPDistanceBasedForceFeedback.PercentageOfValueBetweenValues(distance, startFeedbackDist, fullFeedbackDist, true);
+		LPForceFeedbackManager.SetMomentaryForceFeedback(LPForceFeedbackType.Linear, feedbackPercentage * maxFeedbackVal);
 	}
 
 	/// <summary>
@@ -62,12 +62,12 @@ public class LPDistanceBasedForceFeedback : MonoBehaviour
 	/// </summary>
 	public static float PercentageOfValueBetweenValues(float value, float startValue, float endValue, bool clamped)
 	{
-		float num = (value - startValue) / (endValue - startValue);
+		float percentage = (value - startValue) / (endValue - startValue);
 		if (clamped)
 		{
-			return Mathf.Clamp01(num);
+			return Mathf.Clamp01(percentage);
 		}
-		return num;
+		return percentage;
 	}
 
 	/// <summary>
