@@ -67,8 +67,8 @@ public class LPDataSaveController {
 			Debug.Log("bytes length is " + bytes.Length);
 		}
 		using (ES2Reader readerDudeLoading = new ES2Reader(bytes, new ES2Settings())) {
-			int header = readerDudeLoading.Read<int>("Value");
-			Debug.Log(header);
+			int value = readerDudeLoading.Read<int>("Value");
+			Debug.Log(value);
 		}
 	}
 

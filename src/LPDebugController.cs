@@ -130,42 +130,42 @@ public class LPTestingMoveAstronaut : MonoBehaviour
                 playerGameObject.transform.position = instantMoveToGameObject.transform.position;
                 instantMoveToGameObject = null;
             }
-            float canFly = 0.0f;
+            float flyInput = 0.0f;
             if (Input.GetKey(KeyCode.Space))
             {
-                canFly = 1.0f;
+                flyInput = 1.0f;
             }
             else if (Input.GetKey(KeyCode.RightShift))
             {
-                canFly = -1.0f;
+                flyInput = -1.0f;
             }
             else if (Input.GetAxis("Extend") != 0.0f)
             {
-                canFly = Input.GetAxis("Extend");
+                flyInput = Input.GetAxis("Extend");
             }
 
             if (Input.GetButtonDown("Headlamp")) {
                 // Headlamp toggles the speed scalar between 1 and 3.
                 generalMovementScalar = (generalMovementScalar < 1.5f) ? 3 : 1;
             }
-            canFly = canFly * generalMovementScalar;
+            flyInput = flyInput * generalMovementScalar;
 
             if (Input.GetAxis("Vertical") > 0.02)
             {
                 // Pushing forward boosts flight up to 4x; at full Vertical input of 1 the factor
                 // is 1 + 1 * 3.
-                canFly = canFly * (1 + Input.GetAxis("Vertical") * 3);
+                flyInput = flyInput * (1 + Input.GetAxis("Vertical") * 3);
             }
 
-            if (canFly != 0.0f)
+            if (flyInput != 0.0f)
             {
                 // Ramps up by 3 per second while flying and back down when idle, always kept
                 // within 3 to 12.
                 forwardMovementMultiplier = Mathf.Clamp(forwardMovementMultiplier + Time.deltaTime * 3, 3, 12);
 
                 // Moves along the camera pivot's forward axis: at base speed 5, multiplier 12 and
-                // canFly 1 that is 60 units per second.
-                playerGameObject.transform.position += masterCamRotationPoint.transform.forward * 5.0f * Time.deltaTime * forwardMovementMultiplier * canFly;
+                // flyInput 1 that is 60 units per second.
+                playerGameObject.transform.position += masterCamRotationPoint.transform.forward * 5.0f * Time.deltaTime * forwardMovementMultiplier * flyInput;
 
                 // Only yaw is taken from the camera, so the player stays level.
                 playerGameObject.transform.rotation = Quaternion.Euler(playerGameObject.transform.rotation.eulerAngles.x, masterCamRotationPoint.transform.rotation.eulerAngles.y, playerGameObject.transform.rotation.eulerAngles.z);
