@@ -119,12 +119,12 @@ public class LPFogObjectFaderUtility
         // original shader.
         var newMat = UnityEngine.Object.Instantiate(gameObj.renderer.material) as Material;
         newMat.shader = Shader.Find("Manual Fog/Particles/Alpha Blended");
-        newMat.SetFloat("_BaseFogLerp", (float)fogParams.baseColorToFogPercentage);
-        newMat.SetFloat("_FogRGBPercentage", (float)fogParams.minColorAtDistance);
-        newMat.SetFloat("_FogAlphaPercentage", (float)fogParams.minAlphaAtDistance);
-        newMat.SetFloat("_DensityScalar", (float)fogParams.densityScalar);
-        newMat.SetFloat("_StartDistance", (float)fogParams.startDistance);
-        newMat.SetFloat("_DistScalar", (float)fogParams.distanceScalar);
+        newMat.SetFloat("_BaseFogLerp", fogParams.baseColorToFogPercentage);
+        newMat.SetFloat("_FogRGBPercentage", fogParams.minColorAtDistance);
+        newMat.SetFloat("_FogAlphaPercentage", fogParams.minAlphaAtDistance);
+        newMat.SetFloat("_DensityScalar", fogParams.densityScalar);
+        newMat.SetFloat("_StartDistance", fogParams.startDistance);
+        newMat.SetFloat("_DistScalar", fogParams.distanceScalar);
         gameObj.renderer.material = newMat;
         // The emitter position is captured once here. If the object moves later, the shader keeps
         // using this position.

@@ -216,12 +216,11 @@ public class LPGameLogicGeneralTesting : MonoBehaviour
 		foreach (var gameObj in allGameObjs) {
 			var gameObject = gameObj as GameObject;
 			if (gameObject.GetType() == typeof(GameObject)) {
-				var convertedObject = gameObject as GameObject;
 				// Looks the component up by string name, so renaming the logEntry script silently
 				// yields no matches.
-				var scriptAttacthedToObject = convertedObject.GetComponent(scriptName);
+				var scriptAttacthedToObject = gameObject.GetComponent(scriptName);
 				if (scriptAttacthedToObject != null) {
-					filteredObjs.Add(convertedObject);
+					filteredObjs.Add(gameObject);
 				}
 			}
 		}
