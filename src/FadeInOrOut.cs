@@ -51,8 +51,7 @@ public class FadeInOrOut : MonoBehaviour
         // coroutines first keeps a running fade from overwriting the clear alpha.
         faderScript.StopAllCoroutines();
         Color fadeTemp = faderScript.guiTexture.color;
-        float startAlpha = 0f;
-        fadeTemp.a = startAlpha;
+        fadeTemp.a = 0f;
         faderScript.guiTexture.color = fadeTemp;
         faderScript.StartCoroutine(faderScript._CheckReset());
     }
@@ -62,9 +61,8 @@ public class FadeInOrOut : MonoBehaviour
         // Clears the alpha again one frame later, in case a fade step that already ran this frame
         // set it back.
         yield return null;
-        float startAlpha = 0f;
         Color fadeTemp = faderScript.guiTexture.color;
-        fadeTemp.a = startAlpha;
+        fadeTemp.a = 0f;
         faderScript.guiTexture.color = fadeTemp;
     }
 
@@ -74,9 +72,8 @@ public class FadeInOrOut : MonoBehaviour
             Debug.Log("FadeInOrOut.PrimeToBlack()");
         }
         CreateAndSetFaderToColor(Color.black);
-        float startAlpha = 1f;
         Color fadeTemp = faderScript.guiTexture.color;
-        fadeTemp.a = startAlpha;
+        fadeTemp.a = 1f;
         faderScript.guiTexture.color = fadeTemp;
 
     }
@@ -108,11 +105,8 @@ public class FadeInOrOut : MonoBehaviour
         // 0. Each runs over fadeLength seconds after a delay of fadeDelay.
         if (!fadeIn) { // Fade to black
             time = 0f;
-#pragma warning disable 219
-            float startAlpha = 0f;
-#pragma warning restore 219
             Color fadeTemp = guiTexture.color;
-            fadeTemp.a = startAlpha;
+            fadeTemp.a = 0f;
             guiTexture.color = fadeTemp;
 
             yield return new WaitForSeconds(fadeDelay);
@@ -131,9 +125,8 @@ public class FadeInOrOut : MonoBehaviour
             }
 
             // Snaps to the exact target, because the summed steps can overshoot it.
-            float setAlpha = fadeAlpha;
             Color fadeTempThree = guiTexture.color;
-            fadeTempThree.a = setAlpha;
+            fadeTempThree.a = fadeAlpha;
             guiTexture.color = fadeTempThree;
 
             yield return null;
@@ -141,11 +134,8 @@ public class FadeInOrOut : MonoBehaviour
 
         if (fadeIn) {
             time = 0f;
-#pragma warning disable 219
-            float startAlpha = fadeAlpha;
-#pragma warning restore 219
             Color fadeTemp = guiTexture.color;
-            fadeTemp.a = startAlpha;
+            fadeTemp.a = fadeAlpha;
             guiTexture.color = fadeTemp;
 
             yield return new WaitForSeconds(fadeDelay);
@@ -161,9 +151,8 @@ public class FadeInOrOut : MonoBehaviour
                 yield return null;
             }
 
-            float setAlpha = 0.0f;
             Color fadeTempThree = guiTexture.color;
-            fadeTempThree.a = setAlpha;
+            fadeTempThree.a = 0.0f;
             guiTexture.color = fadeTempThree;
 
             yield return null;

@@ -320,15 +320,14 @@ public class enableCrumble : UnityEngine.MonoBehaviour
 	
 	public virtual void Update()
 	{
-		var isSet = true;
-		if (enableGravity == isSet)
+		if (enableGravity)
 		{
 			rigidbody.WakeUp();
 			enableGravity = false;
 		}
 		// Destroying the rigidbody takes the piece out of physics entirely; the flags are one-shot
 		// and clear themselves.
-		if (disableGravity == isSet)
+		if (disableGravity)
 		{
 			UnityEngine.Object.Destroy(transform.rigidbody);
 			disableGravity = false;

@@ -72,8 +72,7 @@ public class LPFogDistanceFader : MonoBehaviour
                 addedColor.b = addedColor.b * fogParameters.minColorAtDistance;
             }
 
-            var finalColor = Color.Lerp(addedColor, baseColor, fogPercent);
-            result = finalColor;
+            result = Color.Lerp(addedColor, baseColor, fogPercent);
         }
 
         return result;
