@@ -41,22 +41,22 @@ public class LPSceneWillStartScript
 				}
 				LPFogObjectFaderUtility.AddFogFadersToAllGameObjectsWithName("number4", new LPFogObjectFaderParameters().SetupForSmallTransparentMesh(), 2, false);
 			}
-			var hasGlitchToken0 = GameObject.Find("mist_powerstation_behind_first_island_pc");
-			var hasGlitchToken1 = GameObject.Find("mist_powerstation_under_first_bridge_pc");
-			var hasGlitchToken2 = GameObject.Find("mist_powerstation_behind_first_island_xbox");
-			var hasGlitchToken3 = GameObject.Find("mist_powerstation_under_first_bridge_xbox");
+			var pcMistBehindIsland = GameObject.Find("mist_powerstation_behind_first_island_pc");
+			var pcMistUnderBridge = GameObject.Find("mist_powerstation_under_first_bridge_pc");
+			var xboxMistBehindIsland = GameObject.Find("mist_powerstation_behind_first_island_xbox");
+			var xboxMistUnderBridge = GameObject.Find("mist_powerstation_under_first_bridge_xbox");
 			// Each platform keeps one pair of mist objects and disables the other; nothing changes
 			// unless all four are found.
-			if (hasGlitchToken0 == null || hasGlitchToken1 == null || hasGlitchToken2 == null || hasGlitchToken3 == null) {
+			if (pcMistBehindIsland == null || pcMistUnderBridge == null || xboxMistBehindIsland == null || xboxMistUnderBridge == null) {
 				Debug.LogWarning((("Unable able to find mist particles for performance optimization! Mist at powerstation may look very opaque...")));
 			}
 			else if (LPCoreServices.IsTargetConsole()) {
-				hasGlitchToken0.SetActive(false);
-				hasGlitchToken1.SetActive(false);
+				pcMistBehindIsland.SetActive(false);
+				pcMistUnderBridge.SetActive(false);
 			}
 			else {
-				hasGlitchToken2.SetActive(false);
-				hasGlitchToken3.SetActive(false);
+				xboxMistBehindIsland.SetActive(false);
+				xboxMistUnderBridge.SetActive(false);
 			}
 		}
 		else if (Application.loadedLevelName == "wasteland") {
@@ -72,14 +72,14 @@ public class LPSceneWillStartScript
 		}
 		else if (Application.loadedLevelName == "deadForest") {
 			if (shouldAddDistanceFog) {
-				// Index 0 is unused, since the loop runs from 1 to 6 and reads colors[number] as
+				// Index 0 is unused, since the loop runs from 1 to 6 and reads alphas[number] as
 				// an alpha out of 255, e.g. 40 / 255 is about 0.16.
-				float[] colors = new float[] {0f, 40f, 20f, 20f, 41f, 10f, 10f};
+				float[] alphas = new float[] {0f, 40f, 20f, 20f, 41f, 10f, 10f};
 				for (int number = 1; number <= 6; number++) {
 					var fogRoll = "fogRollingSlowWoods" + number;
 					var fogGameObject = GameObject.Find(fogRoll);
-					if (fogGameObject != null && fogGameObject.particleSystem != null && number < colors.Length) {
-						LPFogParticleSystemFader.ColorizeAllParticlesToColor(fogGameObject.particleSystem, new UnityEngine.Color(1f, 1f, 1f, colors[number] / 255));
+					if (fogGameObject != null && fogGameObject.particleSystem != null && number < alphas.Length) {
+						LPFogParticleSystemFader.ColorizeAllParticlesToColor(fogGameObject.particleSystem, new UnityEngine.Color(1f, 1f, 1f, alphas[number] / 255));
 						// Only the first four fog rolls also get the fade shader.
 						if (number < 5) {
 							LPFogObjectFaderUtility.AddFogFadeShaderToGameObjectsNamed(new string[] {fogRoll}, new LPFogObjectFaderParameters().SetupForBigRollingFog2(true));
@@ -124,12 +124,12 @@ public class LPSceneWillStartScript
 				foreach (string bad in badFogs) {
 					var badParticles = GameObject.Find(bad);
 					if (badParticles != null && badParticles.particleSystem != null) {
-						var colors = badParticles.particleSystem.startColor;
-						colors.r = colors.r * 3;
-						colors.g = colors.g * 3;
-						colors.b = colors.b * 3;
-						colors.a = colors.a * 0.4f;
-						badParticles.particleSystem.startColor = colors;
+						var startColor = badParticles.particleSystem.startColor;
+						startColor.r = startColor.r * 3;
+						startColor.g = startColor.g * 3;
+						startColor.b = startColor.b * 3;
+						startColor.a = startColor.a * 0.4f;
+						badParticles.particleSystem.startColor = startColor;
 					}
 					else {
 						Debug.LogWarning((("Couldn't find game object to adjust for xbox fog, for gameobj: " + bad)));
