@@ -199,14 +199,14 @@ public class LPForceFeedbackManager
         {
             // Triggers get half strength under AllMotorsHalfTriggers, so a start of 0.8 becomes
             // 0.4.
-            float quarterMaxIfHalf = (feedbackType == LPForceFeedbackType.AllMotorsHalfTriggers) ? 0.50f : 1.0f;
-            activeMotorInfos.Add(new LPForceFeedbackActivateMotorInfo(LPForceFeedbackMotorType.LeftTrigger, startValue * quarterMaxIfHalf, endValue * quarterMaxIfHalf, duration));
+            float triggerScale = (feedbackType == LPForceFeedbackType.AllMotorsHalfTriggers) ? 0.50f : 1.0f;
+            activeMotorInfos.Add(new LPForceFeedbackActivateMotorInfo(LPForceFeedbackMotorType.LeftTrigger, startValue * triggerScale, endValue * triggerScale, duration));
         }
 
         if (feedbackType == LPForceFeedbackType.RightTrigger || feedbackType == LPForceFeedbackType.AllMotors || feedbackType == LPForceFeedbackType.AllMotorsHalfTriggers)
         {
-            float quarterMaxIfHalf = (feedbackType == LPForceFeedbackType.AllMotorsHalfTriggers) ? 0.50f : 1.0f;
-            activeMotorInfos.Add(new LPForceFeedbackActivateMotorInfo(LPForceFeedbackMotorType.RightTrigger, startValue * quarterMaxIfHalf, endValue * quarterMaxIfHalf, duration));
+            float triggerScale = (feedbackType == LPForceFeedbackType.AllMotorsHalfTriggers) ? 0.50f : 1.0f;
+            activeMotorInfos.Add(new LPForceFeedbackActivateMotorInfo(LPForceFeedbackMotorType.RightTrigger, startValue * triggerScale, endValue * triggerScale, duration));
         }
     }
 
