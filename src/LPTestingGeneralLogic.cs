@@ -59,25 +59,25 @@ public class LPTestingGeneralLogic : MonoBehaviour
 	{
 		if (Input.GetKeyDown(KeyCode.J) && Application.loadedLevelName == "russianTown_xboxexp")
 		{
-			GameObject gameObject = GameObject.Find("Player");
-			gameObject.transform.position = new Vector3(35.51382f, 326.8344f, 1201.517f);
+			GameObject player = GameObject.Find("Player");
+			player.transform.position = new Vector3(35.51382f, 326.8344f, 1201.517f);
 		}
 	}
 
-	private void DoDatThing()
+	private void PrintLogCounts()
 	{
-		int num = 0;
-		int num2 = 0;
-		int num3 = 0;
-		Dictionary<string, int[]> dictionary = new Dictionary<string, int[]>();
-		foreach (string key in dictionary.Keys)
+		int documentCount = 0;
+		int missionCount = 0;
+		int scienceCount = 0;
+		Dictionary<string, int[]> logCounts = new Dictionary<string, int[]>();
+		foreach (string key in logCounts.Keys)
 		{
-			num += dictionary[key][0];
-			num2 += dictionary[key][1];
-			num3 += dictionary[key][2];
-			Debug.Log("[Log Counts for " + Application.loadedLevelName + "] -- Document:" + dictionary[key][0] + " Mission:" + dictionary[key][1] + " Science:" + dictionary[key][2]);
+			documentCount += logCounts[key][0];
+			missionCount += logCounts[key][1];
+			scienceCount += logCounts[key][2];
+			Debug.Log("[Log Counts for " + Application.loadedLevelName + "] -- Document:" + logCounts[key][0] + " Mission:" + logCounts[key][1] + " Science:" + logCounts[key][2]);
 		}
-		Debug.Log("[Total Log Counts] -- Document:" + num + " Mission:" + num2 + " Science:" + num3);
+		Debug.Log("[Total Log Counts] -- Document:" + documentCount + " Mission:" + missionCount + " Science:" + scienceCount);
 	}
 
 	private void SetDebugModeEnabled(bool enableTheDebug)
@@ -119,9 +119,9 @@ public class LPTestingGeneralLogic : MonoBehaviour
 		{
 			_mcCamera.camera.farClipPlane = newFarClippingPlaneValue;
 		}
-		int num = (int)_mcCamera.camera.farClipPlane;
-		LPDebugOnScreenLog.AddLog("New Far Clipping Plane: " + num, 3f);
-		return num;
+		int newFarClipPlane = (int)_mcCamera.camera.farClipPlane;
+		LPDebugOnScreenLog.AddLog("New Far Clipping Plane: " + newFarClipPlane, 3f);
+		return newFarClipPlane;
 	}
 
 	private void UpdateCheckForEnableDebugMode()
@@ -174,13 +174,13 @@ public class LPTestingGeneralLogic : MonoBehaviour
 			string text = string.Empty;
 			// The star moves one column every 5 frames, bouncing between columns 0 and 10. While
 			// the blocks of 50 frames are even, it walks from 10 down toward 1.
-			int num = Time.frameCount / 5;
-			int num2 = num % 10;
-			if (num / 10 % 2 == 0)
+			int step = Time.frameCount / 5;
+			int starColumn = step % 10;
+			if (step / 10 % 2 == 0)
 			{
-				num2 = 10 - num2;
+				starColumn = 10 - starColumn;
 			}
-			for (int i = 0; i < num2; i++)
+			for (int i = 0; i < starColumn; i++)
 			{
 				text += " ";
 			}
@@ -188,14 +188,14 @@ public class LPTestingGeneralLogic : MonoBehaviour
 			upLeftDebugScreenLabel.text = text;
 			// The brightness fades from white to black over 200 frames, then back to white over
 			// the next 200.
-			int num3 = 200;
-			if (Time.frameCount / num3 % 2 == 0)
+			int fadeFrames = 200;
+			if (Time.frameCount / fadeFrames % 2 == 0)
 			{
-				upLeftDebugScreenLabel.color = Color.Lerp(Color.black, Color.white, 1f - 1f / (float)num3 * (float)(Time.frameCount % num3));
+				upLeftDebugScreenLabel.color = Color.Lerp(Color.black, Color.white, 1f - 1f / (float)fadeFrames * (float)(Time.frameCount % fadeFrames));
 			}
 			else
 			{
-				upLeftDebugScreenLabel.color = Color.Lerp(Color.black, Color.white, 1f / (float)num3 * (float)(Time.frameCount % num3));
+				upLeftDebugScreenLabel.color = Color.Lerp(Color.black, Color.white, 1f / (float)fadeFrames * (float)(Time.frameCount % fadeFrames));
 			}
 		}
 	}
