@@ -16,10 +16,10 @@ public class LPTestingDynamicQualitySettings : MonoBehaviour
 		{
 			frameRateScript.enabled = false;
 		}
-		GUIText gUIText = GetComponent<GUIText>();
-		if (gUIText != null)
+		GUIText logText = GetComponent<GUIText>();
+		if (logText != null)
 		{
-			gUIText.text = logString;
+			logText.text = logString;
 		}
 		// The frame-rate display is paused for 0.6 s so its own updates don't overwrite this
 		// message straight away.

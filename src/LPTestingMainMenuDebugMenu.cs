@@ -655,9 +655,9 @@ public class LPTestingMainMenuDebugMenu : MonoBehaviour {
 	/// line if that object is absent.
 	/// </summary>
 	void SendMessageToMainTestingGameObject(string methodMessage){
-		GameObject goCallingSelf=GameObject.Find("_LP Testing Game Object");
-		if(goCallingSelf!=null){
-			goCallingSelf.SendMessage(methodMessage);
+		GameObject testingGameObj=GameObject.Find("_LP Testing Game Object");
+		if(testingGameObj!=null){
+			testingGameObj.SendMessage(methodMessage);
 		}else{
 			LPDebugOnScreenLog.AddLog("Can't, no _LP Testing Game Object found");
 		}
@@ -779,26 +779,26 @@ public class LPTestingMainMenuDebugMenu : MonoBehaviour {
 			return false;
 		}
 		if(distMode){
-			SSAOEffect ssaoEffectAA=masterCam.GetComponent<SSAOEffect>();
-			if(ssaoEffectAA==null){
+			SSAOEffect ssaoEffect=masterCam.GetComponent<SSAOEffect>();
+			if(ssaoEffect==null){
 				Debug.LogError("No SSAOEffectDepthCutoff found",masterCam);
 				return false;
 			}
-			SSAOEffectDepthCutoff ssaoEffectAlt=masterCam.AddComponent<SSAOEffectDepthCutoff>();
-			ssaoEffectAlt.m_SSAOShader=Shader.Find("Hidden/SSAOWithDepthCuttoff");
-			ssaoEffectAlt.m_RandomTexture=ssaoEffectAA.m_RandomTexture;
-			GameObject.Destroy(ssaoEffectAA);
+			SSAOEffectDepthCutoff ssaoEffectDepthCutoff=masterCam.AddComponent<SSAOEffectDepthCutoff>();
+			ssaoEffectDepthCutoff.m_SSAOShader=Shader.Find("Hidden/SSAOWithDepthCuttoff");
+			ssaoEffectDepthCutoff.m_RandomTexture=ssaoEffect.m_RandomTexture;
+			GameObject.Destroy(ssaoEffect);
 			return true;
 		}else{
-			SSAOEffectDepthCutoff ssaoEffectAlt=masterCam.GetComponent<SSAOEffectDepthCutoff>();
-			if(ssaoEffectAlt==null){
+			SSAOEffectDepthCutoff ssaoEffectDepthCutoff=masterCam.GetComponent<SSAOEffectDepthCutoff>();
+			if(ssaoEffectDepthCutoff==null){
 				Debug.LogError("No SSAOEffectDepthCutoff found",masterCam);
 				return false;
 			}
-			SSAOEffect ssaoEffectAA=masterCam.AddComponent<SSAOEffect>();
-			ssaoEffectAA.m_SSAOShader=Shader.Find("Hidden/SSAO");
-			ssaoEffectAA.m_RandomTexture=ssaoEffectAlt.m_RandomTexture;
-			GameObject.Destroy(ssaoEffectAlt);
+			SSAOEffect ssaoEffect=masterCam.AddComponent<SSAOEffect>();
+			ssaoEffect.m_SSAOShader=Shader.Find("Hidden/SSAO");
+			ssaoEffect.m_RandomTexture=ssaoEffectDepthCutoff.m_RandomTexture;
+			GameObject.Destroy(ssaoEffectDepthCutoff);
 			return true;
 		}
 	}

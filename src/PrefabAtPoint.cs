@@ -15,11 +15,11 @@ public class PrefabAtPoint : MonoBehaviour
 			nextCopy = Time.time + rate;
 			Ray ray = GetComponent<Camera>().ScreenPointToRay (Input.mousePosition);
 			RaycastHit hit;
-			Quaternion rotation2;
+			Quaternion surfaceRotation;
 			if (Physics.Raycast (ray, out hit)){
 		  		// Each copy's up axis is aligned to the surface normal at the hit point.
-		  		rotation2 = Quaternion.FromToRotation(Vector3.up, hit.normal);
-		  		Instantiate(@object, hit.point, rotation2);
+		  		surfaceRotation = Quaternion.FromToRotation(Vector3.up, hit.normal);
+		  		Instantiate(@object, hit.point, surfaceRotation);
 		 		}
 			}
 		}
