@@ -156,7 +156,7 @@ public class LPPerformanceZonesController : MonoBehaviour {
 	
 	void BuildMeshRendererCache () {
 		LPPerformanceZonesController.Log("Building Main Mesh Renderer Cache");
-		Object[] allObjects = (Object[])FindObjectsOfType(typeof(GameObject));
+		Object[] allObjects = FindObjectsOfType(typeof(GameObject));
 		
 		meshObjectInfoCache = new List<LPPerformanceZoneMeshObjectInfo> ();
 		
@@ -200,7 +200,7 @@ public class LPPerformanceZonesController : MonoBehaviour {
 		
 		GameObject playerGameObject = GameObject.Find("Player");
 		
-		Object[] allObjects = (Object[])FindObjectsOfType(typeof(GameObject));
+		Object[] allObjects = FindObjectsOfType(typeof(GameObject));
 		List<GameObject> allParticleGameObjects = new List<GameObject> ();
 		foreach (Object obj in allObjects) {
             if (obj.GetType() == typeof(GameObject)) {
@@ -277,7 +277,7 @@ public class LPPerformanceZonesController : MonoBehaviour {
 		if (triggerSetsHolderTransform != null) {
 			// Replaces the serialized list only when a holder is assigned; otherwise the existing
 			// list is used.
-			LPPerformanceZoneTriggerSet[] triggerSets = (LPPerformanceZoneTriggerSet[])triggerSetsHolderTransform.GetComponentsInChildren<LPPerformanceZoneTriggerSet>();
+			LPPerformanceZoneTriggerSet[] triggerSets = triggerSetsHolderTransform.GetComponentsInChildren<LPPerformanceZoneTriggerSet>();
 			performanceZoneTriggerSets = new List<LPPerformanceZoneTriggerSet> (triggerSets);
 		}
 		

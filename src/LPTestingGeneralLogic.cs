@@ -41,7 +41,7 @@ public class LPTestingGeneralLogic : MonoBehaviour
 	{
 		// The object survives scene loads, so _sharedInstance and the timing overrides stay in
 		// effect across levels.
-		Object.DontDestroyOnLoad(base.gameObject);
+		Object.DontDestroyOnLoad(gameObject);
 	}
 
 	private void Update()

@@ -172,7 +172,7 @@ public class LPTestingMainMenuDebugMenu : MonoBehaviour {
 			previousButton.selectOnDown=newButton;
 			newButton.selectOnUp=previousButton;
 		}
-		LPTestingMainMenuDebugItem menuDebugItem=(LPTestingMainMenuDebugItem)newButton.gameObject.GetComponent<LPTestingMainMenuDebugItem>();
+		LPTestingMainMenuDebugItem menuDebugItem=newButton.gameObject.GetComponent<LPTestingMainMenuDebugItem>();
 		// Clones of earlier buttons already carry the component, so it is only added when missing.
 		// The template may lack one.
 		if(menuDebugItem==null){
