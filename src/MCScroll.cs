@@ -148,8 +148,7 @@ public class MCScroll : MonoBehaviour
                 var lerpNum = Mathf.Lerp(Mathf.Abs(mc.scroller.transform.localPosition.z), setDistance,
                               4*Time.deltaTime) * -1;
                 var pos = mc.scroller.transform.localPosition;
-                var newZ = lerpNum;
-                pos.z = newZ;
+                pos.z = lerpNum;
                 mc.scroller.transform.localPosition = pos;
             }
             else
@@ -157,8 +156,7 @@ public class MCScroll : MonoBehaviour
                 var lerpNum = Mathf.Lerp(Mathf.Abs(mc.scroller.transform.localPosition.z), setDistance,
                               0.2f*Time.deltaTime) * -1;
                 var pos = mc.scroller.transform.localPosition;
-                var newZ = lerpNum;
-                pos.z = newZ;
+                pos.z = lerpNum;
                 mc.scroller.transform.localPosition = pos;
             }
         }
@@ -166,8 +164,7 @@ public class MCScroll : MonoBehaviour
         {
             var zDist = setDistance * -1;
             var pos = mc.scroller.transform.localPosition;
-            var newZ = zDist;
-            pos.z = newZ;
+            pos.z = zDist;
             mc.scroller.transform.localPosition = pos;
         }
 

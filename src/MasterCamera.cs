@@ -138,8 +138,7 @@ public class MasterCamera : MonoBehaviour
         // Starting pitch is the centre of the vertical range, 0 for the default -60..60.
         var lerpNum = (mouseVertical.minimum + mouseVertical.maximum) / 2;
         var rot = rotationObject.transform.localEulerAngles;
-        var newX = lerpNum;
-        rot.x = newX;
+        rot.x = lerpNum;
         rotationObject.transform.localEulerAngles = rot;
         origLocationPoint = locationAdjustment.transform.localPosition;
     }
@@ -247,18 +246,15 @@ public class MasterCamera : MonoBehaviour
             lerpNum = LPInputManager.GetAxisRaw("Horizontal");
             var num = (mouseVertical.minimum + mouseVertical.maximum) / 2;
             var rot = rotationObject.transform.localEulerAngles;
-            var newX = num;
-            rot.x = newX;
+            rot.x = num;
             rotationObject.transform.localEulerAngles = rot;
             // Follow mode turns the yaw by raw Horizontal input times smooth.Rotation each frame,
             // so the turn rate depends on frame rate.
             rotationObject.transform.Rotate(0, lerpNum * smooth.Rotation, vRotation);
             // Roll is forced back to the stored whole-degree value after each Rotate so yaw and
             // pitch changes do not accumulate roll.
-            var roundNum = localRotationZ;
             var rotation = rotationObject.transform.localEulerAngles;
-            var newZ = roundNum;
-            rotation.z = newZ;
+            rotation.z = localRotationZ;
             rotationObject.transform.localEulerAngles = rotation;
             AdjustVertical();
         }
@@ -286,15 +282,12 @@ public class MasterCamera : MonoBehaviour
             {
                 var num = (mouseVertical.minimum + mouseVertical.maximum) / 2;
                 var rot = rotationObject.transform.localEulerAngles;
-                var newX = num;
-                rot.x = newX;
+                rot.x = num;
                 rotationObject.transform.localEulerAngles = rot;
                 lerpNum = LPInputManager.GetAxis("Horizontal");
                 rotationObject.transform.Rotate(0, lerpNum * smooth.Rotation, 0);
-                var roundNum = localRotationZ;
                 rot = rotationObject.transform.localEulerAngles;
-                var newZ = roundNum;
-                rot.z = newZ;
+                rot.z = localRotationZ;
                 rotationObject.transform.localEulerAngles = rot;
             }
         }
@@ -307,13 +300,11 @@ public class MasterCamera : MonoBehaviour
             {
                 var armY = locationAdjustment.transform.position.y - 0.6f;
                 var pos = locationAdjustment.transform.position;
-                var newY = armY;
-                pos.y = newY;
+                pos.y = armY;
                 locationAdjustment.transform.position = pos;
                 var yAngle = 180;
                 var eulerAngles = transform.eulerAngles;
-                var newAngle = yAngle;
-                eulerAngles.y = newAngle;
+                eulerAngles.y = yAngle;
                 transform.eulerAngles = eulerAngles;
                 // Limits yaw to a 40 degree window centred behind the player (player yaw +
                 // 160..200).
@@ -342,8 +333,7 @@ public class MasterCamera : MonoBehaviour
             {
                 var armY = locationAdjustment.transform.position.y + 0.6f;
                 var pos = locationAdjustment.transform.position;
-                var newY = armY;
-                pos.y = newY;
+                pos.y = armY;
                 locationAdjustment.transform.position = pos;
                 // Leaving the arm view restores the full -360..360 yaw range rather than any
                 // earlier custom range.
@@ -376,8 +366,7 @@ public class MasterCamera : MonoBehaviour
                 totalRotation = AngleClamp(totalRotation, mouseHorizontal.minimum, mouseHorizontal.maximum);
                 degrees = totalRotation;
                 val = rotationObject.transform.localEulerAngles;
-                var newY = degrees;
-                val.y = newY;
+                val.y = degrees;
                 rotationObject.transform.localEulerAngles = val;
             }
             else if (!(LPThirdPersonController.curSpeed <= 0.3f) && userPrefs.camAutoCenter)
@@ -387,8 +376,7 @@ public class MasterCamera : MonoBehaviour
                     rotationObject.transform.localEulerAngles.x);
                 roundNum = localRotationZ;
                 val = rotationObject.transform.localEulerAngles;
-                var newZ = roundNum;
-                val.z = newZ;
+                val.z = roundNum;
                 rotationObject.transform.localEulerAngles = val;
                 totalRotation = rotationObject.transform.localEulerAngles.y;
             }
@@ -430,16 +418,14 @@ public class MasterCamera : MonoBehaviour
                 // In a corner the pitch is pinned to 45 degrees whatever the input.
                 deg = 45;
                 val = rotationObject.transform.localEulerAngles;
-                var cornerX = deg;
-                val.x = cornerX;
+                val.x = deg;
                 rotationObject.transform.localEulerAngles = val;
             }
             else
             {
                 rot2 = vRotation + vjRotation;
                 r = rotationObject.transform.localEulerAngles;
-                var newX = rot2;
-                r.x = newX;
+                r.x = rot2;
                 rotationObject.transform.localEulerAngles = r;
             }
         }
@@ -452,8 +438,7 @@ public class MasterCamera : MonoBehaviour
             vRotation = AngleClamp(vRotation, mouseVertical.minimum, mouseVertical.maximum);
             degree = vRotation;
             val = rotationObject.transform.localEulerAngles;
-            var deadX = degree;
-            val.x = deadX;
+            val.x = degree;
             rotationObject.transform.localEulerAngles = val;
         }
     }
