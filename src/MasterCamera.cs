@@ -136,9 +136,9 @@ public class MasterCamera : MonoBehaviour
         vjRotation = rotationObject.transform.eulerAngles.x;
         hjRotation = rotationObject.transform.eulerAngles.y;
         // Starting pitch is the centre of the vertical range, 0 for the default -60..60.
-        var lerpNum = (mouseVertical.minimum + mouseVertical.maximum) / 2;
+        var midPitch = (mouseVertical.minimum + mouseVertical.maximum) / 2;
         var rot = rotationObject.transform.localEulerAngles;
-        rot.x = lerpNum;
+        rot.x = midPitch;
         rotationObject.transform.localEulerAngles = rot;
         origLocationPoint = locationAdjustment.transform.localPosition;
     }
@@ -239,18 +239,18 @@ public class MasterCamera : MonoBehaviour
         else
             cam.transform.LookAt(player.transform.position);
 
-        float lerpNum;
+        float horizontalInput;
         var state = cameraRotationMode;
         if (state == CameraRotation.Follow)
         {
-            lerpNum = LPInputManager.GetAxisRaw("Horizontal");
-            var num = (mouseVertical.minimum + mouseVertical.maximum) / 2;
+            horizontalInput = LPInputManager.GetAxisRaw("Horizontal");
+            var midPitch = (mouseVertical.minimum + mouseVertical.maximum) / 2;
             var rot = rotationObject.transform.localEulerAngles;
-            rot.x = num;
+            rot.x = midPitch;
             rotationObject.transform.localEulerAngles = rot;
             // Follow mode turns the yaw by raw Horizontal input times smooth.Rotation each frame,
             // so the turn rate depends on frame rate.
-            rotationObject.transform.Rotate(0, lerpNum * smooth.Rotation, vRotation);
+            rotationObject.transform.Rotate(0, horizontalInput * smooth.Rotation, vRotation);
             // Roll is forced back to the stored whole-degree value after each Rotate so yaw and
             // pitch changes do not accumulate roll.
             var rotation = rotationObject.transform.localEulerAngles;
@@ -280,12 +280,12 @@ public class MasterCamera : MonoBehaviour
             }
             else
             {
-                var num = (mouseVertical.minimum + mouseVertical.maximum) / 2;
+                var midPitch = (mouseVertical.minimum + mouseVertical.maximum) / 2;
                 var rot = rotationObject.transform.localEulerAngles;
-                rot.x = num;
+                rot.x = midPitch;
                 rotationObject.transform.localEulerAngles = rot;
-                lerpNum = LPInputManager.GetAxis("Horizontal");
-                rotationObject.transform.Rotate(0, lerpNum * smooth.Rotation, 0);
+                horizontalInput = LPInputManager.GetAxis("Horizontal");
+                rotationObject.transform.Rotate(0, horizontalInput * smooth.Rotation, 0);
                 rot = rotationObject.transform.localEulerAngles;
                 rot.z = localRotationZ;
                 rotationObject.transform.localEulerAngles = rot;
@@ -389,7 +389,7 @@ public class MasterCamera : MonoBehaviour
         int deg;
         Vector3 val;
         float degree;
-        float rot2;
+        float pitch;
         Vector3 r;
         if (!playerIsDead)
         {
@@ -423,9 +423,9 @@ public class MasterCamera : MonoBehaviour
             }
             else
             {
-                rot2 = vRotation + vjRotation;
+                pitch = vRotation + vjRotation;
                 r = rotationObject.transform.localEulerAngles;
-                r.x = rot2;
+                r.x = pitch;
                 rotationObject.transform.localEulerAngles = r;
             }
         }
