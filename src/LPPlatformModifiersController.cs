@@ -18,7 +18,7 @@ public class LPPlatformModifiersController : MonoBehaviour {
 
 		// Falls back to the desktop index 0 on an unknown platform, so both texture arrays need at
 		// least that entry and one slot per platform index.
-		int targetIndex = 0;
+		int targetIndex = kDesktopPlatformIndex;
 		if (LPCoreServices.IsTargetDesktop()) {
 			targetIndex = kDesktopPlatformIndex;
 		} else if (LPCoreServices.IsTargetXboxOne()) {
