@@ -25,17 +25,17 @@ public class autoGenerateTrackLightPath : MonoBehaviour {
 		
 		// for each wayPoint in the list
 		for(int curWayPoint=0;curWayPoint<wpCount;curWayPoint++){
-			Transform transposeMe = trackwayPointsParentGameObject.transform.GetChild(curWayPoint);
-			Transform test = Instantiate (trackLightPrefab, transposeMe.position + hoverHeight, Quaternion.identity) as Transform;
+			Transform wayPoint = trackwayPointsParentGameObject.transform.GetChild(curWayPoint);
+			Transform trackLight = Instantiate (trackLightPrefab, wayPoint.position + hoverHeight, Quaternion.identity) as Transform;
 			// get intermediate points
 			if (curWayPoint > 0) {
 				// Lerp runs from the current point back to the previous one. With previous x=0 and
 				// current x=3, the lights land near x=2 and x=1.
-				test = Instantiate (trackLightPrefab, Vector3.Lerp(transposeMe.position, prevPos, 0.33f) + hoverHeight, Quaternion.identity) as Transform;
-				test = Instantiate (trackLightPrefab, Vector3.Lerp(transposeMe.position, prevPos, 0.67f) + hoverHeight, Quaternion.identity) as Transform;
+				trackLight = Instantiate (trackLightPrefab, Vector3.Lerp(wayPoint.position, prevPos, 0.33f) + hoverHeight, Quaternion.identity) as Transform;
+				trackLight = Instantiate (trackLightPrefab, Vector3.Lerp(wayPoint.position, prevPos, 0.67f) + hoverHeight, Quaternion.identity) as Transform;
 			}
 			
-			prevPos = transposeMe.position;
+			prevPos = wayPoint.position;
 		}		
 	}
 }

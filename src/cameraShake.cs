@@ -81,8 +81,8 @@ public class cameraShake : MonoBehaviour
 			this.shakeAmountZ -= this.shakeAmountZ / (cameraShake.shakeDuration * 20f);
 			// Rumble falls linearly from 1 to 0 over shakeDuration. Two seconds into a four-second
 			// shake, it is 0.5.
-			float num = 1f - Mathf.Clamp01((Time.time - this.event1Time) / cameraShake.shakeDuration);
-			LPForceFeedbackManager.SetMomentaryForceFeedback(LPForceFeedbackType.Linear, 1f * num);
+			float rumble = 1f - Mathf.Clamp01((Time.time - this.event1Time) / cameraShake.shakeDuration);
+			LPForceFeedbackManager.SetMomentaryForceFeedback(LPForceFeedbackType.Linear, 1f * rumble);
 			if (!(Time.time <= this.event1Time + cameraShake.shakeDuration))
 			{
 				this.locationAdjustment.transform.localPosition = this.origLocation;

@@ -35,8 +35,8 @@ public class checkPoint : MonoBehaviour
 	/// </summary>
 	public static void TemporarilyLockCheckPointSaving()
 	{
-		const float delayYouKnowWhatIsBest = 20.0f;
-		_checkPointUnlockTime = Time.time + delayYouKnowWhatIsBest;
+		const float lockDuration = 20.0f;
+		_checkPointUnlockTime = Time.time + lockDuration;
 	}
 
 	public void DoCheckPoint()

@@ -85,11 +85,11 @@ public class cliffsStartScript : MonoBehaviour {
 			
 				// Holds at height 505 or above while lowering the camera by 1 unit per second.
 				if(mcCamera.transform.position.y > 505){
-					float interp = mcCamera.transform.position.y - 1 * Time.deltaTime;
-					Vector3 origHeight = mcCamera.transform.position;
-					origHeight.y = interp;
+					float newHeight = mcCamera.transform.position.y - 1 * Time.deltaTime;
+					Vector3 loweredPosition = mcCamera.transform.position;
+					loweredPosition.y = newHeight;
 		
-					mcCamera.transform.position = origHeight;
+					mcCamera.transform.position = loweredPosition;
 				}
 			}
 			
@@ -117,14 +117,14 @@ public class cliffsStartScript : MonoBehaviour {
 				if(Vector3.Distance(mcCamera.transform.position, player.transform.position) > 4){
 					
 					mcCamera.transform.position = Vector3.Lerp(mcCamera.transform.position, player.transform.position, Time.deltaTime * slewSpeed);
-					var yVec = 0;
+					var pitch = 0;
 					
 					
-					var zVec = mcCamera.transform.localEulerAngles;
+					var currentAngles = mcCamera.transform.localEulerAngles;
 					
-					var vector = new Vector3(yVec, zVec.y, 0);
+					var levelAngles = new Vector3(pitch, currentAngles.y, 0);
 					
-					mcCamera.transform.localEulerAngles = Vector3.Lerp(mcCamera.transform.localEulerAngles, vector, Time.deltaTime * slewSpeed);
+					mcCamera.transform.localEulerAngles = Vector3.Lerp(mcCamera.transform.localEulerAngles, levelAngles, Time.deltaTime * slewSpeed);
 				}
 				else{
 					camera1.GetComponent<DepthOfField34>().enabled = false;

@@ -73,9 +73,9 @@ public class craterStartScript : MonoBehaviour {
 			// A nonzero delay also suppresses the white fade at the end of the slew, because that
 			// fade only runs when fadeInDelay is 0.
 			fadeInDelay = 0.5f; //this is for some edge cases with first bridge that are believe are caused by Unitys scene hotloading
-			GameObject object1 = GameObject.Find("waypointGroupPreB1");
-			if(object1!=null)
-				Destroy(object1);
+			GameObject preBridgeWaypoints = GameObject.Find("waypointGroupPreB1");
+			if(preBridgeWaypoints!=null)
+				Destroy(preBridgeWaypoints);
 			else Debug.LogWarning("Unable to find waypointGroupPreB1, Aelita may glitch when getting on first bridge.");
 			player.transform.position = ancientsSpawnPoint.position;
 		}

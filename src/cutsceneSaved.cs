@@ -163,13 +163,13 @@ public class cutsceneSaved : MonoBehaviour {
 			}
 			if (stage == 3f) {
 				// A gentler shake, at one fifth of the stage 2 amplitude.
-				float x2 = mcCamera.transform.position.x + UnityEngine.Random.Range(-0.05f, 0.05f) * Time.deltaTime;
+				float x = mcCamera.transform.position.x + UnityEngine.Random.Range(-0.05f, 0.05f) * Time.deltaTime;
 				Vector3 position = mcCamera.transform.position;
-				position.x = x2;
+				position.x = x;
 				mcCamera.transform.position = position;
-				float y2 = mcCamera.transform.position.y + UnityEngine.Random.Range(-0.05f, 0.05f) * Time.deltaTime;
+				float y = mcCamera.transform.position.y + UnityEngine.Random.Range(-0.05f, 0.05f) * Time.deltaTime;
 				position = mcCamera.transform.position;
-				position.y = y2;
+				position.y = y;
 				mcCamera.transform.position = position;
 				mcCamera.transform.LookAt(cameraWaypoint5.transform.position);
 			}
