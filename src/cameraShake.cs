@@ -51,8 +51,7 @@ public class cameraShake : MonoBehaviour
 		this.locationAdjustment = GameObject.Find("/MasterCameraRig/MC.LocationAdjustment");
 		// This is the resting position, and every shake offset is measured from it. It is also
 		// restored when a shake ends.
-		Vector3 origLocation = this.locationAdjustment.transform.localPosition;
-		this.origLocation = origLocation;
+		this.origLocation = this.locationAdjustment.transform.localPosition;
 		this.origShakeX = this.shakeAmountX;
 		this.origShakeY = this.shakeAmountY;
 		this.origShakeZ = this.shakeAmountZ;

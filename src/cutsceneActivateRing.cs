@@ -62,10 +62,9 @@ public class cutsceneActivateRing : MonoBehaviour {
 	    // The rig offset is saved here and restored near the end; the y offset is zeroed so the
 	    // camera sits at this object's height.
 	    origLocationPoint = locationAdjustment.transform.localPosition;
-		var a = 0;
-		var b = locationAdjustment.transform.localPosition;
-		b.y = a;
-		locationAdjustment.transform.localPosition = b;
+		var adjustedLocation = locationAdjustment.transform.localPosition;
+		adjustedLocation.y = 0;
+		locationAdjustment.transform.localPosition = adjustedLocation;
 		
 		// The near clip is raised for the shot and the old value put back afterwards; a second run
 		// before the first finishes would save the raised value.
@@ -77,12 +76,11 @@ public class cutsceneActivateRing : MonoBehaviour {
 		(mcCamera.GetComponent("MasterCamera") as MasterCamera).enabled = false;
 		(mcCamera.GetComponent("MCScroll") as MCScroll).enabled = false;
 		rotationObject.transform.localRotation = Quaternion.Euler(Vector3.zero);
-		var c = 0;
-		var d = scroller.transform.localPosition;
-		d.z = c;
+		var scrollerPosition = scroller.transform.localPosition;
+		scrollerPosition.z = 0;
 		// The scroller z is zeroed so the camera sits on the rig origin instead of trailing behind
 		// it.
-		scroller.transform.localPosition = d;
+		scroller.transform.localPosition = scrollerPosition;
 		
 		
 		FadeInOrOut.FadeAndLoadLevel(true, Color.black, 1.5f, 0);
@@ -101,11 +99,10 @@ public class cutsceneActivateRing : MonoBehaviour {
 		mcCamera.transform.position = player.transform.position;
 		mcCamera.transform.localEulerAngles = new Vector3(0,199,0);
 		camera1.camera.fieldOfView = 60;
-		var e = -5;
-		var f = scroller.transform.localPosition;
+		var restoredScrollerPosition = scroller.transform.localPosition;
 		// Puts the scroller back at 5 units behind the rig origin.
-		f.z = e;
-		scroller.transform.localPosition = f;
+		restoredScrollerPosition.z = -5;
+		scroller.transform.localPosition = restoredScrollerPosition;
 		locationAdjustment.transform.localPosition = origLocationPoint;
 		camera1.camera.nearClipPlane = origNearClip;
 		(mcCamera.GetComponent("MasterCamera") as MasterCamera).enabled = true;

@@ -167,18 +167,11 @@ public class cutsceneAelitaEscapes : MonoBehaviour
         // origLocationPoint and origNearClip are saved here, but this method never puts them back;
         // the level is loaded at the end.
         origLocationPoint = locationAdjustment.transform.localPosition;
-        int locationY;
-        int newLocationY;
         // The location offset and scroller distance are zeroed so the rig pivot sits exactly on
         // the waypoint.
-        newLocationY = locationY = 0;
-        Vector3 oldLocation;
-        {
-            float targetLocationY = newLocationY;
-            Vector3 newLocation = oldLocation = locationAdjustment.transform.localPosition;
-            newLocation.y = targetLocationY;
-            locationAdjustment.transform.localPosition = newLocation;
-        }
+        Vector3 newLocation = locationAdjustment.transform.localPosition;
+        newLocation.y = 0;
+        locationAdjustment.transform.localPosition = newLocation;
         origNearClip = camera1.camera.nearClipPlane;
         // Near clip is set to minNeededNearClip (default 1) for these close shots.
         camera1.camera.nearClipPlane = minNeededNearClip;
@@ -186,16 +179,9 @@ public class cutsceneAelitaEscapes : MonoBehaviour
         (mcCamera.GetComponent("MCScroll") as MCScroll).enabled = false;
         mcCamera.transform.position = cameraWaypoint.transform.position;
         rotationObject.transform.localRotation = Quaternion.Euler(Vector3.zero);
-        int scrollerZ;
-        int newScrollerZ;
-        newScrollerZ = scrollerZ = 0;
-        Vector3 oldScrollerPosition;
-        {
-            float targetScrollerZ = newScrollerZ;
-            Vector3 newScrollerPosition = oldScrollerPosition = scroller.transform.localPosition;
-            newScrollerPosition.z = targetScrollerZ;
-            scroller.transform.localPosition = newScrollerPosition;
-        }
+        Vector3 newScrollerPosition = scroller.transform.localPosition;
+        newScrollerPosition.z = 0;
+        scroller.transform.localPosition = newScrollerPosition;
         // Removes the black overlay before the 1.5 second fade-in.
         if (GameObject.Find("/FadeInOut"))
             UnityEngine.Object.Destroy(GameObject.Find("/FadeInOut"));

@@ -103,10 +103,9 @@ public class cutsceneBreathe : MonoBehaviour {
 		aelita.transform.rotation = Quaternion.Euler(0,120,0);
 		
 	    origLocationPoint = locationAdjustment.transform.localPosition;
-		var a = 0;
-		var b = locationAdjustment.transform.localPosition;
-		b.y = a;
-		locationAdjustment.transform.localPosition = b;
+		var adjustedLocation = locationAdjustment.transform.localPosition;
+		adjustedLocation.y = 0;
+		locationAdjustment.transform.localPosition = adjustedLocation;
 		
 		origNearClip = camera1.camera.nearClipPlane;
 		camera1.camera.nearClipPlane = minNeededNearClip;
@@ -115,10 +114,9 @@ public class cutsceneBreathe : MonoBehaviour {
 		(mcCamera.GetComponent("MasterCamera") as MasterCamera).enabled = false;
 		(mcCamera.GetComponent("MCScroll") as MCScroll).enabled = false;
 		rotationObject.transform.localRotation = Quaternion.Euler(Vector3.zero);
-		var c = 0;
-		var d = scroller.transform.localPosition;
-		d.z = c;
-		scroller.transform.localPosition = d;
+		var scrollerPosition = scroller.transform.localPosition;
+		scrollerPosition.z = 0;
+		scroller.transform.localPosition = scrollerPosition;
 		
 		
 		FadeInOrOut.FadeAndLoadLevel(true, Color.black, 1.5f, 0);
@@ -171,10 +169,9 @@ public class cutsceneBreathe : MonoBehaviour {
 		camera1.camera.fieldOfView = 60;
 		locationAdjustment.transform.localPosition = origLocationPoint;
 		camera1.camera.nearClipPlane = origNearClip;
-		var e = -5;
-		var f = scroller.transform.localPosition;
-		f.z = e;
-		scroller.transform.localPosition = f;
+		var restoredScrollerPosition = scroller.transform.localPosition;
+		restoredScrollerPosition.z = -5;
+		scroller.transform.localPosition = restoredScrollerPosition;
 		(mcCamera.GetComponent("MasterCamera") as MasterCamera).enabled = true;
 		(mcCamera.GetComponent("MasterCamera") as MasterCamera).hRotation = 0;
 		(mcCamera.GetComponent("MasterCamera") as MasterCamera).vRotation = rotationObject.transform.eulerAngles.x;

@@ -114,21 +114,19 @@ public class cutsceneStrangeDiscovery : MonoBehaviour
 		player.transform.position = this.playerWaypoint.transform.position;
 		player.transform.rotation = Quaternion.Euler(0f, 23f, 0f);
 		this.origLocationPoint = locationAdjustment.transform.localPosition;
-		var height = 0;
-		Vector3 pos = locationAdjustment.transform.localPosition;
+		Vector3 adjustedLocation = locationAdjustment.transform.localPosition;
 		// Position is a struct copy; only y is set to 0 and written back.
-		var tempY = pos.y = height;
-		locationAdjustment.transform.localPosition = pos;
+		adjustedLocation.y = 0;
+		locationAdjustment.transform.localPosition = adjustedLocation;
 		this.origNearClip = camera1.camera.nearClipPlane;
 		camera1.camera.nearClipPlane = this.minNeededNearClip;
 		((Behaviour)((mcCamera.GetComponent("MasterCamera")) as MasterCamera)).enabled = false;
 		((Behaviour)((mcCamera.GetComponent("MCScroll")) as MCScroll)).enabled = false;
 		mcCamera.transform.position = this.cameraWaypoint.transform.position;
 		rotationObject.transform.localRotation = Quaternion.Euler(Vector3.zero);
-		var tempZ2 = 0;
-		Vector3 pos2 = scroller.transform.localPosition;
-		var tempZ = pos2.z = tempZ2;
-		scroller.transform.localPosition = pos2;
+		Vector3 scrollerPosition = scroller.transform.localPosition;
+		scrollerPosition.z = 0;
+		scroller.transform.localPosition = scrollerPosition;
 		((camera1.GetComponent("DepthOfField34")) as DepthOfField34).focalPoint = 5;
 		((camera1.GetComponent("DepthOfField34")) as DepthOfField34).focalSize = 80;
 		((Behaviour)((camera1.GetComponent("DepthOfField34")) as DepthOfField34)).enabled = true;
@@ -170,10 +168,9 @@ public class cutsceneStrangeDiscovery : MonoBehaviour
 		mcCamera.transform.position = this.cameraWaypoint3.transform.position;
 		// Puts the book back at a fixed height before the fall shot, whatever its current
 		// position.
-		float tempY2 = 390.0242f;
-		Vector3 pos3 = book.transform.position;
-		var tempY3 = pos3.y = tempY2;
-		book.transform.position = pos3;
+		Vector3 bookPosition = book.transform.position;
+		bookPosition.y = 390.0242f;
+		book.transform.position = bookPosition;
 		mcCamera.transform.LookAt(book.transform.position);
 		((bookDust.GetComponent("ParticleSystem")) as ParticleSystem).Play();
 		((bookDustBg.GetComponent("ParticleSystem")) as ParticleSystem).Play();
