@@ -89,7 +89,7 @@ public class adjustEnvironment : MonoBehaviour {
 			// Camera fog height fades on the same timeline as the density, so both reach their
 			// targets together.
 			lerpCamFogHeight = Mathf.Lerp(oldCamFogHeight, cameraFogHeight, fadePercent);
-			((camera1.GetComponent("GlobalFog") as GlobalFog)).height	=	lerpCamFogHeight;
+			(camera1.GetComponent("GlobalFog") as GlobalFog).height	=	lerpCamFogHeight;
 
 			// The frame that reaches or passes 1 has already written the final values, so stopping
 			// here leaves no gap.

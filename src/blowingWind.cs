@@ -31,13 +31,13 @@ public class blowingWind : MonoBehaviour {
 			curRatio = windLength - (Vector3.Distance(transform.position, player.transform.position) / windLength);
 			// SimpleMove ignores y, so only the horizontal components push the player.
 			controller.SimpleMove(new Vector3(xMovement, 0, zMovement) * (curRatio * speedFactor) * Time.deltaTime);
-			((player.GetComponent ("LPThirdPersonController")) as LPThirdPersonController).stumbleBackwards = true;
+			(player.GetComponent ("LPThirdPersonController") as LPThirdPersonController).stumbleBackwards = true;
 		}
 	}
 	
 	public virtual void OnTriggerExit (Collider other)  {
 		if (other.gameObject.name == "Player") {
-			((player.GetComponent ("LPThirdPersonController")) as LPThirdPersonController).stumbleBackwards = false;
+			(player.GetComponent ("LPThirdPersonController") as LPThirdPersonController).stumbleBackwards = false;
 		}
 	}
 	

@@ -114,21 +114,21 @@ public class characterDamage : MonoBehaviour {
 			// Hit points are refilled before the coroutine starts and isDead is set in the same
 			// frame, so the next Update does not start a second death sequence.
 			StartCoroutine(killPlayerFly());
-			((player.GetComponent("LPThirdPersonController") as LPThirdPersonController)).hardLanding = false;
+			(player.GetComponent("LPThirdPersonController") as LPThirdPersonController).hardLanding = false;
 			isDead = true;
 		}
 		//Same death sequence is possible with 2 sets of triggers.  OK we're playing a level with a pit, and states the player can die in the pit.  dieAboveGround is the "collapse the player ragdoll then re-spawn" style of death here.
 		else if (dieAboveGround) {
 			dieAboveGround = false;
 			StartCoroutine(killPlayerFly ());
-			((player.GetComponent("LPThirdPersonController") as LPThirdPersonController)).hardLanding = false;
+			(player.GetComponent("LPThirdPersonController") as LPThirdPersonController).hardLanding = false;
 			isDead = true;
 		}
 		//OK, we're not so unlucky that the player will verbosely collapse, but instead we are on the "just turn off the player model into a replacement and then sink into the pit in a static way" sorta deal.
 		else if (dieThroughGround) {
 			dieThroughGround = false;
 			StartCoroutine(killPlayerSink ());
-			((player.GetComponent("LPThirdPersonController") as LPThirdPersonController)).hardLanding = false;
+			(player.GetComponent("LPThirdPersonController") as LPThirdPersonController).hardLanding = false;
 			isDead = true;
 		}
 		
@@ -156,14 +156,14 @@ public class characterDamage : MonoBehaviour {
                 }
                 // The spawn point comes from whichever checkpoint respawnPoint.currentRespawn
                 // holds when the timer expires.
-                Vector3 playerSpawn  = (respawnPoint.currentRespawn.transform as Transform).position; 
+                Vector3 playerSpawn  = respawnPoint.currentRespawn.transform.position; 
 				//Position the player where the last checkpoint is (which is never updated on death, so the player will respawn at their last non-death position).
 				player.transform.position = playerSpawn + Vector3.up;
 				respawnPoint.currentRespawn.PlayerWillRespawn (); //Is respawning from the last visited checkpoint (this sets position, orientation, etc)
 				//Re-enable the player mesh
 				(GameObject.Find("AstronautMesh").GetComponent(typeof(SkinnedMeshRenderer)) as SkinnedMeshRenderer).enabled = true; 
 
-				((player.GetComponent("LPThirdPersonController") as LPThirdPersonController)).enabled = true;
+				(player.GetComponent("LPThirdPersonController") as LPThirdPersonController).enabled = true;
 				
 
 				if (inventory.carryAelita) {
@@ -186,27 +186,27 @@ public class characterDamage : MonoBehaviour {
 				//Ok, the next few lines make sure that we do not have any jerky movements (jarring in this sci-fi setting) on the character, from recent momentum before death.  This message to the character 
 				//controller deletes all velocity, leaving the character having to accelerate from an idle state.
 				LPInputManager.ResetInputAxes();
-				((player.GetComponent("LPThirdPersonController") as LPThirdPersonController)).moveSpeed = 0;
-				((player.GetComponent("LPThirdPersonController") as LPThirdPersonController)).verticalSpeed = 0;
-				((player.GetComponent("LPThirdPersonController") as LPThirdPersonController)).inAirVelocity = Vector3.zero;
-				((player.GetComponent("LPThirdPersonController") as LPThirdPersonController)).isSliding = false;
-				((player.GetComponent("LPThirdPersonController") as LPThirdPersonController)).slideTimeout = 0;
-				((player.GetComponent("LPThirdPersonController") as LPThirdPersonController)).Frozen = false;
-				((player.GetComponent("LPThirdPersonController") as LPThirdPersonController))._characterState = CharacterState.Idle;
-				((player.GetComponent("LPThirdPersonController") as LPThirdPersonController)).walkOnly = false;
-				((player.GetComponent("LPThirdPersonController") as LPThirdPersonController)).stumbleBackwards = false;
-				((player.GetComponent("LPThirdPersonController") as LPThirdPersonController)).walkTimeStart = Time.time;
-				((player.GetComponent("LPThirdPersonController") as LPThirdPersonController)).targetSpeed = 0;
-				((player.GetComponent("LPThirdPersonController") as LPThirdPersonController)).movement = Vector3.zero;
-				((player.GetComponent("LPThirdPersonController") as LPThirdPersonController)).collisionFlags = controller.Move(Vector3.zero);
+				(player.GetComponent("LPThirdPersonController") as LPThirdPersonController).moveSpeed = 0;
+				(player.GetComponent("LPThirdPersonController") as LPThirdPersonController).verticalSpeed = 0;
+				(player.GetComponent("LPThirdPersonController") as LPThirdPersonController).inAirVelocity = Vector3.zero;
+				(player.GetComponent("LPThirdPersonController") as LPThirdPersonController).isSliding = false;
+				(player.GetComponent("LPThirdPersonController") as LPThirdPersonController).slideTimeout = 0;
+				(player.GetComponent("LPThirdPersonController") as LPThirdPersonController).Frozen = false;
+				(player.GetComponent("LPThirdPersonController") as LPThirdPersonController)._characterState = CharacterState.Idle;
+				(player.GetComponent("LPThirdPersonController") as LPThirdPersonController).walkOnly = false;
+				(player.GetComponent("LPThirdPersonController") as LPThirdPersonController).stumbleBackwards = false;
+				(player.GetComponent("LPThirdPersonController") as LPThirdPersonController).walkTimeStart = Time.time;
+				(player.GetComponent("LPThirdPersonController") as LPThirdPersonController).targetSpeed = 0;
+				(player.GetComponent("LPThirdPersonController") as LPThirdPersonController).movement = Vector3.zero;
+				(player.GetComponent("LPThirdPersonController") as LPThirdPersonController).collisionFlags = controller.Move(Vector3.zero);
 
 				//This resets arm depletion, if the arm was used up in battle before the player expired.
 				if (inventory.hasArm) { inventory.canUseArm = true; inventory.disableArm = false; }
 				inventory.headlampAllowed = true;
                 
 				//Let the camera rigs know the player has respawned.
-				((mcCamera.GetComponent("MasterCamera") as MasterCamera)).playerRespawned = true;
-				((mcCamera.GetComponent("MCScroll") as MCScroll)).playerRespawned = true;
+				(mcCamera.GetComponent("MasterCamera") as MasterCamera).playerRespawned = true;
+				(mcCamera.GetComponent("MCScroll") as MCScroll).playerRespawned = true;
 				
 				// explosiveBlast is cleared so the next ordinary death does not use the blast
 				// force branch.
@@ -243,7 +243,7 @@ public class characterDamage : MonoBehaviour {
         deadReplacement = deadReplacementAboveGround;
 
         //Stop the system of player movement, then disable the player model and visor
-        ((player.GetComponent("LPThirdPersonController") as LPThirdPersonController)).enabled = false;
+        (player.GetComponent("LPThirdPersonController") as LPThirdPersonController).enabled = false;
 
         // A last checkpoint death keeps the mesh and controller enabled and spawns no corpse, so
         // controller stays null in that case. The force code below runs only inside the matching
@@ -273,7 +273,7 @@ public class characterDamage : MonoBehaviour {
 
         //See if the player is carrying something, and if so make sure that thing gets dropped
         if (playerHoldPoint.transform.childCount > 0 && !inventory.carryAelita)
-            ((pickUpArea.GetComponent("pickUpObjects") as pickUpObjects)).playerDead = true;
+            (pickUpArea.GetComponent("pickUpObjects") as pickUpObjects).playerDead = true;
 
         inventory.canUseArm = false;
         inventory.headlampAllowed = false;
@@ -293,7 +293,7 @@ public class characterDamage : MonoBehaviour {
         //Turn off the footsteps
         footsteps.audio.Stop();
         footstepsWalk.audio.Stop();
-        (((this.transform.GetComponent("LPThirdPersonController") as LPThirdPersonController)).footstepsPlaying) = "stopped";
+        (this.transform.GetComponent("LPThirdPersonController") as LPThirdPersonController).footstepsPlaying = "stopped";
 
         //Is there a sound for the character dying?
         if (dieSound && !silentDeath)
@@ -422,7 +422,7 @@ public class characterDamage : MonoBehaviour {
         deadReplacement = deadReplacementThroughGround;
 
         //Stop the system of player movement, then disable the player model and visor
-        ((transform.GetComponent("LPThirdPersonController") as LPThirdPersonController)).enabled = false;
+        (transform.GetComponent("LPThirdPersonController") as LPThirdPersonController).enabled = false;
         (GameObject.Find("AstronautMesh").GetComponent(typeof(SkinnedMeshRenderer)) as SkinnedMeshRenderer).enabled = false;
         if (GameObject.Find("basicVisor")) LPUnityUtilities.SetGameObjectActive(GameObject.Find("basicVisor"), false);
         if (GameObject.Find("reflectiveVisor")) LPUnityUtilities.SetGameObjectActive(GameObject.Find("reflectiveVisor"), false);
@@ -442,7 +442,7 @@ public class characterDamage : MonoBehaviour {
 
         //See if the player is carrying something, and if so make sure that thing gets dropped
         if (playerHoldPoint.transform.childCount > 0)
-            ((pickUpArea.GetComponent("pickUpObjects") as pickUpObjects)).playerDead = true;
+            (pickUpArea.GetComponent("pickUpObjects") as pickUpObjects).playerDead = true;
 
         inventory.canUseArm = false;
         inventory.headlampAllowed = false;
@@ -462,7 +462,7 @@ public class characterDamage : MonoBehaviour {
         //Turn off the footsteps
         footsteps.audio.Stop();
         footstepsWalk.audio.Stop();
-        (((this.transform.GetComponent("LPThirdPersonController") as LPThirdPersonController)).footstepsPlaying) = "stopped";
+        (this.transform.GetComponent("LPThirdPersonController") as LPThirdPersonController).footstepsPlaying = "stopped";
 
         //Of course, a character death needs a dead model replacement in its place
         if (deadReplacement)

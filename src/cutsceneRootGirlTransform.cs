@@ -113,7 +113,7 @@ public class cutsceneRootGirlTransform : MonoBehaviour {
 	
 	
 	// disable controls
-	((player.GetComponent("LPThirdPersonController")) as LPThirdPersonController).Frozen = true;
+	(player.GetComponent("LPThirdPersonController") as LPThirdPersonController).Frozen = true;
 	player.animation.Play("Standing");
 	GameObject.Find("BootDust").particleEmitter.emit = false;
 	
@@ -129,8 +129,8 @@ public class cutsceneRootGirlTransform : MonoBehaviour {
 	camera1.camera.nearClipPlane = minNeededNearClip;
 
 	// disable mastercameracontrols, set up new camera scene; rotation needs to be frozen to prevent mouselooking (player has disabled ctrls but not this)
-	((mcCamera.GetComponent("MasterCamera")) as MasterCamera).enabled = false;
-	((mcCamera.GetComponent("MCScroll")) as MCScroll).enabled = false;
+	(mcCamera.GetComponent("MasterCamera") as MasterCamera).enabled = false;
+	(mcCamera.GetComponent("MCScroll") as MCScroll).enabled = false;
    mcCamera.transform.position = cameraWaypoint.transform.position;
       // Zeroing the rotation point and scroller depth makes the rig sit exactly on the waypoint
       // while its controllers are off.
@@ -215,11 +215,11 @@ public class cutsceneRootGirlTransform : MonoBehaviour {
    // give back the camera control to the player
 	
 	
-	((mcCamera.GetComponent("MasterCamera")) as MasterCamera).enabled = true;
+	(mcCamera.GetComponent("MasterCamera") as MasterCamera).enabled = true;
 	(mcCamera.GetComponent("MasterCamera") as MasterCamera).hRotation = 0;
 	(mcCamera.GetComponent("MasterCamera") as MasterCamera).vRotation = rotationObject.transform.eulerAngles.x;
 	(mcCamera.GetComponent("MasterCamera") as MasterCamera).preferredDistance = 8.0f;
-	((mcCamera.GetComponent("MCScroll")) as MCScroll).enabled = true;
+	(mcCamera.GetComponent("MCScroll") as MCScroll).enabled = true;
 	
 	inventory.headlampAllowed = true;
 
@@ -233,7 +233,7 @@ public class cutsceneRootGirlTransform : MonoBehaviour {
 	yield return  new WaitForSeconds(1.6f);
 	
 
-	((player.GetComponent("LPThirdPersonController")) as LPThirdPersonController).Frozen = false;
+	(player.GetComponent("LPThirdPersonController") as LPThirdPersonController).Frozen = false;
 	
 	(player.GetComponent("LPThirdPersonController") as LPThirdPersonController).moveDirection = player.transform.TransformDirection(Vector3.forward);
 	

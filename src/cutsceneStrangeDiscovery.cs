@@ -72,7 +72,7 @@ public class cutsceneStrangeDiscovery : MonoBehaviour
 			}
 			if (this.stage == 2)
 			{
-				((camera1.GetComponent("DepthOfField34")) as DepthOfField34).focalPoint = ((camera1.GetComponent("DepthOfField34")) as DepthOfField34).focalPoint - 7 * Time.deltaTime;
+				(camera1.GetComponent("DepthOfField34") as DepthOfField34).focalPoint = (camera1.GetComponent("DepthOfField34") as DepthOfField34).focalPoint - 7 * Time.deltaTime;
 			}
 			if (this.stage == 4)
 			{
@@ -92,7 +92,7 @@ public class cutsceneStrangeDiscovery : MonoBehaviour
 	}
 	public virtual void OnTriggerEnter(Collider other)
 	{
-		if (((other.gameObject)).name == ("Player"))
+		if (other.gameObject.name == "Player")
 		{
 			StartCoroutine(startCutscene());
 		}
@@ -107,7 +107,7 @@ public class cutsceneStrangeDiscovery : MonoBehaviour
 		this.event1Active = true;
 		this.event1Enabled = false;
 		this.event1Time = Time.time;
-		((player.GetComponent("LPThirdPersonController")) as LPThirdPersonController).Frozen = true;
+		(player.GetComponent("LPThirdPersonController") as LPThirdPersonController).Frozen = true;
 		player.animation["SimpleWalk"].speed = 0.5f;
 		player.animation.Play("SimpleWalk");
 		GameObject.Find("BootDust").particleEmitter.emit = false;
@@ -120,17 +120,17 @@ public class cutsceneStrangeDiscovery : MonoBehaviour
 		locationAdjustment.transform.localPosition = adjustedLocation;
 		this.origNearClip = camera1.camera.nearClipPlane;
 		camera1.camera.nearClipPlane = this.minNeededNearClip;
-		((Behaviour)((mcCamera.GetComponent("MasterCamera")) as MasterCamera)).enabled = false;
-		((Behaviour)((mcCamera.GetComponent("MCScroll")) as MCScroll)).enabled = false;
+		(mcCamera.GetComponent("MasterCamera") as MasterCamera).enabled = false;
+		(mcCamera.GetComponent("MCScroll") as MCScroll).enabled = false;
 		mcCamera.transform.position = this.cameraWaypoint.transform.position;
 		rotationObject.transform.localRotation = Quaternion.Euler(Vector3.zero);
 		Vector3 scrollerPosition = scroller.transform.localPosition;
 		scrollerPosition.z = 0;
 		scroller.transform.localPosition = scrollerPosition;
-		((camera1.GetComponent("DepthOfField34")) as DepthOfField34).focalPoint = 5;
-		((camera1.GetComponent("DepthOfField34")) as DepthOfField34).focalSize = 80;
-		((Behaviour)((camera1.GetComponent("DepthOfField34")) as DepthOfField34)).enabled = true;
-		((camera1.GetComponent("Vignetting")) as Vignetting).intensity = 3;
+		(camera1.GetComponent("DepthOfField34") as DepthOfField34).focalPoint = 5;
+		(camera1.GetComponent("DepthOfField34") as DepthOfField34).focalSize = 80;
+		(camera1.GetComponent("DepthOfField34") as DepthOfField34).enabled = true;
+		(camera1.GetComponent("Vignetting") as Vignetting).intensity = 3;
 		// Turned off again just before the level loads.
 		MasterCamera.heatHaze = true;
 		LPUnityUtilities.SetGameObjectActiveRecursively(this.upperArea, true);
@@ -151,8 +151,8 @@ public class cutsceneStrangeDiscovery : MonoBehaviour
 		// A very narrow field of view gives a telephoto shot of the player on the hill.
 		camera1.camera.fieldOfView = 8;
 		mcCamera.transform.LookAt(new Vector3(player.transform.position.x, player.transform.position.y + 1.8f, player.transform.position.z));
-		((camera1.GetComponent("DepthOfField34")) as DepthOfField34).focalPoint = 10;
-		((camera1.GetComponent("DepthOfField34")) as DepthOfField34).focalSize = 0;
+		(camera1.GetComponent("DepthOfField34") as DepthOfField34).focalPoint = 10;
+		(camera1.GetComponent("DepthOfField34") as DepthOfField34).focalSize = 0;
 		LPUnityUtilities.SetGameObjectActive(this.basicVisor, false);
 		LPUnityUtilities.SetGameObjectActive(this.reflectiveVisor, true);
 		yield return new WaitForSeconds(1.5f);
@@ -164,7 +164,7 @@ public class cutsceneStrangeDiscovery : MonoBehaviour
 		yield return new WaitForSeconds(0.3f);
 		this.stage = 4;
 		camera1.camera.fieldOfView = 60;
-		((Behaviour)((camera1.GetComponent("DepthOfField34")) as DepthOfField34)).enabled = false;
+		(camera1.GetComponent("DepthOfField34") as DepthOfField34).enabled = false;
 		mcCamera.transform.position = this.cameraWaypoint3.transform.position;
 		// Puts the book back at a fixed height before the fall shot, whatever its current
 		// position.
@@ -172,8 +172,8 @@ public class cutsceneStrangeDiscovery : MonoBehaviour
 		bookPosition.y = 390.0242f;
 		book.transform.position = bookPosition;
 		mcCamera.transform.LookAt(book.transform.position);
-		((bookDust.GetComponent("ParticleSystem")) as ParticleSystem).Play();
-		((bookDustBg.GetComponent("ParticleSystem")) as ParticleSystem).Play();
+		(bookDust.GetComponent("ParticleSystem") as ParticleSystem).Play();
+		(bookDustBg.GetComponent("ParticleSystem") as ParticleSystem).Play();
 		yield return new WaitForSeconds(0.1f);
 		if (GameObject.Find("/FadeInOut"))
 		{
