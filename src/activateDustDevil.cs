@@ -26,7 +26,7 @@ public class activateDustDevil : MonoBehaviour
 			// Every target must carry a dustDevilActions component, or this throws.
 			StartCoroutine((array[i].GetComponent("dustDevilActions") as dustDevilActions).activateDevil());
 		}
-		if ((bool)this.townMusic)
+		if (this.townMusic)
 		{
 			(this.townMusic.GetComponent("playMusic") as playMusic).loopTime = 1;
 		}

@@ -160,9 +160,9 @@ public class cutsceneAelitaEscapes : MonoBehaviour
         player.animation.Play("Standing");
         GameObject.Find("BootDust").particleEmitter.emit = false;
         player.transform.position = playerWaypoint.transform.position;
-        player.transform.rotation = Quaternion.Euler(0, 202, (float)0);
+        player.transform.rotation = Quaternion.Euler(0, 202, 0);
         aelita.transform.position = aelitaWaypoint.transform.position;
-        aelita.transform.rotation = Quaternion.Euler(0, 199, (float)0);
+        aelita.transform.rotation = Quaternion.Euler(0, 199, 0);
         (aelita.GetComponent("AI") as AI).standPlain = true;
         // origLocationPoint and origNearClip are saved here, but this method never puts them back;
         // the level is loaded at the end.

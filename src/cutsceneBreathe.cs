@@ -91,7 +91,7 @@ public class cutsceneBreathe : MonoBehaviour {
 		audio.Play();
 		FadeInOrOut.FadeAndLoadLevel(false, Color.black, 0.5f, 0);
 		yield return new WaitForSeconds(0.5f);
-		if (camera1.GetComponent<GlobalFog>()!=null) (camera1.GetComponent<GlobalFog>() as GlobalFog).enabled = false;
+		if (camera1.GetComponent<GlobalFog>()!=null) camera1.GetComponent<GlobalFog>().enabled = false;
 		else Debug.LogWarning("Couldn't find GlobalFog on camera to disable (for bug #269)");
 		event1Active = true;
 		event1Enabled = false;

@@ -148,7 +148,7 @@ public class cutsceneGenericCameraTrack : MonoBehaviour
 		}
 		FadeInOrOut.FadeAndLoadLevel(true, Color.black, 1.5f, 0f);
 		yield return new WaitForSeconds(1f);
-		if ((bool)this.audio)
+		if (this.audio)
 		{
 			this.audio.Play();
 		}
@@ -184,7 +184,7 @@ public class cutsceneGenericCameraTrack : MonoBehaviour
 		FadeInOrOut.FadeAndLoadLevel(true, new Color(1f, 1f, 1f, 0.2f), 0.5f, 0f);
 		// Ends the cutscene state that was begun with this same component as its argument.
 		pauseMenu.SetPlayerIsInCutscene(false, this);
-		if ((bool)this.targetMusic)
+		if (this.targetMusic)
 		{
 			(this.targetMusic.GetComponent("playMusic") as playMusic).playFromRemote = true;
 		}

@@ -52,7 +52,7 @@ public class cutsceneHumanBait : MonoBehaviour
 
 		// Sets a static field on AI, so this trigger's waypoint replaces any other trigger's for
 		// every AI that reads it; newWayPoint must be assigned or Start throws.
-		AI.curWayPoint = ((GameObject)newWayPoint.gameObject).GetComponent("AutoWayPoint") as AutoWayPoint;
+		AI.curWayPoint = newWayPoint.gameObject.GetComponent("AutoWayPoint") as AutoWayPoint;
 		
 		if (goAtStart)
 		{
