@@ -44,12 +44,12 @@ public class userPrefs : MonoBehaviour
     /// </summary>
     private static void SetCheckboxAtGameObjectPathToBoolean(string gameObjPath, bool boolVal)
     {
-        GameObject options;
-        options = GameObject.Find(gameObjPath);
+        GameObject checkboxObject;
+        checkboxObject = GameObject.Find(gameObjPath);
 
-        if(options != null)
+        if(checkboxObject != null)
         {
-            UICheckbox checkbox = options.GetComponent("UICheckbox") as UICheckbox;
+            UICheckbox checkbox = checkboxObject.GetComponent("UICheckbox") as UICheckbox;
             checkbox.isChecked = boolVal;
         }
         else
