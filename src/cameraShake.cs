@@ -51,8 +51,7 @@ public class cameraShake : MonoBehaviour
 		this.locationAdjustment = GameObject.Find("/MasterCameraRig/MC.LocationAdjustment");
 		// This is the resting position, and every shake offset is measured from it. It is also
 		// restored when a shake ends.
-		Vector3 origLocation = this.locationAdjustment.transform.localPosition;
-		this.origLocation = origLocation;
+		this.origLocation = this.locationAdjustment.transform.localPosition;
 		this.origShakeX = this.shakeAmountX;
 		this.origShakeY = this.shakeAmountY;
 		this.origShakeZ = this.shakeAmountZ;
@@ -81,8 +80,8 @@ public class cameraShake : MonoBehaviour
 			this.shakeAmountZ -= this.shakeAmountZ / (cameraShake.shakeDuration * 20f);
 			// Rumble falls linearly from 1 to 0 over shakeDuration. Two seconds into a four-second
 			// shake, it is 0.5.
-			float num = 1f - Mathf.Clamp01((Time.time - this.event1Time) / cameraShake.shakeDuration);
-			LPForceFeedbackManager.SetMomentaryForceFeedback(LPForceFeedbackType.Linear, 1f * num);
+			float rumble = 1f - Mathf.Clamp01((Time.time - this.event1Time) / cameraShake.shakeDuration);
+			LPForceFeedbackManager.SetMomentaryForceFeedback(LPForceFeedbackType.Linear, 1f * rumble);
 			if (!(Time.time <= this.event1Time + cameraShake.shakeDuration))
 			{
 				this.locationAdjustment.transform.localPosition = this.origLocation;
