@@ -40,7 +40,7 @@ public class gameButtons : MonoBehaviour
 		yield return null;
 		// Without the includeInactive flag this gathers only active labels; SetLabelText(true)
 		// later re-gathers inactive ones too.
-		textLabels = ((Component)GameObject.Find("masterController").transform).gameObject.GetComponentsInChildren<UILabel>();
+		textLabels = GameObject.Find("masterController").transform.gameObject.GetComponentsInChildren<UILabel>();
 		// False reuses the array just gathered instead of searching again.
 		SetLabelText(false);
 		TestForXboxHangBug("gameButtons - Start Done", 1);
@@ -52,9 +52,9 @@ public class gameButtons : MonoBehaviour
 		// Only the object named "SubPanel" scrolls from the right stick, and only while the PDA is
 		// open. The value is negated and scaled by frame time so speed does not depend on frame
 		// rate.
-		if (horizontalScroll != 0 && showHidePDA.pdaIsOpen && ((Component)this).gameObject.name == "SubPanel")
+		if (horizontalScroll != 0 && showHidePDA.pdaIsOpen && gameObject.name == "SubPanel")
 		{
-			(((Component)((Component)this).transform).gameObject.GetComponent("UIDraggablePanel") as UIDraggablePanel).Scroll(-horizontalScroll * Time.deltaTime);
+			(transform.gameObject.GetComponent("UIDraggablePanel") as UIDraggablePanel).Scroll(-horizontalScroll * Time.deltaTime);
 		}
 		float verticalScroll = LPInputManager.GetAxis("Vertical");
 		// Records when the stick last moved. OnHover uses this to tell stick navigation from
@@ -77,118 +77,118 @@ public class gameButtons : MonoBehaviour
 		// so renaming a button silently disables it.
 		if (global::mainMenu.showMainMenu || global::pauseMenu.showMenu)
 		{
-			if (((Component)this).gameObject.name == "newGame")
+			if (gameObject.name == "newGame")
 			{
 				StartCoroutine(mainMenu.ShowChapters());
 			}
-			if (((Component)this).gameObject.name == "1")
+			if (gameObject.name == "1")
 			{
 				// The three flags differ from chapter to chapter. Keep each chapter's set when
 				// editing.
 				mainMenu.startNewChapter(1, true, true, true);
 				HideMainMenu();
 			}
-			if (((Component)this).gameObject.name == "2")
+			if (gameObject.name == "2")
 			{
 				mainMenu.startNewChapter(2, true, false, false);
 				HideMainMenu();
 			}
-			if (((Component)this).gameObject.name == "3")
+			if (gameObject.name == "3")
 			{
 				mainMenu.startNewChapter(3, true, true, false);
 				HideMainMenu();
 			}
-			if (((Component)this).gameObject.name == "4")
+			if (gameObject.name == "4")
 			{
 				mainMenu.startNewChapter(4, true, false, false);
 				HideMainMenu();
 			}
-			if (((Component)this).gameObject.name == "5")
+			if (gameObject.name == "5")
 			{
 				mainMenu.startNewChapter(5, true, false, false);
 				HideMainMenu();
 			}
-			if (((Component)this).gameObject.name == "6")
+			if (gameObject.name == "6")
 			{
 				mainMenu.startNewChapter(6, true, false, false);
 				HideMainMenu();
 			}
-			if (((Component)this).gameObject.name == "7")
+			if (gameObject.name == "7")
 			{
 				mainMenu.startNewChapter(7, true, true, false);
 				HideMainMenu();
 			}
-			if (((Component)this).gameObject.name == "8")
+			if (gameObject.name == "8")
 			{
 				mainMenu.startNewChapter(8, true, false, false);
 				HideMainMenu();
 			}
-			if (((Component)this).gameObject.name == "9")
+			if (gameObject.name == "9")
 			{
 				mainMenu.startNewChapter(9, true, true, false);
 				HideMainMenu();
 			}
-			if (((Component)this).gameObject.name == "10")
+			if (gameObject.name == "10")
 			{
 				mainMenu.startNewChapter(10, true, false, false);
 				HideMainMenu();
 			}
-			if (((Component)this).gameObject.name == "11")
+			if (gameObject.name == "11")
 			{
 				mainMenu.startNewChapter(11, true, true, false);
 				HideMainMenu();
 			}
-			if (((Component)this).gameObject.name == "12")
+			if (gameObject.name == "12")
 			{
 				mainMenu.startNewChapter(12, true, false, false);
 				HideMainMenu();
 			}
-			if (((Component)this).gameObject.name == "13")
+			if (gameObject.name == "13")
 			{
 				mainMenu.startNewChapter(13, true, true, false);
 				HideMainMenu();
 			}
-			if (((Component)this).gameObject.name == "14")
+			if (gameObject.name == "14")
 			{
 				mainMenu.startNewChapter(14, true, false, false);
 				HideMainMenu();
 			}
-			if (((Component)this).gameObject.name == "15")
+			if (gameObject.name == "15")
 			{
 				mainMenu.startNewChapter(15, true, false, false);
 				HideMainMenu();
 			}
-			if (((Component)this).gameObject.name == "16")
+			if (gameObject.name == "16")
 			{
 				mainMenu.startNewChapter(16, true, true, false);
 				HideMainMenu();
 			}
-			if (((Component)this).gameObject.name == "17")
+			if (gameObject.name == "17")
 			{
 				mainMenu.startNewChapter(17, true, false, false);
 				HideMainMenu();
 			}
-			if (((Component)this).gameObject.name == "18")
+			if (gameObject.name == "18")
 			{
 				mainMenu.startNewChapter(18, true, false, false);
 				HideMainMenu();
 			}
-			if (((Component)this).gameObject.name == "19")
+			if (gameObject.name == "19")
 			{
 				mainMenu.startNewChapter(19, true, false, false);
 				HideMainMenu();
 			}
-			if (((Component)this).gameObject.name == "20")
+			if (gameObject.name == "20")
 			{
 				mainMenu.startNewChapter(20, true, true, false);
 				HideMainMenu();
 			}
-			if (((Component)this).gameObject.name == "resumeGame")
+			if (gameObject.name == "resumeGame")
 			{
 				mainMenu.ResumeSavedGame();
 				HideMainMenu();
 			}
-			if (((Component)this).gameObject.name == "quit")
+			if (gameObject.name == "quit")
 			{
 				userPrefs.SaveAllPreferences(true);
 				logTracker.SaveAllCollectedLogs(false);
@@ -198,7 +198,7 @@ public class gameButtons : MonoBehaviour
 				Application.Quit();
 				
 			}
-			if (((Component)this).gameObject.name == "lastCheckpoint")
+			if (gameObject.name == "lastCheckpoint")
 			{
 				// Looks the player up again here rather than using the field cached in Start.
 				player = GameObject.Find("Player");
@@ -210,7 +210,7 @@ public class gameButtons : MonoBehaviour
 				(player.GetComponent("characterDamage") as characterDamage).silentDeath = true;
 				(player.GetComponent("characterDamage") as characterDamage).isLastCheckpointDeath = true;
 			}
-			if (((Component)this).gameObject.name == "EN")
+			if (gameObject.name == "EN")
 			{
 				// The language is switched before SetLabelText. Passing true re-gathers labels,
 				// including inactive ones, so hidden panels also get the new text.
@@ -218,31 +218,31 @@ public class gameButtons : MonoBehaviour
 				userPrefs.langChoice = "EN";
 				SetLabelText(true);
 			}
-			if (((Component)this).gameObject.name == "FR")
+			if (gameObject.name == "FR")
 			{
 				Language.SwitchLanguage("FR");
 				userPrefs.langChoice = "FR";
 				SetLabelText(true);
 			}
-			if (((Component)this).gameObject.name == "ES")
+			if (gameObject.name == "ES")
 			{
 				Language.SwitchLanguage("ES");
 				userPrefs.langChoice = "ES";
 				SetLabelText(true);
 			}
-			if (((Component)this).gameObject.name == "DE")
+			if (gameObject.name == "DE")
 			{
 				Language.SwitchLanguage("DE");
 				userPrefs.langChoice = "DE";
 				SetLabelText(true);
 			}
-			if (((Component)this).gameObject.name == "RU")
+			if (gameObject.name == "RU")
 			{
 				Language.SwitchLanguage("RU");
 				userPrefs.langChoice = "RU";
 				SetLabelText(true);
 			}
-			if (((Component)this).gameObject.name == "IT")
+			if (gameObject.name == "IT")
 			{
 				Language.SwitchLanguage("IT");
 				userPrefs.langChoice = "IT";
@@ -251,19 +251,19 @@ public class gameButtons : MonoBehaviour
 			// Sign-in, profile switch and help exist only on console targets.
 			if (LPCoreServices.IsTargetConsole())
 			{
-				if (((Component)this).gameObject.name == "signIn")
+				if (gameObject.name == "signIn")
 				{
 					global::mainMenu.BeginSignIn();
 				}
 				else
 				{
-					if (((Component)this).gameObject.name == "switchProfile")
+					if (gameObject.name == "switchProfile")
 					{
 						global::mainMenu.SelectedSwitchProfile();
 					}
 					else
 					{
-						if (((Component)this).gameObject.name == "help")
+						if (gameObject.name == "help")
 						{
 							LPXboxServicesManager.ShowHelpSnapMenu();
 						}
@@ -274,15 +274,15 @@ public class gameButtons : MonoBehaviour
 		// PDA tab buttons are checked whether or not a menu is showing.
 		if (showHidePDA.pdaIsOpen)
 		{
-			if (((Component)this).gameObject.name == "DocButton")
+			if (gameObject.name == "DocButton")
 			{
 				(masterC.GetComponent("showHidePDA") as showHidePDA).showDocWindow();
 			}
-			if (((Component)this).gameObject.name == "LogButton")
+			if (gameObject.name == "LogButton")
 			{
 				(masterC.GetComponent("showHidePDA") as showHidePDA).showLogWindow();
 			}
-			if (((Component)this).gameObject.name == "SciButton")
+			if (gameObject.name == "SciButton")
 			{
 				(masterC.GetComponent("showHidePDA") as showHidePDA).showSciWindow();
 			}
@@ -295,21 +295,21 @@ public class gameButtons : MonoBehaviour
 		
 		// Repositions only within 0.1 s of a stick move, so pointer hover alone never scrolls the
 		// list.
-		if (((Component)this).gameObject.name == "ExpandBtn" && !(Time.time >= lastJoyMove + 0.1f))
+		if (gameObject.name == "ExpandBtn" && !(Time.time >= lastJoyMove + 0.1f))
 		{
 			// The panel moves opposite to the button's row and the clip centre moves with the row.
 			// This keeps the row in view. For example, a row at y=120 puts the panel at -120 and
 			// clipRange.y at 120.
-			float yOffset = -((Component)((Component)this).transform.parent).transform.localPosition.y;
-			Transform panelTransform = ((Component)((Component)this).transform.parent.parent.parent).transform;
+			float yOffset = -transform.parent.transform.localPosition.y;
+			Transform panelTransform = transform.parent.parent.parent.transform;
 			Vector3 panelPosition = panelTransform.localPosition;
 			panelPosition.y = yOffset;
 			panelTransform.localPosition = panelPosition;
-			float clipY = ((Component)((Component)this).transform.parent).transform.localPosition.y;
-			Vector4 clipRange = (((Component)panelTransform).gameObject.GetComponent("UIPanel") as UIPanel).clipRange;
+			float clipY = transform.parent.transform.localPosition.y;
+			Vector4 clipRange = (panelTransform.gameObject.GetComponent("UIPanel") as UIPanel).clipRange;
 			clipRange.y = clipY;
-			(((Component)panelTransform).gameObject.GetComponent("UIPanel") as UIPanel).clipRange = clipRange;
-			(((Component)panelTransform).gameObject.GetComponent("UIDraggablePanel") as UIDraggablePanel).UpdateScrollbars(true);
+			(panelTransform.gameObject.GetComponent("UIPanel") as UIPanel).clipRange = clipRange;
+			(panelTransform.gameObject.GetComponent("UIDraggablePanel") as UIDraggablePanel).UpdateScrollbars(true);
 		}
 	}
 	
@@ -318,31 +318,31 @@ public class gameButtons : MonoBehaviour
 		TestForXboxHangBug("gameButtons - OnActivate", 3);
 		// Cleared only for unknown checkbox names, so stray activations do not trigger a save.
 		bool shouldMarkPrefsDirty = true;
-		if (((Component)this).gameObject.name == "invertLook")
+		if (gameObject.name == "invertLook")
 		{
 			userPrefs.invertY = boxChecked;
 		}
 		else
 		{
-			if (((Component)this).gameObject.name == "cameraAutoCenter")
+			if (gameObject.name == "cameraAutoCenter")
 			{
 				userPrefs.camAutoCenter = boxChecked;
 			}
 			else
 			{
-				if (((Component)this).gameObject.name == "highQuality")
+				if (gameObject.name == "highQuality")
 				{
 					userPrefs.highQuality = boxChecked;
 				}
 				else
 				{
-					if (((Component)this).gameObject.name == "enableVibration")
+					if (gameObject.name == "enableVibration")
 					{
 						userPrefs.enableVibration = boxChecked;
 					}
 					else
 					{
-						if (((Component)this).gameObject.name == "brightenDark")
+						if (gameObject.name == "brightenDark")
 						{
 							userPrefs.brightenDark = boxChecked;
 							// Brightness applies at once instead of waiting for the next load.
@@ -370,53 +370,53 @@ public class gameButtons : MonoBehaviour
 	{
 		// Selects the button 0.1 s later instead of immediately.
 		yield return new WaitForSeconds(0.1f);
-		print("button is active " + ((Component)((Component)this).transform).gameObject.name);
-		UICamera.selectedObject = ((Component)((Component)this).transform).gameObject;
+		print("button is active " + transform.gameObject.name);
+		UICamera.selectedObject = transform.gameObject;
 	}
 	
 	public virtual void SetLabelText(bool refreshTextLabels)
 	{
 		if (refreshTextLabels || RuntimeServices.EqualityOperator(textLabels, null))
 		{
-			textLabels = ((Component)GameObject.Find("masterController").transform).gameObject.GetComponentsInChildren<UILabel>(true);
+			textLabels = GameObject.Find("masterController").transform.gameObject.GetComponentsInChildren<UILabel>(true);
 		}
 		foreach (UILabel label in this.textLabels)
 		{
 			// A close button's label sits two levels below "CloseButton" and always uses the
 			// shared "CloseButton" key.
-			if (((Component)label).transform.parent != null && ((Component)label).transform.parent.parent != null && ((Component)label).transform.parent.parent.name == "CloseButton")
+			if (label.transform.parent != null && label.transform.parent.parent != null && label.transform.parent.parent.name == "CloseButton")
 			{
-				((Component)label).GetComponent<UILabel>().text = Language.Get("CloseButton", "menus");
+				label.GetComponent<UILabel>().text = Language.Get("CloseButton", "menus");
 			}
 			else
 			{
 				// This label keeps its runtime text and is never overwritten.
-				if (((Component)label).transform.parent != null && ((Component)label).transform.parent.parent != null && ((Component)label).gameObject.name == "xboxProfileNameLabel")
+				if (label.transform.parent != null && label.transform.parent.parent != null && label.gameObject.name == "xboxProfileNameLabel")
 				{
 					continue;
 				}
 				// The lookup key is the parent object's name in the "menus" table. "empty" is the
 				// result treated as no entry.
-				if (Language.Get(((Component)((Component)label).transform.parent).gameObject.name, "menus") != "empty")
+				if (Language.Get(label.transform.parent.gameObject.name, "menus") != "empty")
 				{
-					string localizedString = Language.Get(((Component)((Component)label).transform.parent).gameObject.name, "menus");
+					string localizedString = Language.Get(label.transform.parent.gameObject.name, "menus");
 					// On Xbox One, the "Controls" button reads the "XboxControls" key instead.
-					if (LPCoreServices.IsTargetXboxOne() && ((Component)((Component)label).transform.parent).gameObject.name == "Controls")
+					if (LPCoreServices.IsTargetXboxOne() && label.transform.parent.gameObject.name == "Controls")
 					{
-						localizedString = Language.Get("Xbox" + ((Component)((Component)label).transform.parent).gameObject.name, "menus");
+						localizedString = Language.Get("Xbox" + label.transform.parent.gameObject.name, "menus");
 					}
 					if (localizedString != null)
 					{
-						(((Component)label).gameObject.GetComponent("UILabel") as UILabel).text = localizedString;
+						(label.gameObject.GetComponent("UILabel") as UILabel).text = localizedString;
 					}
 					else
 					{
-						Debug.LogWarning("localizedString is null for " + ((Component)((Component)label).transform.parent).gameObject.name, ((Component)((Component)label).transform.parent).gameObject);
+						Debug.LogWarning("localizedString is null for " + label.transform.parent.gameObject.name, label.transform.parent.gameObject);
 					}
 					// The collider is enlarged after the text changes. Its centre moves up 1 unit
 					// and its height grows by 10 units, so a 30-high collider becomes 40.
-					NGUITools.AddWidgetCollider(((Component)((Component)label).transform.parent).gameObject);
-					BoxCollider collider = ((Component)((Component)label).transform.parent).gameObject.collider as BoxCollider;
+					NGUITools.AddWidgetCollider(label.transform.parent.gameObject);
+					BoxCollider collider = label.transform.parent.gameObject.collider as BoxCollider;
 					Vector3 center = collider.center;
 					center.y = center.y + 1;
 					collider.center = center;
@@ -426,12 +426,12 @@ public class gameButtons : MonoBehaviour
 				}
 				else
 				{
-					string parentName = ((Component)((Component)label).transform.parent).gameObject.name;
+					string parentName = label.transform.parent.gameObject.name;
 					// Parents named Tween, TweenChapter and TweenSubtitles are expected to lack
 					// entries and never warn.
 					if (parentName != "Tween" && parentName != "TweenChapter" && parentName != "TweenSubtitles" && LPUnityUtilities.ShowWarningsForUnlocalizedButtons())
 					{
-						Debug.LogWarning("Unable to find localization for " + ((Component)((Component)label).transform.parent).gameObject.name, ((Component)((Component)label).transform.parent).gameObject);
+						Debug.LogWarning("Unable to find localization for " + label.transform.parent.gameObject.name, label.transform.parent.gameObject);
 					}
 				}
 			}
