@@ -33,13 +33,13 @@ public class greenlandStartScript : MonoBehaviour
 		camera1 = GameObject.Find("/MasterCameraRig/MC.LocationAdjustment/MC.StraferPoint/MC.RotationPoint/MC.Scroller/MC.Camera");
 		player = GameObject.Find("/Player");
 		waypoint = GameObject.Find("/cameraWaypoint0");
-		((Behaviour)(player.GetComponent<LPThirdPersonController>())).enabled = false;
+		player.GetComponent<LPThirdPersonController>().enabled = false;
 		// Rig scripts are switched off only when the sweep will run; otherwise the rig keeps its
 		// normal control.
 		if (mainMenu.sceneStart)
 		{
-			((Behaviour)(mcCamera.GetComponent<MasterCamera>())).enabled = false;
-			((Behaviour)(mcCamera.GetComponent<MCScroll>())).enabled = false;
+			mcCamera.GetComponent<MasterCamera>().enabled = false;
+			mcCamera.GetComponent<MCScroll>().enabled = false;
 		}
 	}
 	/// <summary>
@@ -98,12 +98,12 @@ public class greenlandStartScript : MonoBehaviour
 				}
 				else
 				{
-					((Behaviour)(camera1.GetComponent<DepthOfField34>())).enabled = false;
+					camera1.GetComponent<DepthOfField34>().enabled = false;
 					mcCamera.transform.position = player.transform.position;
 					// Pitch and roll are cleared and yaw kept so the rig takes over level.
 					mcCamera.transform.localEulerAngles = new Vector3(0, mcCamera.transform.localEulerAngles.y, 0f);
-					((Behaviour)(mcCamera.GetComponent<MasterCamera>())).enabled = true;
-					((Behaviour)(mcCamera.GetComponent<MCScroll>())).enabled = true;
+					mcCamera.GetComponent<MasterCamera>().enabled = true;
+					mcCamera.GetComponent<MCScroll>().enabled = true;
 					player.GetComponent<LPThirdPersonController>().walkOnly = false;
 					FadeInOrOut.FadeAndLoadLevel(true, new Color(1, 1, 1, 0.2f), 0.5f, 0f);
 					showHidePDA.disablePDA = false;
@@ -122,8 +122,8 @@ public class greenlandStartScript : MonoBehaviour
 		this.event1Time = Time.time;
 		this.event1Enabled = false;
 		Screen.lockCursor = true;
-		((Behaviour)(player.GetComponent<LPThirdPersonController>())).enabled = true;
-		((Behaviour)(camera1.GetComponent<DepthOfField34>())).enabled = true;
+		player.GetComponent<LPThirdPersonController>().enabled = true;
+		camera1.GetComponent<DepthOfField34>().enabled = true;
 		camera1.GetComponent<Vignetting>().intensity = 4.5f;
 		if (mainMenu.sceneStart)
 		{
