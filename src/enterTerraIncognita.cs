@@ -286,7 +286,7 @@ public class enterTerraIncognita : MonoBehaviour
 		
 		Component[] dustEmitters;
 		// This list is kept because the same emitters are switched off again later.
-		dustEmitters = (diabolDust.gameObject.GetComponentsInChildren(typeof(ParticleEmitter)) as Component[]);
+		dustEmitters = diabolDust.gameObject.GetComponentsInChildren(typeof(ParticleEmitter));
 		foreach (Component emitter in dustEmitters)
 		{
 			emitter.gameObject.particleEmitter.emit = true;
@@ -327,7 +327,7 @@ public class enterTerraIncognita : MonoBehaviour
 		
 		stage =3;
 		
-		(aelita.transform.Find("breathingSound") as Transform).audio.Stop();
+		aelita.transform.Find("breathingSound").audio.Stop();
 		
 		aelita.animation["AelitaPlateau"].speed = 0.2f;
 		aelita.animation.Play("AelitaPlateau");
@@ -387,7 +387,7 @@ public class enterTerraIncognita : MonoBehaviour
 			emitter2.gameObject.particleEmitter.emit = false;
 		}
 		Component[] caveInDustEmitters;
-		caveInDustEmitters = (caveInDust.gameObject.GetComponentsInChildren(typeof(ParticleEmitter)) as Component[]);
+		caveInDustEmitters = caveInDust.gameObject.GetComponentsInChildren(typeof(ParticleEmitter));
 		foreach (Component emitter3 in caveInDustEmitters)
 		{
 			emitter3.gameObject.particleEmitter.emit = true;

@@ -50,11 +50,11 @@ public class floatingRingAreaInferno : MonoBehaviour
         ringBurst = GameObject.Find ("/floatingRing2/ringBurstParticles");
         ringPower = GameObject.Find ("/floatingRing2/ringPowerParticles");
         // Particle emitters under the parent start switched off.
-        tileParticles = transform.parent.gameObject.GetComponentsInChildren (typeof(ParticleEmitter)) as Component[];
+        tileParticles = transform.parent.gameObject.GetComponentsInChildren (typeof(ParticleEmitter));
         foreach (Component tileParticle in tileParticles)
             tileParticle.gameObject.particleEmitter.emit = false;
         // Only children that have a Rigidbody at Start are counted as ring stones.
-        ringPieces = transform.parent.gameObject.GetComponentsInChildren (typeof(Rigidbody)) as Component[];
+        ringPieces = transform.parent.gameObject.GetComponentsInChildren (typeof(Rigidbody));
         foreach (Component ringPiece in ringPieces)
             ringStones.Push (ringPiece.gameObject.transform);
         StartCoroutine (DeactivateRingPieces ());

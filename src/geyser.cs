@@ -30,8 +30,8 @@ public class geyser : MonoBehaviour {
 		bigWater = transform.Find("bigWater");
 		smallWater = transform.Find("smallWater");
 		// bigWater and smallWater children must exist, or Start throws here.
-		bigParticles = bigWater.gameObject.GetComponentsInChildren(typeof(ParticleEmitter)) as Component[];
-		smallParticles = smallWater.gameObject.GetComponentsInChildren(typeof(ParticleEmitter)) as Component[];
+		bigParticles = bigWater.gameObject.GetComponentsInChildren(typeof(ParticleEmitter));
+		smallParticles = smallWater.gameObject.GetComponentsInChildren(typeof(ParticleEmitter));
 		// Applies the inspector's initial state so the emitters, volume and flag agree from the
 		// first frame.
 		if (bigWaterFlow) {

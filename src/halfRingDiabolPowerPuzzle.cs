@@ -219,10 +219,10 @@ public class halfRingDiabolPowerPuzzle : MonoBehaviour
 		yield return new WaitForSeconds (5);
 		(fallingDust.GetComponent ("ParticleSystem") as ParticleSystem).Play ();
 
-		var puzzleParticles = ringPuzzle.gameObject.GetComponentsInChildren (typeof(ParticleSystem)) as Component[];
+		var puzzleParticles = ringPuzzle.gameObject.GetComponentsInChildren (typeof(ParticleSystem));
 		foreach (Component particles in puzzleParticles)
 			(particles.gameObject.GetComponent ("ParticleSystem") as ParticleSystem).Play ();
-		var puzzleLights = ringPuzzle.gameObject.GetComponentsInChildren (typeof(Light)) as Component[];
+		var puzzleLights = ringPuzzle.gameObject.GetComponentsInChildren (typeof(Light));
 		foreach (Component light in puzzleLights)
 			light.gameObject.light.enabled = true;
 
@@ -232,10 +232,10 @@ public class halfRingDiabolPowerPuzzle : MonoBehaviour
 		var tempPos = ringPuzzlePieces.transform.position;
 		tempPos.y = ringPuzzlePieces.transform.position.y + 0.7f;
 		ringPuzzlePieces.transform.position = tempPos;
-		var puzzleBodies = ringPuzzlePieces.gameObject.GetComponentsInChildren (typeof(Rigidbody)) as Component[];
+		var puzzleBodies = ringPuzzlePieces.gameObject.GetComponentsInChildren (typeof(Rigidbody));
 		foreach (Component rigidbody in puzzleBodies)
 			rigidbody.gameObject.rigidbody.isKinematic = false;
-		var puzzleColliders = ringPuzzlePieces.gameObject.GetComponentsInChildren (typeof(Collider)) as Component[];
+		var puzzleColliders = ringPuzzlePieces.gameObject.GetComponentsInChildren (typeof(Collider));
 		foreach (Component collider in puzzleColliders)
 			collider.gameObject.collider.enabled = true;
 	}

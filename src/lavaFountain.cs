@@ -34,8 +34,8 @@ public class lavaFountain : MonoBehaviour {
 		geyserHeight = transform.localScale.y / 2;
 		bigWater = transform.Find("bigWater");
 		smallWater = transform.Find("smallWater");
-		bigParticles = bigWater.gameObject.GetComponentsInChildren(typeof(ParticleEmitter)) as Component[];
-		smallParticles = smallWater.gameObject.GetComponentsInChildren(typeof(ParticleEmitter)) as Component[];
+		bigParticles = bigWater.gameObject.GetComponentsInChildren(typeof(ParticleEmitter));
+		smallParticles = smallWater.gameObject.GetComponentsInChildren(typeof(ParticleEmitter));
 		if (bigWaterFlow) {
 			EnableBigWater();
 		} else {
