@@ -43,7 +43,7 @@ public class cutsceneSubtitles : MonoBehaviour
 		// Turning off the collider stops the subtitles from starting again when the player
 		// re-enters.
 		if (other.gameObject.name == "Player"){	
-			(this.transform.gameObject.collider as Collider).enabled = false;
+			this.transform.gameObject.collider.enabled = false;
 			
 			StartCoroutine(ShowSubtitles());
 		}

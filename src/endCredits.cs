@@ -179,7 +179,7 @@ public class endCredits : MonoBehaviour
         // The existing fader object is removed before the environment swap and the fade-in that
         // follows.
         if (GameObject.Find("/FadeInOut"))
-            UnityEngine.Object.Destroy((UnityEngine.Object)GameObject.Find("/FadeInOut"));
+            UnityEngine.Object.Destroy(GameObject.Find("/FadeInOut"));
         
         // Fog, sky and lights change while the screen is still covered, so the swap is never
         // visible.

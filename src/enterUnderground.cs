@@ -45,8 +45,8 @@ public class enterUnderground : MonoBehaviour
 		yield return new WaitForSeconds(1);
 		
 		//fog setting, sky, and sun
-		((LPFogRenderSettings)LPFogRenderSettings.SharedInstance()).fogDensity = 0.025f;
-		((LPFogRenderSettings)LPFogRenderSettings.SharedInstance()).fogColor = Color.black;
+		LPFogRenderSettings.SharedInstance().fogDensity = 0.025f;
+		LPFogRenderSettings.SharedInstance().fogColor = Color.black;
 		RenderSettings.ambientLight = Color.black;
 		RenderSettings.skybox = pitchBlackSky;
 		priSun.light.intensity = .08f;

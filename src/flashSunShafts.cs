@@ -63,7 +63,7 @@ public class flashSunShafts : MonoBehaviour
 			{
 				// Writes the static AI waypoint, which is shared with every other script that sets
 				// it.
-				AI.curWayPoint = ((GameObject)newWayPoint.gameObject).GetComponent<AutoWayPoint>();		
+				AI.curWayPoint = newWayPoint.gameObject.GetComponent<AutoWayPoint>();		
 				aelita.GetComponent<AI>().UnStop();
 				((AI)aelita.GetComponent("AI")).Walk();
 				stage = 1;

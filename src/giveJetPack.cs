@@ -23,13 +23,13 @@ public class giveJetPack : MonoBehaviour
     {
         if (other.gameObject.name=="Player")
         {
-            bool currentState = ((LPThirdPersonController)((LPThirdPersonController)player.GetComponent("LPThirdPersonController"))).canJet;
+            bool currentState = ((LPThirdPersonController)player.GetComponent("LPThirdPersonController")).canJet;
             // Granting only happens if the player cannot already jet, so no alert repeats for an
             // existing jetpack.
             if (tn && !currentState)
             {
                 // Gain Jet fuel
-                ((LPThirdPersonController)((LPThirdPersonController)player.GetComponent("LPThirdPersonController"))).canJet = true;
+                ((LPThirdPersonController)player.GetComponent("LPThirdPersonController")).canJet = true;
 
                 if (!hideAlert) {
                     alertMsg.alertMessage = Language.Get("jetpack_fuel", "alerts");
@@ -39,7 +39,7 @@ public class giveJetPack : MonoBehaviour
             } else if (!tn){
                 // Lose Jet fuel
                 if (currentState) {
-                    ((LPThirdPersonController)((LPThirdPersonController)player.GetComponent("LPThirdPersonController"))).canJet = false;
+                    ((LPThirdPersonController)player.GetComponent("LPThirdPersonController")).canJet = false;
 
                     if (!hideAlert) {
                         alertMsg.alertMessage = Language.Get("jetpack_depleted", "alerts");
