@@ -118,8 +118,7 @@ public class deadForestStartScript : MonoBehaviour
                 {
                     mcCamera.transform.position = Vector3.Lerp(mcCamera.transform.position, player.transform.position, Time.deltaTime * slewSpeed);
                     
-                    var thirdAngle = 0;
-                    var newAngle = new Vector3(thirdAngle, mcCamera.transform.localEulerAngles.y, 0);
+                    var newAngle = new Vector3(0, mcCamera.transform.localEulerAngles.y, 0);
                     
                     mcCamera.transform.localEulerAngles = Vector3.Lerp(mcCamera.transform.localEulerAngles, newAngle, Time.deltaTime * slewSpeed);
                 }

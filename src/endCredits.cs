@@ -146,13 +146,11 @@ public class endCredits : MonoBehaviour
         // own position.
         rotationObject.transform.localRotation = Quaternion.Euler(Vector3.zero);
 
-        var angleZ = scroller.transform.localPosition;
+        var scrollerPosition = scroller.transform.localPosition;
 
-        var zOff = 0;                
-
-        angleZ.z = zOff;
+        scrollerPosition.z = 0;
         
-        scroller.transform.localPosition = angleZ;
+        scroller.transform.localPosition = scrollerPosition;
 
         LPUnityUtilities.SetGameObjectActive(blackBox, true);
         LPUnityUtilities.SetGameObjectActive(creditsLabel, true);

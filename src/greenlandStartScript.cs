@@ -60,12 +60,11 @@ public class greenlandStartScript : MonoBehaviour
 				// Descends 1 unit per second and stops at y 505.
 				if (!(mcCamera.transform.position.y <= 505))
 				{
-					float b = mcCamera.transform.position.y - 1 * Time.deltaTime;
-					var g = mcCamera.transform.position;
+					float newY = mcCamera.transform.position.y - 1 * Time.deltaTime;
+					var position = mcCamera.transform.position;
 					// Position is a struct copy, so y is changed on the copy and written back.
-					var x = g.y = b;
-					var y = g;
-					mcCamera.transform.position = y;
+					position.y = newY;
+					mcCamera.transform.position = position;
 
 				}
 			}
@@ -91,10 +90,9 @@ public class greenlandStartScript : MonoBehaviour
 				if (!(Vector3.Distance(mcCamera.transform.position, player.transform.position) <= 4))
 				{
 					mcCamera.transform.position = Vector3.Lerp(mcCamera.transform.position, player.transform.position, Time.deltaTime * this.slewSpeed);
-					float mc = 0f;
-					var z = mcCamera.transform.localEulerAngles;
-					Vector3 a = new Vector3(mc, z.y, 0f);
-					mcCamera.transform.localEulerAngles = Vector3.Lerp(mcCamera.transform.localEulerAngles, a, Time.deltaTime * this.slewSpeed);
+					var angles = mcCamera.transform.localEulerAngles;
+					Vector3 levelAngles = new Vector3(0f, angles.y, 0f);
+					mcCamera.transform.localEulerAngles = Vector3.Lerp(mcCamera.transform.localEulerAngles, levelAngles, Time.deltaTime * this.slewSpeed);
 				}
 				else
 				{
