@@ -140,10 +140,9 @@ public class enterAbyss : MonoBehaviour {
 
 		// Fades to white over 2 seconds; the revival mist starts playing behind the fade.
 		FadeInOrOut.FadeAndLoadLevel(false,Color.white,2,0);
-		Component[] particleEmitters = null;
-		particleEmitters = revivingMist.gameObject.GetComponentsInChildren(typeof(ParticleSystem));
-		foreach(Component g in particleEmitters){
-			(g.gameObject.GetComponent("ParticleSystem") as ParticleSystem).Play();
+		Component[] mistParticleSystems = revivingMist.gameObject.GetComponentsInChildren(typeof(ParticleSystem));
+		foreach(Component mistParticles in mistParticleSystems){
+			(mistParticles.gameObject.GetComponent("ParticleSystem") as ParticleSystem).Play();
 		}
 		
 		yield return new WaitForSeconds(2);
