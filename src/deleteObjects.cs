@@ -23,10 +23,10 @@ public class deleteObjects : MonoBehaviour
 				int i = 0;
 				for (int length = array.Length; i < length; i++)
 				{
-					Transform transform = array[i];
-					if (transform != null)
+					Transform objectToDelete = array[i];
+					if (objectToDelete != null)
 					{
-						UnityEngine.Object.Destroy(transform.gameObject);
+						UnityEngine.Object.Destroy(objectToDelete.gameObject);
 					}
 				}
 			}

@@ -117,9 +117,9 @@ public class dragUnderActions : MonoBehaviour
 		Destroy(entanglingVines.gameObject);
 		
 		yield return new WaitForSeconds(5.0f);
-		foreach (GameObject k in resetObjects)
+		foreach (GameObject resetObject in resetObjects)
 		{
-			k.SendMessage("reactivate",SendMessageOptions.DontRequireReceiver);
+			resetObject.SendMessage("reactivate",SendMessageOptions.DontRequireReceiver);
 		}
 		
 		event1Active = false;

@@ -84,9 +84,9 @@ public class geyser : MonoBehaviour {
 		{
 			component.gameObject.particleEmitter.emit = true;
 		}
-		foreach (Component gameObject in smallParticles)
+		foreach (Component component in smallParticles)
 		{
-			gameObject.gameObject.particleEmitter.emit = false;
+			component.gameObject.particleEmitter.emit = false;
 		}
 	}
 	
@@ -97,9 +97,9 @@ public class geyser : MonoBehaviour {
 		{
 			component.gameObject.particleEmitter.emit = false;
 		}
-		foreach (Component gameObject in smallParticles)
+		foreach (Component component in smallParticles)
 		{
-			gameObject.gameObject.particleEmitter.emit = true;
+			component.gameObject.particleEmitter.emit = true;
 		}
 	}
 	

@@ -45,9 +45,9 @@ public class instantDeath : MonoBehaviour {
 			// Runs as a coroutine; the listed objects are told to reactivate after 5 seconds, and
 			// receivers without reactivate are skipped.
 			yield return new WaitForSeconds(5);
-			foreach (GameObject gameObject in resetObjects)
+			foreach (GameObject resetObject in resetObjects)
 			{
-				gameObject.SendMessage("reactivate", SendMessageOptions.DontRequireReceiver);
+				resetObject.SendMessage("reactivate", SendMessageOptions.DontRequireReceiver);
 			}
 		}
 	}

@@ -87,9 +87,9 @@ public class lavaFountain : MonoBehaviour {
 		{
 			component.gameObject.particleEmitter.emit = true;
 		}
-		foreach (Component gameObject in smallParticles)
+		foreach (Component component in smallParticles)
 		{
-			gameObject.gameObject.particleEmitter.emit = false;
+			component.gameObject.particleEmitter.emit = false;
 		}
 		// Collapse plays every time flow is enabled, including from Start when bigWaterFlow begins
 		// true.
@@ -112,9 +112,9 @@ public class lavaFountain : MonoBehaviour {
 		{
 			component.gameObject.particleEmitter.emit = false;
 		}
-		foreach (Component gameObject in smallParticles)
+		foreach (Component component in smallParticles)
 		{
-			gameObject.gameObject.particleEmitter.emit = true;
+			component.gameObject.particleEmitter.emit = true;
 		}
 	}
 	
