@@ -418,10 +418,10 @@ public class enterTerraIncognita : MonoBehaviour
 		// no two cave-ins look the same.
 		for(var i2=0;i2<caveInRocksGroup.transform.childCount;i2++)
 		{
-			var rrb = caveInRocksGroup.transform.GetChild(i2);	
-			rrb.gameObject.rigidbody.useGravity = true;
-			rrb.gameObject.rigidbody.AddForce(Vector3.down * 600);
-			rrb.gameObject.rigidbody.AddTorque(Random.Range(30.0f,60.0f),Random.Range(30.0f,60.0f),Random.Range(30.0f,60.0f));
+			var rock = caveInRocksGroup.transform.GetChild(i2);	
+			rock.gameObject.rigidbody.useGravity = true;
+			rock.gameObject.rigidbody.AddForce(Vector3.down * 600);
+			rock.gameObject.rigidbody.AddTorque(Random.Range(30.0f,60.0f),Random.Range(30.0f,60.0f),Random.Range(30.0f,60.0f));
 		}
 		
 		player.transform.position = playerFallingLocation.transform.position;

@@ -108,10 +108,10 @@ public class floatingRingAreaInferno : MonoBehaviour
             // The Lerp factor is deltaTime, so each frame closes about deltaTime of the remaining
             // gap; at 60 fps that is about 1/60, and stones end near their positions but not
             // exactly on them.
-            foreach (Transform j in ringStones)
+            foreach (Transform stone in ringStones)
             {
-                var x = (Vector3)(ringLocations [i]);
-                j.position = Vector3.Lerp (j.gameObject.transform.position, x, Time.deltaTime);
+                var startLocation = (Vector3)(ringLocations [i]);
+                stone.position = Vector3.Lerp (stone.gameObject.transform.position, startLocation, Time.deltaTime);
                 i++;
             }
         }

@@ -48,13 +48,13 @@ public class gameButtons : MonoBehaviour
 	
 	public virtual void Update()
 	{
-		float horizontalScroll = LPInputManager.GetAxis("Right Vertical");
+		float rightStickScroll = LPInputManager.GetAxis("Right Vertical");
 		// Only the object named "SubPanel" scrolls from the right stick, and only while the PDA is
 		// open. The value is negated and scaled by frame time so speed does not depend on frame
 		// rate.
-		if (horizontalScroll != 0 && showHidePDA.pdaIsOpen && gameObject.name == "SubPanel")
+		if (rightStickScroll != 0 && showHidePDA.pdaIsOpen && gameObject.name == "SubPanel")
 		{
-			(transform.gameObject.GetComponent("UIDraggablePanel") as UIDraggablePanel).Scroll(-horizontalScroll * Time.deltaTime);
+			(transform.gameObject.GetComponent("UIDraggablePanel") as UIDraggablePanel).Scroll(-rightStickScroll * Time.deltaTime);
 		}
 		float verticalScroll = LPInputManager.GetAxis("Vertical");
 		// Records when the stick last moved. OnHover uses this to tell stick navigation from
