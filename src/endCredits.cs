@@ -146,13 +146,11 @@ public class endCredits : MonoBehaviour
         // own position.
         rotationObject.transform.localRotation = Quaternion.Euler(Vector3.zero);
 
-        var angleZ = scroller.transform.localPosition;
+        var scrollerPosition = scroller.transform.localPosition;
 
-        var zOff = 0;                
-
-        angleZ.z = zOff;
+        scrollerPosition.z = 0;
         
-        scroller.transform.localPosition = angleZ;
+        scroller.transform.localPosition = scrollerPosition;
 
         LPUnityUtilities.SetGameObjectActive(blackBox, true);
         LPUnityUtilities.SetGameObjectActive(creditsLabel, true);
@@ -179,7 +177,7 @@ public class endCredits : MonoBehaviour
         // The existing fader object is removed before the environment swap and the fade-in that
         // follows.
         if (GameObject.Find("/FadeInOut"))
-            UnityEngine.Object.Destroy((UnityEngine.Object)GameObject.Find("/FadeInOut"));
+            UnityEngine.Object.Destroy(GameObject.Find("/FadeInOut"));
         
         // Fog, sky and lights change while the screen is still covered, so the swap is never
         // visible.

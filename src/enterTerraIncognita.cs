@@ -286,7 +286,7 @@ public class enterTerraIncognita : MonoBehaviour
 		
 		Component[] dustEmitters;
 		// This list is kept because the same emitters are switched off again later.
-		dustEmitters = (diabolDust.gameObject.GetComponentsInChildren(typeof(ParticleEmitter)) as Component[]);
+		dustEmitters = diabolDust.gameObject.GetComponentsInChildren(typeof(ParticleEmitter));
 		foreach (Component emitter in dustEmitters)
 		{
 			emitter.gameObject.particleEmitter.emit = true;
@@ -327,7 +327,7 @@ public class enterTerraIncognita : MonoBehaviour
 		
 		stage =3;
 		
-		(aelita.transform.Find("breathingSound") as Transform).audio.Stop();
+		aelita.transform.Find("breathingSound").audio.Stop();
 		
 		aelita.animation["AelitaPlateau"].speed = 0.2f;
 		aelita.animation.Play("AelitaPlateau");
@@ -387,7 +387,7 @@ public class enterTerraIncognita : MonoBehaviour
 			emitter2.gameObject.particleEmitter.emit = false;
 		}
 		Component[] caveInDustEmitters;
-		caveInDustEmitters = (caveInDust.gameObject.GetComponentsInChildren(typeof(ParticleEmitter)) as Component[]);
+		caveInDustEmitters = caveInDust.gameObject.GetComponentsInChildren(typeof(ParticleEmitter));
 		foreach (Component emitter3 in caveInDustEmitters)
 		{
 			emitter3.gameObject.particleEmitter.emit = true;
@@ -418,10 +418,10 @@ public class enterTerraIncognita : MonoBehaviour
 		// no two cave-ins look the same.
 		for(var i2=0;i2<caveInRocksGroup.transform.childCount;i2++)
 		{
-			var rrb = caveInRocksGroup.transform.GetChild(i2);	
-			rrb.gameObject.rigidbody.useGravity = true;
-			rrb.gameObject.rigidbody.AddForce(Vector3.down * 600);
-			rrb.gameObject.rigidbody.AddTorque(Random.Range(30.0f,60.0f),Random.Range(30.0f,60.0f),Random.Range(30.0f,60.0f));
+			var rock = caveInRocksGroup.transform.GetChild(i2);	
+			rock.gameObject.rigidbody.useGravity = true;
+			rock.gameObject.rigidbody.AddForce(Vector3.down * 600);
+			rock.gameObject.rigidbody.AddTorque(Random.Range(30.0f,60.0f),Random.Range(30.0f,60.0f),Random.Range(30.0f,60.0f));
 		}
 		
 		player.transform.position = playerFallingLocation.transform.position;

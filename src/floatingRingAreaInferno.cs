@@ -50,11 +50,11 @@ public class floatingRingAreaInferno : MonoBehaviour
         ringBurst = GameObject.Find ("/floatingRing2/ringBurstParticles");
         ringPower = GameObject.Find ("/floatingRing2/ringPowerParticles");
         // Particle emitters under the parent start switched off.
-        tileParticles = transform.parent.gameObject.GetComponentsInChildren (typeof(ParticleEmitter)) as Component[];
+        tileParticles = transform.parent.gameObject.GetComponentsInChildren (typeof(ParticleEmitter));
         foreach (Component tileParticle in tileParticles)
             tileParticle.gameObject.particleEmitter.emit = false;
         // Only children that have a Rigidbody at Start are counted as ring stones.
-        ringPieces = transform.parent.gameObject.GetComponentsInChildren (typeof(Rigidbody)) as Component[];
+        ringPieces = transform.parent.gameObject.GetComponentsInChildren (typeof(Rigidbody));
         foreach (Component ringPiece in ringPieces)
             ringStones.Push (ringPiece.gameObject.transform);
         StartCoroutine (DeactivateRingPieces ());
@@ -108,10 +108,10 @@ public class floatingRingAreaInferno : MonoBehaviour
             // The Lerp factor is deltaTime, so each frame closes about deltaTime of the remaining
             // gap; at 60 fps that is about 1/60, and stones end near their positions but not
             // exactly on them.
-            foreach (Transform j in ringStones)
+            foreach (Transform stone in ringStones)
             {
-                var x = (Vector3)(ringLocations [i]);
-                j.position = Vector3.Lerp (j.gameObject.transform.position, x, Time.deltaTime);
+                var startLocation = (Vector3)(ringLocations [i]);
+                stone.position = Vector3.Lerp (stone.gameObject.transform.position, startLocation, Time.deltaTime);
                 i++;
             }
         }

@@ -30,8 +30,8 @@ public class geyser : MonoBehaviour {
 		bigWater = transform.Find("bigWater");
 		smallWater = transform.Find("smallWater");
 		// bigWater and smallWater children must exist, or Start throws here.
-		bigParticles = bigWater.gameObject.GetComponentsInChildren(typeof(ParticleEmitter)) as Component[];
-		smallParticles = smallWater.gameObject.GetComponentsInChildren(typeof(ParticleEmitter)) as Component[];
+		bigParticles = bigWater.gameObject.GetComponentsInChildren(typeof(ParticleEmitter));
+		smallParticles = smallWater.gameObject.GetComponentsInChildren(typeof(ParticleEmitter));
 		// Applies the inspector's initial state so the emitters, volume and flag agree from the
 		// first frame.
 		if (bigWaterFlow) {
@@ -84,9 +84,9 @@ public class geyser : MonoBehaviour {
 		{
 			component.gameObject.particleEmitter.emit = true;
 		}
-		foreach (Component gameObject in smallParticles)
+		foreach (Component component in smallParticles)
 		{
-			gameObject.gameObject.particleEmitter.emit = false;
+			component.gameObject.particleEmitter.emit = false;
 		}
 	}
 	
@@ -97,9 +97,9 @@ public class geyser : MonoBehaviour {
 		{
 			component.gameObject.particleEmitter.emit = false;
 		}
-		foreach (Component gameObject in smallParticles)
+		foreach (Component component in smallParticles)
 		{
-			gameObject.gameObject.particleEmitter.emit = true;
+			component.gameObject.particleEmitter.emit = true;
 		}
 	}
 	

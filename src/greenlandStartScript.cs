@@ -33,13 +33,13 @@ public class greenlandStartScript : MonoBehaviour
 		camera1 = GameObject.Find("/MasterCameraRig/MC.LocationAdjustment/MC.StraferPoint/MC.RotationPoint/MC.Scroller/MC.Camera");
 		player = GameObject.Find("/Player");
 		waypoint = GameObject.Find("/cameraWaypoint0");
-		((Behaviour)(player.GetComponent<LPThirdPersonController>())).enabled = false;
+		player.GetComponent<LPThirdPersonController>().enabled = false;
 		// Rig scripts are switched off only when the sweep will run; otherwise the rig keeps its
 		// normal control.
 		if (mainMenu.sceneStart)
 		{
-			((Behaviour)(mcCamera.GetComponent<MasterCamera>())).enabled = false;
-			((Behaviour)(mcCamera.GetComponent<MCScroll>())).enabled = false;
+			mcCamera.GetComponent<MasterCamera>().enabled = false;
+			mcCamera.GetComponent<MCScroll>().enabled = false;
 		}
 	}
 	/// <summary>
@@ -60,12 +60,11 @@ public class greenlandStartScript : MonoBehaviour
 				// Descends 1 unit per second and stops at y 505.
 				if (!(mcCamera.transform.position.y <= 505))
 				{
-					float b = mcCamera.transform.position.y - 1 * Time.deltaTime;
-					var g = mcCamera.transform.position;
+					float newY = mcCamera.transform.position.y - 1 * Time.deltaTime;
+					var position = mcCamera.transform.position;
 					// Position is a struct copy, so y is changed on the copy and written back.
-					var x = g.y = b;
-					var y = g;
-					mcCamera.transform.position = y;
+					position.y = newY;
+					mcCamera.transform.position = position;
 
 				}
 			}
@@ -91,19 +90,18 @@ public class greenlandStartScript : MonoBehaviour
 				if (!(Vector3.Distance(mcCamera.transform.position, player.transform.position) <= 4))
 				{
 					mcCamera.transform.position = Vector3.Lerp(mcCamera.transform.position, player.transform.position, Time.deltaTime * this.slewSpeed);
-					float mc = 0f;
-					var z = mcCamera.transform.localEulerAngles;
-					Vector3 a = new Vector3(mc, z.y, 0f);
-					mcCamera.transform.localEulerAngles = Vector3.Lerp(mcCamera.transform.localEulerAngles, a, Time.deltaTime * this.slewSpeed);
+					var angles = mcCamera.transform.localEulerAngles;
+					Vector3 levelAngles = new Vector3(0f, angles.y, 0f);
+					mcCamera.transform.localEulerAngles = Vector3.Lerp(mcCamera.transform.localEulerAngles, levelAngles, Time.deltaTime * this.slewSpeed);
 				}
 				else
 				{
-					((Behaviour)(camera1.GetComponent<DepthOfField34>())).enabled = false;
+					camera1.GetComponent<DepthOfField34>().enabled = false;
 					mcCamera.transform.position = player.transform.position;
 					// Pitch and roll are cleared and yaw kept so the rig takes over level.
 					mcCamera.transform.localEulerAngles = new Vector3(0, mcCamera.transform.localEulerAngles.y, 0f);
-					((Behaviour)(mcCamera.GetComponent<MasterCamera>())).enabled = true;
-					((Behaviour)(mcCamera.GetComponent<MCScroll>())).enabled = true;
+					mcCamera.GetComponent<MasterCamera>().enabled = true;
+					mcCamera.GetComponent<MCScroll>().enabled = true;
 					player.GetComponent<LPThirdPersonController>().walkOnly = false;
 					FadeInOrOut.FadeAndLoadLevel(true, new Color(1, 1, 1, 0.2f), 0.5f, 0f);
 					showHidePDA.disablePDA = false;
@@ -122,8 +120,8 @@ public class greenlandStartScript : MonoBehaviour
 		this.event1Time = Time.time;
 		this.event1Enabled = false;
 		Screen.lockCursor = true;
-		((Behaviour)(player.GetComponent<LPThirdPersonController>())).enabled = true;
-		((Behaviour)(camera1.GetComponent<DepthOfField34>())).enabled = true;
+		player.GetComponent<LPThirdPersonController>().enabled = true;
+		camera1.GetComponent<DepthOfField34>().enabled = true;
 		camera1.GetComponent<Vignetting>().intensity = 4.5f;
 		if (mainMenu.sceneStart)
 		{

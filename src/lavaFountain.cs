@@ -34,8 +34,8 @@ public class lavaFountain : MonoBehaviour {
 		geyserHeight = transform.localScale.y / 2;
 		bigWater = transform.Find("bigWater");
 		smallWater = transform.Find("smallWater");
-		bigParticles = bigWater.gameObject.GetComponentsInChildren(typeof(ParticleEmitter)) as Component[];
-		smallParticles = smallWater.gameObject.GetComponentsInChildren(typeof(ParticleEmitter)) as Component[];
+		bigParticles = bigWater.gameObject.GetComponentsInChildren(typeof(ParticleEmitter));
+		smallParticles = smallWater.gameObject.GetComponentsInChildren(typeof(ParticleEmitter));
 		if (bigWaterFlow) {
 			EnableBigWater();
 		} else {
@@ -87,9 +87,9 @@ public class lavaFountain : MonoBehaviour {
 		{
 			component.gameObject.particleEmitter.emit = true;
 		}
-		foreach (Component gameObject in smallParticles)
+		foreach (Component component in smallParticles)
 		{
-			gameObject.gameObject.particleEmitter.emit = false;
+			component.gameObject.particleEmitter.emit = false;
 		}
 		// Collapse plays every time flow is enabled, including from Start when bigWaterFlow begins
 		// true.
@@ -112,9 +112,9 @@ public class lavaFountain : MonoBehaviour {
 		{
 			component.gameObject.particleEmitter.emit = false;
 		}
-		foreach (Component gameObject in smallParticles)
+		foreach (Component component in smallParticles)
 		{
-			gameObject.gameObject.particleEmitter.emit = true;
+			component.gameObject.particleEmitter.emit = true;
 		}
 	}
 	
