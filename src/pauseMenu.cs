@@ -282,7 +282,7 @@ public class pauseMenu : MonoBehaviour
 		LPUnityUtilities.SetGameObjectActiveRecursively ( this.resumeBtn, false );
 		if ( backgroundBlend )
 		{
-			( ( backgroundBlend.GetComponent ( "UISlicedSprite" ) as UISlicedSprite ) as UISlicedSprite ).enabled = true;
+			( backgroundBlend.GetComponent ( "UISlicedSprite" ) as UISlicedSprite ).enabled = true;
 		}
 		// Audio is muted through the global listener volume, and time stops at scale 0.
 		Time.timeScale = 0;
@@ -296,10 +296,10 @@ public class pauseMenu : MonoBehaviour
 		if ( !( pauseMenu.playerIsInCutscene ) )
 		{
 			mcCamera = GameObject.Find ( "/MasterCameraRig" );
-			if ( ( ( mcCamera.GetComponent ( "MasterCamera" ) as MasterCamera ) as MasterCamera ).enabled )
+			if ( ( mcCamera.GetComponent ( "MasterCamera" ) as MasterCamera ).enabled )
 			{
-				( ( mcCamera.GetComponent ( "MasterCamera" ) as MasterCamera ) as MasterCamera ).enabled = false;
-				( ( mcCamera.GetComponent ( "MCScroll" ) as MCScroll ) as MCScroll ).enabled = false;
+				( mcCamera.GetComponent ( "MasterCamera" ) as MasterCamera ).enabled = false;
+				( mcCamera.GetComponent ( "MCScroll" ) as MCScroll ).enabled = false;
 				this.camEnabled = true;
 			}
 		}
@@ -309,13 +309,13 @@ public class pauseMenu : MonoBehaviour
 		// Last checkpoint is hidden during a cutscene, in the start and startOver scenes, or when
 		// player control is already off. Up/down navigation then links new game and options
 		// straight to each other.
-		if ( pauseMenu.playerIsInCutscene || Application.loadedLevelName == "start" || Application.loadedLevelName == "startOver" || !( ( ( this.player.GetComponent ( "LPThirdPersonController" ) as LPThirdPersonController ) as LPThirdPersonController ).enabled ) )
+		if ( pauseMenu.playerIsInCutscene || Application.loadedLevelName == "start" || Application.loadedLevelName == "startOver" || !( ( this.player.GetComponent ( "LPThirdPersonController" ) as LPThirdPersonController ).enabled ) )
 		{
 			LPUnityUtilities.SetGameObjectActiveRecursively ( this.lastCheckpointBtn, false );
 			if ( newGameBtn != null && optionsBtn != null )
 			{
-				( ( newGameBtn.GetComponent ( "UIButtonKeys" ) as UIButtonKeys ) as UIButtonKeys ).selectOnDown = ( optionsBtn.GetComponent ( "UIButtonKeys" ) as UIButtonKeys ) as UIButtonKeys;
-				( ( optionsBtn.GetComponent ( "UIButtonKeys" ) as UIButtonKeys ) as UIButtonKeys ).selectOnUp = ( newGameBtn.GetComponent ( "UIButtonKeys" ) as UIButtonKeys ) as UIButtonKeys;
+				( newGameBtn.GetComponent ( "UIButtonKeys" ) as UIButtonKeys ).selectOnDown = optionsBtn.GetComponent ( "UIButtonKeys" ) as UIButtonKeys;
+				( optionsBtn.GetComponent ( "UIButtonKeys" ) as UIButtonKeys ).selectOnUp = newGameBtn.GetComponent ( "UIButtonKeys" ) as UIButtonKeys;
 			}
 		}
 		else
@@ -323,17 +323,17 @@ public class pauseMenu : MonoBehaviour
 			LPUnityUtilities.SetGameObjectActiveRecursively ( this.lastCheckpointBtn, true );
 			if ( newGameBtn != null && optionsBtn != null )
 			{
-				( ( newGameBtn.GetComponent ( "UIButtonKeys" ) as UIButtonKeys ) as UIButtonKeys ).selectOnDown = ( this.lastCheckpointBtn.GetComponent ( "UIButtonKeys" ) as UIButtonKeys ) as UIButtonKeys;
-				( ( optionsBtn.GetComponent ( "UIButtonKeys" ) as UIButtonKeys ) as UIButtonKeys ).selectOnUp = ( this.lastCheckpointBtn.GetComponent ( "UIButtonKeys" ) as UIButtonKeys ) as UIButtonKeys;
+				( newGameBtn.GetComponent ( "UIButtonKeys" ) as UIButtonKeys ).selectOnDown = this.lastCheckpointBtn.GetComponent ( "UIButtonKeys" ) as UIButtonKeys;
+				( optionsBtn.GetComponent ( "UIButtonKeys" ) as UIButtonKeys ).selectOnUp = this.lastCheckpointBtn.GetComponent ( "UIButtonKeys" ) as UIButtonKeys;
 			}
 			// The label and collider change only when the localized lastCheckpoint string is not
 			// "empty".
 			if ( Language.Get ( "lastCheckpoint", "menus" ) != "empty" )
 			{
 				Transform thisLabel = this.lastCheckpointBtn.transform.Find ( "Label" );
-				( ( thisLabel.gameObject.GetComponent ( "UILabel" ) as UILabel ) as UILabel ).text = Language.Get ( ( ( thisLabel.transform.parent.gameObject as GameObject ) as GameObject ).name, "menus" );
-				NGUITools.AddWidgetCollider ( ( thisLabel.transform.parent.gameObject as GameObject ) as GameObject );
-				BoxCollider collider = ( ( this.lastCheckpointBtn.gameObject.collider as BoxCollider ) as BoxCollider );
+				( thisLabel.gameObject.GetComponent ( "UILabel" ) as UILabel ).text = Language.Get ( thisLabel.transform.parent.gameObject.name, "menus" );
+				NGUITools.AddWidgetCollider ( thisLabel.transform.parent.gameObject );
+				BoxCollider collider = this.lastCheckpointBtn.gameObject.collider as BoxCollider;
 				float newY = collider.center.y + 8;
 				Vector3 temp = collider.center;
 				temp.y = newY;
@@ -342,9 +342,9 @@ public class pauseMenu : MonoBehaviour
 		}
 		// moveEnabled is set only if this pause turned off player control, so hiding never enables
 		// a controller that was off before.
-		if ( !( pauseMenu.playerIsInCutscene ) && ( ( this.player.GetComponent ( "LPThirdPersonController" ) as LPThirdPersonController ) as LPThirdPersonController ).enabled )
+		if ( !( pauseMenu.playerIsInCutscene ) && ( this.player.GetComponent ( "LPThirdPersonController" ) as LPThirdPersonController ).enabled )
 		{
-			( ( this.player.GetComponent ( "LPThirdPersonController" ) as LPThirdPersonController ) as LPThirdPersonController ).enabled = false;
+			( this.player.GetComponent ( "LPThirdPersonController" ) as LPThirdPersonController ).enabled = false;
 			this.moveEnabled = true;
 		}
 	}
@@ -390,7 +390,7 @@ public class pauseMenu : MonoBehaviour
 		}
 		if ( backgroundBlend )
 		{
-			( ( backgroundBlend.GetComponent ( "UISlicedSprite" ) as UISlicedSprite ) as UISlicedSprite ).enabled = false;
+			( backgroundBlend.GetComponent ( "UISlicedSprite" ) as UISlicedSprite ).enabled = false;
 		}
 		Time.timeScale = 1;
 		pauseMenu.SetAudioListeningToPaused ( false );
@@ -406,8 +406,8 @@ public class pauseMenu : MonoBehaviour
 			mcCamera = GameObject.Find ( "/MasterCameraRig" );
 			if ( this.camEnabled )
 			{
-				( ( mcCamera.GetComponent ( "MasterCamera" ) as MasterCamera ) as MasterCamera ).enabled = true;
-				( ( mcCamera.GetComponent ( "MCScroll" ) as MCScroll ) as MCScroll ).enabled = true;
+				( mcCamera.GetComponent ( "MasterCamera" ) as MasterCamera ).enabled = true;
+				( mcCamera.GetComponent ( "MCScroll" ) as MCScroll ).enabled = true;
 			}
 		}
 		if ( !( pauseMenu.playerIsInCutscene ) )
@@ -416,7 +416,7 @@ public class pauseMenu : MonoBehaviour
 			// A dead player is not given control back.
 			if ( this.moveEnabled && !( characterDamage.isDead ) )
 			{
-				( ( this.player.GetComponent ( "LPThirdPersonController" ) as LPThirdPersonController ) as LPThirdPersonController ).enabled = true;
+				( this.player.GetComponent ( "LPThirdPersonController" ) as LPThirdPersonController ).enabled = true;
 			}
 			this.camEnabled = false;
 			this.moveEnabled = false;

@@ -151,7 +151,7 @@ public class showHidePDA : MonoBehaviour
                 player = GameObject.Find("Player");
                 // A frozen player may still close an open tablet, but may not open one, since
                 // freezing also comes from other systems.
-                playerFrozen = ((LPThirdPersonController)((LPThirdPersonController)player.GetComponent("LPThirdPersonController"))).Frozen;
+                playerFrozen = ((LPThirdPersonController)player.GetComponent("LPThirdPersonController")).Frozen;
 
                 if ( false==playerFrozen || showHidePDA.pdaIsOpen )
                 {
@@ -380,15 +380,15 @@ public class showHidePDA : MonoBehaviour
         mcCamera = GameObject.Find("/MasterCameraRig");
         // Camera scripts are disabled only if they were on, and camEnabled records that so closing
         // restores only what this turned off.
-        if (((MasterCamera)((MasterCamera)mcCamera.GetComponent("MasterCamera"))).enabled)
+        if (((MasterCamera)mcCamera.GetComponent("MasterCamera")).enabled)
         {
-            ((MasterCamera)((MasterCamera)mcCamera.GetComponent("MasterCamera"))).enabled = false;
-            ((MCScroll)((MCScroll)mcCamera.GetComponent("MCScroll"))).enabled = false;
+            ((MasterCamera)mcCamera.GetComponent("MasterCamera")).enabled = false;
+            ((MCScroll)mcCamera.GetComponent("MCScroll")).enabled = false;
             camEnabled = true;
         }
 
         player = GameObject.Find("Player");
-        ((LPThirdPersonController)((LPThirdPersonController)player.GetComponent("LPThirdPersonController"))).Frozen = true;
+        ((LPThirdPersonController)player.GetComponent("LPThirdPersonController")).Frozen = true;
         player.animation.Play("Standing");
         GameObject.Find("BootDust").particleEmitter.emit=false;
         inventory.disableArm = true;
@@ -412,10 +412,10 @@ public class showHidePDA : MonoBehaviour
         // Must come after the GUI camera is active, since selecting and resetting scroll need the
         // active windows.
         ShowWindowForLogType(logWindowTypeToShow);    //Show log window after PDA gui cam is on
-        ((Light)GameObject.Find("pdaLights/topLight").light).enabled = true;
-        ((Light)GameObject.Find("pdaLights/baseLight").light).enabled = true;
-        ((ParticleSystem)((ParticleSystem)GameObject.Find("pdaLights/topParticles").GetComponent("ParticleSystem"))).Play();
-        ((ParticleSystem)((ParticleSystem)GameObject.Find("pdaLights/baseParticles").GetComponent("ParticleSystem"))).Play();
+        GameObject.Find("pdaLights/topLight").light.enabled = true;
+        GameObject.Find("pdaLights/baseLight").light.enabled = true;
+        ((ParticleSystem)GameObject.Find("pdaLights/topParticles").GetComponent("ParticleSystem")).Play();
+        ((ParticleSystem)GameObject.Find("pdaLights/baseParticles").GetComponent("ParticleSystem")).Play();
 
         // Restore player ability to exit and enter PDA
         canInteract = true;
@@ -452,12 +452,12 @@ public class showHidePDA : MonoBehaviour
             pdaMesh.animation.Play("FlipOpen");
         }
 
-        ((Light)GameObject.Find("pdaLights/topLight").light).enabled = false;
-        ((Light)GameObject.Find("pdaLights/baseLight").light).enabled = false;
-        ((ParticleSystem)((ParticleSystem)GameObject.Find("pdaLights/topParticles").GetComponent("ParticleSystem"))).Stop();
-        ((ParticleSystem)((ParticleSystem)GameObject.Find("pdaLights/topParticles").GetComponent("ParticleSystem"))).Clear();
-        ((ParticleSystem)((ParticleSystem)GameObject.Find("pdaLights/baseParticles").GetComponent("ParticleSystem"))).Stop();
-        ((ParticleSystem)((ParticleSystem)GameObject.Find("pdaLights/baseParticles").GetComponent("ParticleSystem"))).Clear();
+        GameObject.Find("pdaLights/topLight").light.enabled = false;
+        GameObject.Find("pdaLights/baseLight").light.enabled = false;
+        ((ParticleSystem)GameObject.Find("pdaLights/topParticles").GetComponent("ParticleSystem")).Stop();
+        ((ParticleSystem)GameObject.Find("pdaLights/topParticles").GetComponent("ParticleSystem")).Clear();
+        ((ParticleSystem)GameObject.Find("pdaLights/baseParticles").GetComponent("ParticleSystem")).Stop();
+        ((ParticleSystem)GameObject.Find("pdaLights/baseParticles").GetComponent("ParticleSystem")).Clear();
 
         if (animated)
         {
@@ -475,8 +475,8 @@ public class showHidePDA : MonoBehaviour
         mcCamera = GameObject.Find("/MasterCameraRig");
         if (camEnabled && mcCamera != null)
         {
-            ((MasterCamera)((MasterCamera)mcCamera.GetComponent("MasterCamera"))).enabled = true;
-            ((MCScroll)((MCScroll)mcCamera.GetComponent("MCScroll"))).enabled = true;
+            ((MasterCamera)mcCamera.GetComponent("MasterCamera")).enabled = true;
+            ((MCScroll)mcCamera.GetComponent("MCScroll")).enabled = true;
         }
 
         player = GameObject.Find("Player");
@@ -484,8 +484,8 @@ public class showHidePDA : MonoBehaviour
         // Seg fault when exiting to map screen
         if (player && player != null)
         {
-            ((LPThirdPersonController)((LPThirdPersonController)player.GetComponent("LPThirdPersonController"))).Frozen = false;
-            ((LPThirdPersonController)((LPThirdPersonController)player.GetComponent("LPThirdPersonController"))).moveDirection = player.transform.TransformDirection(Vector3.forward);
+            ((LPThirdPersonController)player.GetComponent("LPThirdPersonController")).Frozen = false;
+            ((LPThirdPersonController)player.GetComponent("LPThirdPersonController")).moveDirection = player.transform.TransformDirection(Vector3.forward);
         }
         inventory.disableArm = false;
         camEnabled = false;
