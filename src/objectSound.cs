@@ -22,7 +22,7 @@ public class objectSound : MonoBehaviour
 
 	public virtual void Update()
 	{
-		if ((bool)this.transform.rigidbody)
+		if (this.transform.rigidbody)
 		{
 			if (!(this.transform.rigidbody.velocity.magnitude >= 0.3f))
 			{

@@ -72,13 +72,13 @@ public class russianTownStartScript : MonoBehaviour
         camera1 = GameObject.Find("/MasterCameraRig/MC.LocationAdjustment/MC.StraferPoint/MC.RotationPoint/MC.Scroller/MC.Camera");
         player = GameObject.Find("/Player");
         waypoint = GameObject.Find("/cameraWaypoint0");
-        (player.GetComponent<LPThirdPersonController>() as LPThirdPersonController).enabled = false;
+        player.GetComponent<LPThirdPersonController>().enabled = false;
         // The rig scripts are turned off only for a full scene start, because then the intro flies
         // the camera by hand.
         if (mainMenu.sceneStart)
         {
-            (mcCamera.GetComponent<MasterCamera>() as MasterCamera).enabled = false;
-            (mcCamera.GetComponent<MCScroll>() as MCScroll).enabled = false;
+            mcCamera.GetComponent<MasterCamera>().enabled = false;
+            mcCamera.GetComponent<MCScroll>().enabled = false;
         }
         // Chapters 4, 5 and 6 each move the player to their own spawn point; other chapters leave
         // the placed position unchanged.
@@ -135,18 +135,18 @@ public class russianTownStartScript : MonoBehaviour
                     Vector3 targetAngles;
                     float mc;
                     mc = 0;
-                    targetAngles = new Vector3(mc, mcCamera.transform.localEulerAngles.y, (float)0);
+                    targetAngles = new Vector3(mc, mcCamera.transform.localEulerAngles.y, 0);
                     mcCamera.transform.localEulerAngles = Vector3.Lerp(mcCamera.transform.localEulerAngles, targetAngles, Time.deltaTime * slewSpeed);
                 }
                 else
                 {
-                    (camera1.GetComponent<DepthOfField34>() as DepthOfField34).enabled = false;
+                    camera1.GetComponent<DepthOfField34>().enabled = false;
                     mcCamera.transform.position = player.transform.position;
                     // Pitch and roll are reset to 0 so the rig starts level when MasterCamera
                     // takes over.
-                    mcCamera.transform.localEulerAngles = new Vector3(0, mcCamera.transform.localEulerAngles.y, (float)0);
-                    (mcCamera.GetComponent<MasterCamera>() as MasterCamera).enabled = true;
-                    (mcCamera.GetComponent<MCScroll>() as MCScroll).enabled = true;
+                    mcCamera.transform.localEulerAngles = new Vector3(0, mcCamera.transform.localEulerAngles.y, 0);
+                    mcCamera.GetComponent<MasterCamera>().enabled = true;
+                    mcCamera.GetComponent<MCScroll>().enabled = true;
                     player.GetComponent<LPThirdPersonController>().walkOnly = false;
                     LPSceneWillStartScript.DoSceneStartWhiteFlashForStartScript(this);
                     showHidePDA.disablePDA = false;
@@ -165,8 +165,8 @@ public class russianTownStartScript : MonoBehaviour
         event1Time = Time.time;
         event1Enabled = false;
         Screen.lockCursor = true;
-        (player.GetComponent<LPThirdPersonController>() as LPThirdPersonController).enabled = true;
-        (camera1.GetComponent<DepthOfField34>() as DepthOfField34).enabled = true;
+        player.GetComponent<LPThirdPersonController>().enabled = true;
+        camera1.GetComponent<DepthOfField34>().enabled = true;
         camera1.GetComponent<Vignetting>().intensity = 4.5f;
         // For a full scene start the camera begins at cameraWaypoint0. Otherwise the timeout is
         // set to 0, so the next Update goes straight to the hand-off.

@@ -91,7 +91,7 @@ public class splashableWaterSurface : MonoBehaviour
                 // surface height.
                 splashLocation = new Vector3(player.transform.position.x, transform.position.y, player.transform.position.z);
                 splashInstance = (Transform)Instantiate(footSplash, splashLocation, player.transform.rotation);
-                footSplashParticles = splashInstance.gameObject.GetComponentsInChildren(typeof(ParticleEmitter)) as Component[];
+                footSplashParticles = splashInstance.gameObject.GetComponentsInChildren(typeof(ParticleEmitter));
             }
             if (!soundPlaying) {
                 splashSound.audio.Play();
@@ -114,7 +114,7 @@ public class splashableWaterSurface : MonoBehaviour
                     var randomPosition = UnityEngine.Random.Range(1f, 2f);
                     splashLocation = new Vector3(targetObj.position.x + randomPosition, transform.position.y, targetObj.position.z + randomPosition);
                     splashInstance = (Transform)Instantiate(bigSplash, splashLocation, targetObj.rotation);
-                    footSplashParticles = splashInstance.gameObject.GetComponentsInChildren(typeof(ParticleEmitter)) as Component[];
+                    footSplashParticles = splashInstance.gameObject.GetComponentsInChildren(typeof(ParticleEmitter));
                     yield return null;
                 }
             }
