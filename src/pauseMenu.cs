@@ -261,8 +261,6 @@ public class pauseMenu : MonoBehaviour
 	
 	
 	public IEnumerator  doShowMenu (){
-		// Compared against Screen.lockCursor below; it is always true.
-		bool YES = true;
 		pauseMenu.showMenu = true;
 		// Clearing both event flags stops a queued console event from toggling the menu again next
 		// frame.
@@ -287,7 +285,7 @@ public class pauseMenu : MonoBehaviour
 		// Audio is muted through the global listener volume, and time stops at scale 0.
 		Time.timeScale = 0;
 		pauseMenu.SetAudioListeningToPaused ( true );
-		if ( Screen.lockCursor == YES )
+		if ( Screen.lockCursor )
 		{
 			Screen.lockCursor = false;
 		}

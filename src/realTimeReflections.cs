@@ -269,13 +269,11 @@ public class realTimeReflections : MonoBehaviour
 
     public virtual float AngleInDegreesBetweenVectors(Vector2 vec1, Vector2 vec2, bool clockwiseNegative)
     {
-        Vector2 tmpVec2 = vec2;
-        Vector2 tmpVec1 = vec1;
-        Vector2 VAB = tmpVec1 - tmpVec2;
+        Vector2 VAB = vec1 - vec2;
 
         float angle = Mathf.Rad2Deg * Mathf.Atan(VAB.y / VAB.x);
 
-        if (tmpVec1.x <= tmpVec2.x)
+        if (vec1.x <= vec2.x)
             angle += 180;
 
         return angle;

@@ -132,10 +132,7 @@ public class russianTownStartScript : MonoBehaviour
                 if (!(Vector3.Distance(mcCamera.transform.position, player.transform.position) <= 4))
                 {
                     mcCamera.transform.position = Vector3.Lerp(mcCamera.transform.position, player.transform.position, Time.deltaTime * slewSpeed);
-                    Vector3 targetAngles;
-                    float mc;
-                    mc = 0;
-                    targetAngles = new Vector3(mc, mcCamera.transform.localEulerAngles.y, 0);
+                    Vector3 targetAngles = new Vector3(0, mcCamera.transform.localEulerAngles.y, 0);
                     mcCamera.transform.localEulerAngles = Vector3.Lerp(mcCamera.transform.localEulerAngles, targetAngles, Time.deltaTime * slewSpeed);
                 }
                 else

@@ -364,7 +364,6 @@ public class showHidePDA : MonoBehaviour
 
     public virtual System.Collections.IEnumerator activatePDA()
     {
-        bool ArmLog = true;
         // The request is consumed immediately so Update does not toggle again next frame.
         openPDA     = false;   //Clear stale variable
         pdaIsOpen   = true;
@@ -398,7 +397,7 @@ public class showHidePDA : MonoBehaviour
         yield return new WaitForSeconds(0.4f);
         AudioSource.PlayClipAtPoint(pdaOpenSound, transform.position, 0.7f );
 
-        if (Screen.lockCursor == ArmLog)
+        if (Screen.lockCursor)
         {
             Screen.lockCursor = false;
         }

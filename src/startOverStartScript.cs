@@ -40,11 +40,10 @@ public class startOverStartScript : MonoBehaviour
     /// </summary>
     public virtual void DoBackupLogic()
     {
-        bool ccc = true;
         mainMenuGUI = GameObject.Find("/masterController/mainMenuGUI");
         LPUnityUtilities.SetGameObjectActiveRecursively(mainMenuGUI, true);
         mainMenu.showMainMenu = true;
-        if (Screen.lockCursor == ccc)
+        if (Screen.lockCursor)
             Screen.lockCursor = false;
     }
 

@@ -118,12 +118,7 @@ public class wastelandStartScript : MonoBehaviour
 				{
 					mcCamera.transform.position = Vector3.Lerp(mcCamera.transform.position, player.transform.position, Time.deltaTime * slewSpeed);
 					
-					float xVal = 0;
-					float zVal = 0;
-					Vector3 v = mcCamera.transform.localEulerAngles;
-					Vector3 newRot;
-					
-					newRot = new Vector3(xVal, v.y,zVal);
+					Vector3 newRot = new Vector3(0, mcCamera.transform.localEulerAngles.y, 0);
 					mcCamera.transform.localEulerAngles = Vector3.Lerp(mcCamera.transform.localEulerAngles,newRot, Time.deltaTime * slewSpeed);
 					
 				} else {				
