@@ -367,8 +367,8 @@ public class pauseMenu : MonoBehaviour
 	public static void  SetAudioListeningToPaused ( bool pauseAudio  ){
 		// Listener volume is either 0 or 1, so any other volume set elsewhere is overwritten on
 		// unpause.
-		float silentVolume = ( ( pauseAudio ) ? 0 : 1 );
-		AudioListener.volume = silentVolume;
+		float listenerVolume = ( ( pauseAudio ) ? 0 : 1 );
+		AudioListener.volume = listenerVolume;
 	}
 	
 	

@@ -29,7 +29,7 @@ public class playMusic : MonoBehaviour
 
 	public virtual void Start()
 	{
-		GameObject gameObject = GameObject.Find("/Player");
+		GameObject player = GameObject.Find("/Player");
 	}
 
 	public virtual void Update()

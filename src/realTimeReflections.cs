@@ -130,10 +130,10 @@ public class realTimeReflections : MonoBehaviour
         }
 
         if (masterCam != null) {
-            float distanceFromLastCubemapUpdate = CurrentRelativeAngleBetweenCamAndPlayer();
+            float relativeAngle = CurrentRelativeAngleBetweenCamAndPlayer();
             // Skips when the camera and this object face well apart, that is, when the relative
             // angle lies between 35 and 145 degrees.
-            if (!(distanceFromLastCubemapUpdate <= mustBeAtLeastThisMuchToNotUpdate || distanceFromLastCubemapUpdate >= 180 - mustBeAtLeastThisMuchToNotUpdate)) {
+            if (!(relativeAngle <= mustBeAtLeastThisMuchToNotUpdate || relativeAngle >= 180 - mustBeAtLeastThisMuchToNotUpdate)) {
                 return true;
             }
         }

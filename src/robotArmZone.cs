@@ -73,9 +73,9 @@ public class robotArmZone : MonoBehaviour
 		if (playerIsInZone) return;
 		playerIsInZone = true;
 		
-		interactionIconController truthIconController = gameObject.GetComponentInChildren<interactionIconController>();
-		if (truthIconController != null)
-			truthIconController.ShowIcon();
+		interactionIconController iconController = gameObject.GetComponentInChildren<interactionIconController>();
+		if (iconController != null)
+			iconController.ShowIcon();
 		else
 		{
 			Debug.LogWarning("Encountered robotArmZone without interactionIconController...", this);
@@ -95,9 +95,9 @@ public class robotArmZone : MonoBehaviour
 		playerIsInZone = false;
 		
 		// get rid of those pesky icons
-		interactionIconController truthIconController = gameObject.GetComponentInChildren<interactionIconController>();
-		if (truthIconController != null)
-			truthIconController.StopAndClearIcon();
+		interactionIconController iconController = gameObject.GetComponentInChildren<interactionIconController>();
+		if (iconController != null)
+			iconController.StopAndClearIcon();
 		else
 		{
 			Debug.LogWarning("Encountered robotArmZone without interactionIconController...", this);

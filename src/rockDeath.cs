@@ -27,17 +27,17 @@ public class rockDeath : MonoBehaviour {
 			}
 			// Every tumbleRocks object resets at once, before the wait, and each must carry
 			// physicsActions.
-			foreach (GameObject gameObject in GameObject.FindGameObjectsWithTag("tumbleRocks"))
+			foreach (GameObject rock in GameObject.FindGameObjectsWithTag("tumbleRocks"))
 			{
-				StartCoroutine(gameObject.GetComponent<physicsActions>().resetPosition());
+				StartCoroutine(rock.GetComponent<physicsActions>().resetPosition());
 			}
 			yield return new WaitForSeconds(5);
-			foreach (GameObject gameObject in resetObjects)
+			foreach (GameObject resetObject in resetObjects)
 			{
 				// Each reset object must carry both br and earthquake components, or this throws
 				// partway through the list.
-				gameObject.GetComponent<br>().reactivate();
-				gameObject.GetComponent<earthquake>().reactivate();
+				resetObject.GetComponent<br>().reactivate();
+				resetObject.GetComponent<earthquake>().reactivate();
 			}
 		}
 	}

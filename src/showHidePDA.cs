@@ -115,10 +115,10 @@ public class showHidePDA : MonoBehaviour
         gamepadBButton.SetActive(true);
         // Removes the close button's background sprite on console so only the gamepad B icon and
         // label remain.
-        Transform resetBtnTransform = closeButton.transform.Find("Animation/SlicedSprite");
-        if (resetBtnTransform != null)
+        Transform closeBtnSprite = closeButton.transform.Find("Animation/SlicedSprite");
+        if (closeBtnSprite != null)
         {
-            Destroy(resetBtnTransform.gameObject);
+            Destroy(closeBtnSprite.gameObject);
         }
         if (closeButtonLabels!=null && closeButtonLabels.Length>0)
         {
@@ -551,25 +551,25 @@ public class showHidePDA : MonoBehaviour
 
     public virtual GameObject PDATableGameObjectForType( LogEntryType logType )
     {
-        GameObject gameObject;
+        GameObject tableObject;
         if ( logType == LogEntryType.Document )
         {
-            gameObject = docTable.gameObject;
+            tableObject = docTable.gameObject;
         }
         else if ( logType == LogEntryType.MissionLog )
         {
-            gameObject = logTable.gameObject;
+            tableObject = logTable.gameObject;
         }
         else if ( logType == LogEntryType.Science )
         {
-            gameObject = sciTable.gameObject;
+            tableObject = sciTable.gameObject;
         }
         else
         {
             Debug.LogWarning( "Unknown logType " + logType );
-            gameObject = null;
+            tableObject = null;
         }
-        return gameObject;
+        return tableObject;
     }
 
     // Make it easier to show the proper window
