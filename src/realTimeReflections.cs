@@ -130,10 +130,10 @@ public class realTimeReflections : MonoBehaviour
         }
 
         if (masterCam != null) {
-            float distanceFromLastCubemapUpdate = CurrentRelativeAngleBetweenCamAndPlayer();
+            float relativeAngle = CurrentRelativeAngleBetweenCamAndPlayer();
             // Skips when the camera and this object face well apart, that is, when the relative
             // angle lies between 35 and 145 degrees.
-            if (!(distanceFromLastCubemapUpdate <= mustBeAtLeastThisMuchToNotUpdate || distanceFromLastCubemapUpdate >= 180 - mustBeAtLeastThisMuchToNotUpdate)) {
+            if (!(relativeAngle <= mustBeAtLeastThisMuchToNotUpdate || relativeAngle >= 180 - mustBeAtLeastThisMuchToNotUpdate)) {
                 return true;
             }
         }
@@ -269,13 +269,11 @@ public class realTimeReflections : MonoBehaviour
 
     public virtual float AngleInDegreesBetweenVectors(Vector2 vec1, Vector2 vec2, bool clockwiseNegative)
     {
-        Vector2 tmpVec2 = vec2;
-        Vector2 tmpVec1 = vec1;
-        Vector2 VAB = tmpVec1 - tmpVec2;
+        Vector2 VAB = vec1 - vec2;
 
         float angle = Mathf.Rad2Deg * Mathf.Atan(VAB.y / VAB.x);
 
-        if (tmpVec1.x <= tmpVec2.x)
+        if (vec1.x <= vec2.x)
             angle += 180;
 
         return angle;
