@@ -103,6 +103,13 @@ public class CutsceneTests : IDisposable
         Assert.Equal(new Vector3(0f, 485f, 0f), palette.transform.position);
     }
 
+    /// <summary>Each public Transform field of a cutscene (its waypoints) gets an object of the field's name.</summary>
+    static void GiveEachTransformFieldAnObject(MonoBehaviour cutscene)
+    {
+        foreach (FieldInfo field in cutscene.GetType().GetFields())
+            if (field.FieldType == typeof(Transform)) field.SetValue(cutscene, new GameObject(field.Name).transform);
+    }
+
     /// <summary>The crew member's cutscene with its voice clip, the objects it looks up (the crew member, the
     /// dust devil it stops, the camera's effects) and its waypoints, dust, music and the objects it shows at the end.</summary>
     static cutsceneSaveTheCrewMember SaveTheCrewMemberScene()
@@ -118,8 +125,7 @@ public class CutsceneTests : IDisposable
 
         var cutscene = new GameObject("cutsceneSaveTheCrewMember", typeof(AudioSource)).AddComponent<cutsceneSaveTheCrewMember>();
         cutscene.audio.clip = new AudioClip { name = "saveTheCrewMember1" };
-        foreach (FieldInfo field in typeof(cutsceneSaveTheCrewMember).GetFields())
-            if (field.FieldType == typeof(Transform)) field.SetValue(cutscene, new GameObject(field.Name).transform);
+        GiveEachTransformFieldAnObject(cutscene);
         foreach (Transform dust in new[] { cutscene.DustParticles, cutscene.BigDustParticles, cutscene.BigDustParticles2 }) dust.gameObject.AddComponent<ParticleEmitter>().emit = false;
         cutscene.cutsceneMusic = new GameObject("cutsceneMusic", typeof(AudioSource));
         cutscene.exitMusic = new GameObject("exitMusic");
@@ -163,8 +169,7 @@ public class CutsceneTests : IDisposable
         Camera camera = GameObject.Find(CameraPath).camera;
         camera.nearClipPlane = 0.3f;
         var cutscene = new GameObject("cutsceneRobotArm", typeof(BoxCollider)).AddComponent<cutsceneRobotArm>();
-        foreach (FieldInfo field in typeof(cutsceneRobotArm).GetFields())
-            if (field.FieldType == typeof(Transform)) field.SetValue(cutscene, new GameObject(field.Name).transform);
+        GiveEachTransformFieldAnObject(cutscene);
         cutscene.robotArmObject = new GameObject("robotArm");
         EngineHost.RunFrame();
 
