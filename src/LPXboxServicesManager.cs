@@ -228,8 +228,8 @@ public class LPXboxServicesManager
     }
 
     /// <summary>
-    /// Runs the queued callbacks in the order they were queued, then empties the queue and stops
-    /// holding.
+    /// Stops holding, then runs the queued callbacks in the order they were queued, taking each
+    /// off the queue. A callback that holds again leaves the rest queued for the next resume.
     /// </summary>
     public static void ResumeCallbacks()
     {
@@ -237,14 +237,14 @@ public class LPXboxServicesManager
         {
             LPDebugOnScreenLog.AddLog("Resuming Callbacks, Posting held callbacks: " + heldCallbacks.Count);
 
-            foreach (OnXboxEventDelegate heldCallback in heldCallbacks)
+            isHoldingCallbacks = false;
+
+            while (heldCallbacks.Count > 0 && isHoldingCallbacks == false)
             {
+                OnXboxEventDelegate heldCallback = heldCallbacks[0];
+                heldCallbacks.RemoveAt(0);
                 heldCallback();
             }
-
-            heldCallbacks.Clear();
-
-            isHoldingCallbacks = false;
         }
         else
         {

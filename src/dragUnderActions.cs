@@ -90,17 +90,18 @@ public class dragUnderActions : MonoBehaviour
 
 		// wait for ragdoll to generate
 		yield return null;
-		// Needs vines assigned, since entanglingVines is dereferenced here regardless of the
-		// earlier check.
 		GameObject ragdollSpine = GameObject.Find("/PlayerRagdollSink(Clone)/Armature_001/master/spine_base");
 		// pull DOWN on the vines to the ragdoll
-		Transform vineBone = entanglingVines.transform.Find("Armature/Bone/Bone_001");
-		ragdollSpine.transform.position = vineBone.transform.position;
-		ConfigurableJoint configJoint = vineBone.GetComponent<ConfigurableJoint>();
-		configJoint.connectedBody = ragdollSpine.rigidbody;
-		// then animate down into the ground and stow them
-		entanglingVines.transform.gameObject.animation["EntangleFromBelow"].speed = -1;
-		entanglingVines.transform.gameObject.animation.Play("EntangleFromBelow");
+		if (entanglingVines)
+		{
+			Transform vineBone = entanglingVines.transform.Find("Armature/Bone/Bone_001");
+			ragdollSpine.transform.position = vineBone.transform.position;
+			ConfigurableJoint configJoint = vineBone.GetComponent<ConfigurableJoint>();
+			configJoint.connectedBody = ragdollSpine.rigidbody;
+			// then animate down into the ground and stow them
+			entanglingVines.transform.gameObject.animation["EntangleFromBelow"].speed = -1;
+			entanglingVines.transform.gameObject.animation.Play("EntangleFromBelow");
+		}
 		
 		yield return new WaitForSeconds(0.25f);
 		
@@ -114,7 +115,8 @@ public class dragUnderActions : MonoBehaviour
 		yield return new WaitForSeconds(3.75f);
 		
 		// clean up, destroy objects
-		Destroy(entanglingVines.gameObject);
+		if (entanglingVines)
+			Destroy(entanglingVines.gameObject);
 		
 		yield return new WaitForSeconds(5.0f);
 		foreach (GameObject resetObject in resetObjects)

@@ -105,6 +105,10 @@ public class flowerActions : MonoBehaviour
 		player.GetComponent<characterDamage>().dieAboveGround = true;
 		instantDeath.TriggerStandardDeathForceFeedback(1);
 		
+		// this will do some logging, we should be doing logging elsewhere but oh well
+		LPAchievementsManager.PlayerDeathOccured(LPDeathType.Flower);
+		logTracker.deathByFlower = true;
+		
 		// wait for ragdoll to generate
 		yield return null;
 		
@@ -141,13 +145,9 @@ public class flowerActions : MonoBehaviour
 		animation["FlowerAttacking"].speed = 1;
 		animation.Play("FlowerReady");
 
-		// Reset happens after about 5.75 s, before the death is logged.
+		// Reset happens after about 5.75 s.
 		event1Active = false;
 		event1Enabled = true;
-		
-		// this will do some logging, we should be doing logging elsewhere but oh well
-		LPAchievementsManager.PlayerDeathOccured(LPDeathType.Flower);
-		logTracker.deathByFlower = true;
 	}
 
 	public void OnTriggerEnter(Collider other)

@@ -17,12 +17,15 @@ public class HazardTests : IDisposable
     {
         EngineHost.Reset();
         characterDamage.isDead = logTracker.deathByFlower = false;
+        logTracker.deathByFire = logTracker.deathByFall = logTracker.deathByRock = logTracker.deathByPike = false;
+        logTracker.deathByZombie = logTracker.deathByBomb = logTracker.deathByOxygen = false;
         logTracker.noDeaths = inventory.canUseArm = inventory.headlampAllowed = true;
         typeof(logTracker).GetField("deathsSinceStartOfGame", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, 0);
     }
 
     // A player who leaves the flower before it strikes is spared; one who stays is pulled down to its
-    // anchor as a ragdoll, then respawns at the respawn point with control and the death logged.
+    // anchor as a ragdoll, then respawns at the respawn point with control and the death logged, in
+    // time for that respawn to unlock the achievement for dying every way when the flower's was the last.
     [Fact]
     public void FlowerKillsAPlayerWhoStaysAndSparesOneWhoLeaves()
     {
@@ -44,6 +47,7 @@ public class HazardTests : IDisposable
             anchor.transform.position = new Vector3(1f, -2f, 0.5f);
             anchor.AddComponent<ConfigurableJoint>();
         };
+        new GameObject("coreServices").AddComponent<LPCoreServices>();
         EngineHost.LoadLevelNow("crater");
         GameObject player = GameObject.Find("/Player");
         EngineHost.RunFrames(3);
@@ -54,6 +58,9 @@ public class HazardTests : IDisposable
         EngineHost.RunSeconds(2f);
         Assert.False(characterDamage.isDead);
 
+        logTracker.deathByFire = logTracker.deathByFall = logTracker.deathByRock = logTracker.deathByPike = true;
+        logTracker.deathByZombie = logTracker.deathByBomb = logTracker.deathByOxygen = true;
+        Assert.False(SteamworksInterface.AchievementHasBeenUnlocked("lifelessAstronaut"));
         flower.SendMessage("OnTriggerEnter", player.collider);
         EngineHost.RunSeconds(4.2f);
         Assert.True(characterDamage.isDead);
@@ -69,5 +76,38 @@ public class HazardTests : IDisposable
         Assert.Null(GameObject.Find("/PlayerRagdollFly(Clone)"));
         Assert.True(logTracker.deathByFlower);
         Assert.False(logTracker.noDeaths);
+        Assert.True(SteamworksInterface.AchievementHasBeenUnlocked("lifelessAstronaut"));
+    }
+
+    // A vine trap with no vines prefab to spawn still drags the player under: he dies sinking and
+    // respawns, its dust stops, and it is armed again for his next visit.
+    [Fact]
+    public void VineTrapWithoutVinesKillsThePlayerAndRearms()
+    {
+        GameObject trap = null;
+        EngineHost.OnLoadLevel = name =>
+        {
+            StartScene.Build(name);
+            trap = new GameObject("dragUnderTrap");
+            trap.AddComponent<AudioSource>();
+            trap.AddComponent<dragUnderActions>().resetObjects = new GameObject[0];
+            Child(trap, "DustParticles", typeof(ParticleEmitter));
+            Child(trap, "BigDustParticles", typeof(ParticleEmitter));
+        };
+        EngineHost.LoadLevelNow("crater");
+        GameObject player = GameObject.Find("/Player");
+        EngineHost.RunFrames(3);
+
+        trap.SendMessage("OnTriggerEnter", player.collider);
+        Assert.True(player.GetComponent<LPThirdPersonController>().Frozen);
+        EngineHost.RunSeconds(1f);
+        Assert.True(characterDamage.isDead);
+        EngineHost.RunSeconds(10f);
+        Assert.False(characterDamage.isDead);
+        Assert.False(player.GetComponent<LPThirdPersonController>().Frozen);
+        Assert.False(trap.transform.Find("DustParticles").particleEmitter.emit);
+
+        trap.SendMessage("OnTriggerEnter", player.collider);
+        Assert.True(player.GetComponent<LPThirdPersonController>().Frozen);
     }
 }

@@ -117,5 +117,17 @@ public class InputAndServicesTests : IDisposable
         Assert.Equal(new[] { "signed in", "pause", "sign-in needed" }, heard);
         LPXboxServicesManager.PLMEventOccured(LPXboxServicesManager.PLMEventType.Constrained);
         Assert.Equal("pause", heard[3]);
+
+        // A held callback that loads a level holds again: the rest wait for that load's resume.
+        heard.Clear();
+        LPXboxServicesManager.onXboxUserSignedIn = () => { heard.Add("signed in"); LPXboxServicesManager.HoldCallbacks(); };
+        LPXboxServicesManager.HoldCallbacks();
+        users.SignInWithPretendUserInfo(new LPUserInfo(103, "00003", "Third"));
+        users.PretendMainUserSignedOut();
+        LPXboxServicesManager.ResumeCallbacks();
+        LPXboxServicesManager.PLMEventOccured(LPXboxServicesManager.PLMEventType.Suspended);
+        Assert.Equal(new[] { "signed in" }, heard);
+        LPXboxServicesManager.ResumeCallbacks();
+        Assert.Equal(new[] { "signed in", "sign-in needed", "pause" }, heard);
     }
 }
